@@ -1,0 +1,16 @@
+using System;
+using Microsoft.Xna.Framework;
+
+namespace AnarchyEngine.Core.Models
+{
+    [Serializable]
+    public class clsTriangle
+    {
+        #region Veriables
+
+        public Vector3 myVertices = Vector3.Zero;
+        public Vector3 myNormals = Vector3.Zero;
+
+        #endregion
+    }
+}

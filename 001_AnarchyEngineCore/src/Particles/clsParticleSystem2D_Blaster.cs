@@ -1,0 +1,163 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using AnarchyEngine.Core.Game;
+using AnarchyEngine.Core.GameScreen;
+using AnarchyEngine.Core.Helpers;
+using AnarchyEngine.Core.ObjectModel;
+using AnarchyEngine.Core.Sprites;
+using AnarchyEngine.Core.Textures;
+
+namespace AnarchyEngine.Core.Particles
+{
+	// * CLASSES *****************************************************************
+
+	//This Class Defines A Blaster Particle System That Inherits The Particle Class In The Anarchy Engine
+
+	public class clsParticleSystem2D_Blaster : clsParticleSystem2D
+	{
+		// * METHODS ********************************************************************
+
+		//This Method Initialises The Blaster Particles
+
+		public override void Initialise()
+		{
+			//Get Texture
+
+			myTexture = new clsTexture2D();
+
+			//Set The Game Screen
+
+			myTexture.GameScreen = objGameScreen;
+
+			//Load Content
+
+			myTexture.LoadContent(@"Core\Textures\Particles\fireworkSmoke");
+
+			//Call Base Method
+
+			base.Initialise();
+		}
+
+		//This Method Emits A Particle
+
+		public override void Emit(Color color)
+		{
+			//Check For Emit Time Out
+
+			if (myEmitTimeOut != 0)
+			{
+				// Emit returns without spawning anything while the timeout is running.
+				return;
+			}
+
+			//Update Emit Time Out
+
+			myEmitTimeOut = 0;
+
+			//Get Next Particle Index
+
+			int index = NextParticleIndex();
+
+			//Check If A Particle Is Available
+
+			if (index != -1)
+			{
+				//Get Position
+
+				Vector2 position = this.Position;
+
+				//Calculate Offset
+
+				position.X += (Random.RandomFloat() * 2 - 1);
+				// Jitters the spawn point by up to about one pixel on each axis, so repeated emits
+				// at one position do not stack exactly.
+				position.Y += (Random.RandomFloat() * 2 - 1);
+
+				//Create Particle
+
+				myParticles[index].Position = position;
+				// Random starting rotation in degrees, so each smoke puff looks different.
+				myParticles[index].Angle = Random.RandomFloat() * 360;
+				myParticles[index].Life = 1;
+				myParticles[index].Speed = 0;
+				myParticles[index].Color = color;
+			}
+		}
+
+		//This Method Updates The Blaster Particle System
+
+		public override void Update(GameTime gameTime)
+		{
+			//Call Base Method
+
+			base.Update(gameTime);
+
+			//Check For Emit Time Out
+
+			if (myEmitTimeOut > 0)
+			{
+				// Stops at zero, so the timeout never goes negative.
+				myEmitTimeOut--;
+			}
+
+			//Loop Through Particles
+
+			for (int i = 0; i <= myParticles.GetUpperBound(0); i++)
+			{
+				//Check If Particle Is Alive
+
+				if (myParticles[i].Life > 0)
+				{
+					//Update Life
+
+					myParticles[i].Life = MathHelper.Lerp(myParticles[i].Life, -0.1f, 0.2f);
+					// The Lerp aims at -0.1 so that Life actually crosses zero instead of only
+					// approaching it. Example: 1, then 0.78, then 0.604. The clamp then sets it to
+					// exactly 0, which is the free-slot test.
+					if (myParticles[i].Life < 0)
+					{
+						myParticles[i].Life = 0;
+					}
+
+					//Update Colour
+
+					Color particleColour = myParticles[i].Color;
+
+					// Life stays in [0, 1], so the alpha stays in 0..255 and the byte cast cannot
+					// wrap. The puff fades as it dies.
+					myParticles[i].Color = new Color(
+						particleColour.R, particleColour.G, particleColour.B,
+						(byte)(255f * myParticles[i].Life));
+
+					//Update Scale
+
+					myParticles[i].Scale = myParticles[i].Life * 0.25f;
+				}
+			}
+		}
+
+		//This method Draws The Blaster Particle System
+
+		public override void Draw(GameTime gameTime)
+		{
+			//Loop Through Particles
+
+			for (int i = 0; i <= myParticles.GetUpperBound(0); i++)
+			{
+				//Check If Particle Is Alive
+
+				if (myParticles[i].Life > 0)
+				{
+					//Draw The Particle
+
+					myParticles[i].Draw(gameTime);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+
+using AnarchyEngine;
+
+using System.Threading;
+
+namespace AnarchyEngine.Core.Threading
+{
+    public class clsThreadManager
+    {
+        /// <summary>
+        /// Handles and workers are parallel lists; index i in one always matches index i in the
+        /// other.
+        /// </summary>
+        private List<AutoResetEvent> myWaitHandles = new List<AutoResetEvent>();
+        private List<clsThreadWorker> myThreadWorkers = new List<clsThreadWorker>();
+
+        protected Type objType = typeof(clsThreadWorker);
+
+        public clsThreadManager()
+        {
+
+        }
+
+        public void CreateWorker(string workerID, Type workerType)
+        {
+            if (workerType == objType || workerType.IsSubclassOf(objType))
+            {
+                myWaitHandles.Add(new AutoResetEvent(false));
+                myThreadWorkers.Add((clsThreadWorker)Activator.CreateInstance(workerType));
+                myThreadWorkers[myThreadWorkers.Count - 1].Initialise(workerID, myWaitHandles[myWaitHandles.Count - 1]);
+            }
+        }
+
+        public void AddWorker(string workerID, clsThreadWorker objWorker)
+        {
+                myWaitHandles.Add(new AutoResetEvent(false));
+                myThreadWorkers.Add(objWorker);
+                objWorker.Initialise(workerID, myWaitHandles[myWaitHandles.Count - 1]);
+        }
+
+        public void StartWorker(string workerID)
+        {
+            for (int i = 0; i < myThreadWorkers.Count; i++)
+            {
+                if (myThreadWorkers[i].WorkerID == workerID)
+                    myThreadWorkers[i].Start();
+            }
+        }
+
+        public void PauseWorker(string workerID)
+        {
+            for (int i = 0; i < myThreadWorkers.Count; i++)
+            {
+                if (myThreadWorkers[i].WorkerID == workerID)
+                    myWaitHandles[i].WaitOne();
+            }
+        }
+
+        public void ResumeWorker(string workerID)
+        {
+            for (int i = 0; i < myThreadWorkers.Count; i++)
+            {
+                if (myThreadWorkers[i].WorkerID == workerID)
+                    myWaitHandles[i].Set();
+            }
+        }
+
+        public void DisposeWorker(string workerID)
+        {
+            // Removing inside a forward loop skips the entry after each removal, so consecutive
+            // duplicate ids may survive.
+            for (int i = 0; i < myThreadWorkers.Count; i++)
+            {
+                if (myThreadWorkers[i].WorkerID == workerID)
+                {
+                    myThreadWorkers[i].Stop();
+                    myThreadWorkers.RemoveAt(i);
+                    myWaitHandles.RemoveAt(i);
+                }
+            }
+        }
+    }
+}

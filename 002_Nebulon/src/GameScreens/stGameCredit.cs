@@ -1,0 +1,20 @@
+namespace Nebulon.GameScreens
+{
+	/// <summary>
+	/// One credits section: a title and the names listed under it.
+	/// </summary>
+	public struct stGameCredit
+	{
+		public string title;
+		public string[] contributers;
+
+		/// <summary>
+		/// The array is stored as given, not copied.
+		/// </summary>
+		public stGameCredit(string title, string[] contributers)
+		{
+			this.title = title;
+			this.contributers = contributers;
+		}
+	}
+}
