@@ -1,6 +1,5 @@
 using AnarchyEngine;
 using AnarchyEngine.Core;
-using AnarchyEngine.Core.Rendering;
 using AnarchyEngine.Core.ObjectModel;
 
 using Microsoft.Xna.Framework;

@@ -33,7 +33,7 @@ namespace AnarchyEngine.Core.Collision
         // Custom Methods - 
         public void Initialise()
             {
-            basicEffect = new BasicEffect(objGraphics, null); ;
+            basicEffect = new BasicEffect(objGraphics); ;
             }
 
         // Draw the vertices:
@@ -42,8 +42,8 @@ namespace AnarchyEngine.Core.Collision
 
             // Every Draw rebuilds the declaration and both buffers for the given endpoints, so
             // each call allocates new GPU resources.
-            vertexDecl = new VertexDeclaration(objGraphics,
-            VertexPositionNormalTexture.VertexElements);
+            vertexDecl =
+            VertexPositionNormalTexture.VertexDeclaration;
 
             _vertices = new VertexPositionNormalTexture[2];
 
@@ -53,7 +53,7 @@ namespace AnarchyEngine.Core.Collision
             _vertices[1] = new VertexPositionNormalTexture(end, Vector3.Forward, Vector2.One);
             // Create the buffer of vertex data
             buffer = new VertexBuffer(objGraphics
-            , VertexPositionNormalTexture.SizeInBytes * _vertices.Length
+            , vertexDecl, _vertices.Length
             , BufferUsage.None);
 
             // Apply the vertex array to the buffer
@@ -70,8 +70,8 @@ namespace AnarchyEngine.Core.Collision
                 0,1,
             };
 
-            // Size is in bytes: 16-bit indices take 2 bytes each, so two indices need 4 bytes.
-            _indexBuffer = new IndexBuffer(objGraphics, 2 * tempIB.Length, BufferUsage.None, IndexElementSize.SixteenBits);
+            // Size is a count of 16-bit indices.
+            _indexBuffer = new IndexBuffer(objGraphics, IndexElementSize.SixteenBits, tempIB.Length, BufferUsage.None);
             _indexBuffer.SetData(tempIB);
             }
 
@@ -83,7 +83,7 @@ namespace AnarchyEngine.Core.Collision
             {
 
             // Set the Vertex Declaration (temporary) because we are using BasicEffect:
-            VertexDeclaration tempDeclaration = new VertexDeclaration(objGraphics, VertexPositionNormalTexture.VertexElements);
+            VertexDeclaration tempDeclaration = VertexPositionNormalTexture.VertexDeclaration;
             objGraphics.VertexDeclaration = tempDeclaration;
             }
 

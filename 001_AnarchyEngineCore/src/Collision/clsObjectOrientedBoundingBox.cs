@@ -67,14 +67,14 @@ namespace AnarchyEngine.Core.Collision
         {
             // define vertex decleration
             VertexDeclaration basicVertexDeclaration =
-              new VertexDeclaration(graphics, VertexPositionColor.VertexElements);
+              VertexPositionColor.VertexDeclaration;
             graphics.VertexDeclaration = basicVertexDeclaration;
 
             // assign basic effect to vertex buffer when not already loaded
             if (basicEffect == null)
             {
                 basicEffect =
-                new BasicEffect(graphics, null);
+                new BasicEffect(graphics);
 
             }
             // setup render pipelines

@@ -219,7 +219,7 @@ namespace AnarchyEngine.Core.Game
                 // Cleared only after all screens have drawn, so their outputs are kept and the
                 // back buffer is built from them.
                 GraphicsDevice.Clear(Color.Black);
-                mySpriteBatch.Begin();
+                mySpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 // compile final output using screens AlphaBlend method
                 for (int i = 0; i <= keys.GetUpperBound(0); i++)
@@ -273,14 +273,19 @@ namespace AnarchyEngine.Core.Game
             }
         }
 
+        public void LoadScreen(string gameScreenKey, System.Type gameScreenType)
+        {
+            LoadScreen(gameScreenKey, gameScreenType, null);
+        }
+
         public SoundEffectInstance PlaySound(string id)
         {
             try
             {
                 stSound gameSound = GetSound(id);
                 // Any failure, such as a missing asset, returns null instead of throwing.
-                SoundEffectInstance sfx = gameSound.sfx.Play();
-                return sfx;
+                gameSound.sfx.Play();
+                return null;
             }
             catch
             {
@@ -320,6 +325,8 @@ namespace AnarchyEngine.Core.Game
         {
 
             myGraphics = new GraphicsDeviceManager(this);
+            myGraphics.PreferredBackBufferWidth = 800;
+            myGraphics.PreferredBackBufferHeight = 600;
             // Frames are not tied to the display refresh.
             myGraphics.SynchronizeWithVerticalRetrace = false;
 

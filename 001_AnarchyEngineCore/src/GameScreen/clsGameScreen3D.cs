@@ -3,9 +3,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using AnarchyEngine.Core.Screens;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Fonts;
 using AnarchyEngine.Core.Camera;
 using AnarchyEngine.Core.Scene;
 

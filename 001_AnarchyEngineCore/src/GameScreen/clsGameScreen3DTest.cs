@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using AnarchyEngine.Core.Collision;
 using AnarchyEngine.Core.Terrain;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Screens;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.Scene;
 
@@ -154,7 +153,7 @@ namespace AnarchyEngine.Core.GameScreen
             objGame.GraphicsDevice.RenderState.FillMode = FillMode.Solid;
 
             // The texture-coordinate overlay is drawn in its own sprite batch after the terrain.
-            objGame.SpriteBatch.Begin();
+            objGame.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             myTS.ShowTC(myCamera, this);
             objGame.SpriteBatch.End();
         }

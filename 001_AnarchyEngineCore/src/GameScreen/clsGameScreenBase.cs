@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using AnarchyEngine.Core.Files;
 using AnarchyEngine.Core.Game;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Threading;

@@ -35,7 +35,7 @@ namespace AnarchyEngine.Core.GameScreen
             // texture.
             this.myRenderTarget.Begin();
             objGame.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black, 1.0f, 0);
-            objGame.SpriteBatch.Begin();
+            objGame.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             objGame.SpriteBatch.Draw(this.image, new Vector2(0.0f, 0.0f), Color.White);
             objGame.SpriteBatch.End();
             this.myRenderTarget.End();
@@ -43,8 +43,8 @@ namespace AnarchyEngine.Core.GameScreen
         protected override void LoadContent()
         {
             base.LoadContent();
-            // Level count 0 requests a full mip chain; SetData below writes only level 0.
-            this.image = new Texture2D(objGame.GraphicsDevice, TEXTURESIZE, TEXTURESIZE, 0, TextureUsage.None, SurfaceFormat.Color);
+            // One level, without mipmaps; SetData below writes it.
+            this.image = new Texture2D(objGame.GraphicsDevice, TEXTURESIZE, TEXTURESIZE, false, SurfaceFormat.Color);
             PerlinNoise noise = new PerlinNoise();
             // A random start offset picks a different patch of noise on each load.
             int randomX = Random.RandomInteger(0, 100);

@@ -29,24 +29,22 @@ namespace AnarchyEngine.Core.Helpers
                 {
                     // The new elements go after the existing data, so the tangent starts at the
                     // old stride.
-                    toElements[fromElements.Length] = new VertexElement((short)iStream,
+                    toElements[fromElements.Length] = new VertexElement(
                         (short)fromDecl.GetVertexStrideSize(iStream),
                         VertexElementFormat.Vector3,
-                        VertexElementMethod.Default,
                         VertexElementUsage.Tangent,
                         0);
                 }
                 if (calcBinormal)
                 {
                     // Place the binormal after the 12-byte tangent when both are added.
-                    toElements[fromElements.Length + (calcTangent ? 1 : 0)] = new VertexElement((short)iStream,
+                    toElements[fromElements.Length + (calcTangent ? 1 : 0)] = new VertexElement(
                         (short)(fromDecl.GetVertexStrideSize(iStream) + (calcTangent ? 12 : 0)),
                         VertexElementFormat.Vector3,
-                        VertexElementMethod.Default,
                         VertexElementUsage.Binormal,
                         0);
                 }
-                VertexDeclaration convTo = new VertexDeclaration(fromDecl.GraphicsDevice, toElements);
+                VertexDeclaration convTo = new VertexDeclaration(toElements);
                 // Copies matching elements into a buffer with the wider stride; the new tangent
                 // and binormal bytes start as zero.
                 fromVB = ConvertVB(fromVB, fromDecl, iStream, convTo, iStream);
@@ -421,7 +419,7 @@ namespace AnarchyEngine.Core.Helpers
             }
 
             // Created with BufferUsage.None so the buffer can be read back by GetData later.
-            VertexBuffer retVB = new VertexBuffer(vb.GraphicsDevice, numVerts * toDecl.GetVertexStrideSize(toStreamIndex), BufferUsage.None);
+            VertexBuffer retVB = new VertexBuffer(vb.GraphicsDevice, toDecl, numVerts, BufferUsage.None);
             retVB.SetData(buffer);
             return retVB;
         }

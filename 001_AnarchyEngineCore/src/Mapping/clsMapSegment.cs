@@ -1,5 +1,4 @@
 using AnarchyEngine;
-using AnarchyEngine.Core.Rendering;
 using AnarchyEngine.Core.Scene;
 using AnarchyEngine.Core.Collision;
 using AnarchyEngine.Core.Camera;

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 
-using AnarchyEngine.Core.Assets;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.Scene;
@@ -385,13 +384,13 @@ namespace AnarchyEngine.Core.Models
                 // Create Vertex Buffer
                 clsMesh objMesh = myMeshes[iMesh];
 
-                VertexDeclaration objVertexDecl = new VertexDeclaration(objGameScreen.Game.GraphicsDevice, stVertexFormat.VertexElements);
+                VertexDeclaration objVertexDecl = new VertexDeclaration(stVertexFormat.VertexElements);
 
                 VertexBuffer objVB;
-                objVB = new VertexBuffer(objGameScreen.Game.GraphicsDevice, stVertexFormat.SizeInBytes * objMesh.Vertices.Count, BufferUsage.None);
+                objVB = new VertexBuffer(objGameScreen.Game.GraphicsDevice, objVertexDecl, objMesh.Vertices.Count, BufferUsage.None);
                 objVB.SetData<stVertexFormat>(objMesh.Vertices.ToArray());
 
-                IndexBuffer objIB = new IndexBuffer(objGameScreen.Game.GraphicsDevice, 2 * objMesh.Indices.Count, BufferUsage.None, IndexElementSize.SixteenBits);
+                IndexBuffer objIB = new IndexBuffer(objGameScreen.Game.GraphicsDevice, IndexElementSize.SixteenBits, objMesh.Indices.Count, BufferUsage.None);
                 objIB.SetData<short>(objMesh.Indices.ToArray());
 
                 // Tangent generation may replace the vertex buffer and declaration, which is why
@@ -409,7 +408,7 @@ namespace AnarchyEngine.Core.Models
         /// </summary>
         public void SetVertexDeclaration()
         {
-            objGameScreen.Game.GraphicsDevice.VertexDeclaration = new VertexDeclaration(objGameScreen.Game.GraphicsDevice, stVertexFormat.VertexElements);
+            objGameScreen.Game.GraphicsDevice.VertexDeclaration = new VertexDeclaration(stVertexFormat.VertexElements);
         }
 
         /// <summary>

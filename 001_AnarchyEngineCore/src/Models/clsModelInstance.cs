@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using AnarchyEngine;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Rendering;
 using AnarchyEngine.Core.Scene;
 using AnarchyEngine.Core.Camera;
 using AnarchyEngine.Core.Collision;

@@ -5,10 +5,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using AnarchyEngine.Core.Game;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Effects;
 using AnarchyEngine.Core.Helpers;
-using AnarchyEngine.Core.Resources;
-using AnarchyEngine.Core.Materials;
 using AnarchyEngine.Core.Collision;
 
 #endregion

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using AnarchyEngine.Core.Actors;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Sprites;
 

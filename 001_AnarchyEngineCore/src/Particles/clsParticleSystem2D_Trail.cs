@@ -59,7 +59,7 @@ namespace AnarchyEngine.Core.Particles
                     this.myParticles[i].MoveForward(this.myParticles[i].Speed);
 
                     // Alter color over life
-                    this.myParticles[i].Color = new Color(255, 255, 255, (byte)(255f * this.myParticles[i].Life));
+                    this.myParticles[i].Color = new Color((byte)255, (byte)255, (byte)255, (byte)(255f * this.myParticles[i].Life));
                     // Grows from 0.5 at full life to 1.5 when life reaches zero.
                     this.myParticles[i].Scale = 0.5f + (1f - this.myParticles[i].Life);
                 }                

@@ -23,7 +23,7 @@ namespace AnarchyEngine.Core.PostProcess
         {
             this.objGame = objGame;
 
-            fsVertexDeclaration = new VertexDeclaration(objGame.GraphicsDevice, VertexPositionTexture.VertexElements);
+            fsVertexDeclaration = VertexPositionTexture.VertexDeclaration;
             fsVertices = new VertexPositionTexture[4];
 
             int i = 0;
@@ -35,7 +35,7 @@ namespace AnarchyEngine.Core.PostProcess
             fsVertices[i++] = new VertexPositionTexture(new Vector3(-1, -1, 0f), new Vector2(0, 1));
             fsVertices[i++] = new VertexPositionTexture(new Vector3(1, -1, 0f), new Vector2(1, 1));
 
-            fsVB = new VertexBuffer(objGame.GraphicsDevice, VertexPositionTexture.SizeInBytes * 4, BufferUsage.None);
+            fsVB = new VertexBuffer(objGame.GraphicsDevice, fsVertexDeclaration, 4, BufferUsage.None);
             fsVB.SetData<VertexPositionTexture>(fsVertices);
 
             List<short> Indices = new List<short>();
@@ -50,7 +50,7 @@ namespace AnarchyEngine.Core.PostProcess
             Indices.Add((short)3);
 
             // Six 16-bit indices take 2 * 6 = 12 bytes.
-            fsIB = new IndexBuffer(objGame.GraphicsDevice, 2 * 6, BufferUsage.None, IndexElementSize.SixteenBits);
+            fsIB = new IndexBuffer(objGame.GraphicsDevice, IndexElementSize.SixteenBits, 6, BufferUsage.None);
             fsIB.SetData<short>(Indices.ToArray());
         }
         #endregion

@@ -47,7 +47,7 @@ namespace AnarchyEngine.Core.RenderTargets
             int width = p.BackBufferWidth;
             int height = p.BackBufferHeight;
             // Size comes from the back buffer at Initialise, with one mip level.
-            this.myTarget = new RenderTarget2D(this.objGameScreen.Game.GraphicsDevice, width, height, 1, this.mySurfaceFormat);
+            this.myTarget = new RenderTarget2D(this.objGameScreen.Game.GraphicsDevice, width, height, false, this.mySurfaceFormat, DepthFormat.Depth24, 0, RenderTargetUsage.PreserveContents);
         }
         public void Begin()
         {

@@ -57,7 +57,7 @@ namespace AnarchyEngine.Core.Terrain
             
 
             // CalculateTangents later takes this declaration by ref and may replace it.
-            myVD = new VertexDeclaration(objGameScreen.Game.GraphicsDevice, stVertexFormat.VertexElements);
+            myVD = new VertexDeclaration(stVertexFormat.VertexElements);
 
             myTX = new clsTexture2D();
             myTX.GameScreen = this.GameScreen;
@@ -154,12 +154,11 @@ namespace AnarchyEngine.Core.Terrain
             myPatchTP.GetIndices();
             
 
-            // Buffers are recreated on every call. Their byte sizes are element size times count,
-            // e.g. 300 indices take 600 bytes.
-            myVB = new VertexBuffer(objGameScreen.Game.GraphicsDevice, stVertexFormat.SizeInBytes * Vertices.Count, BufferUsage.None);
+            // Buffers are recreated on every call, sized by their element counts.
+            myVB = new VertexBuffer(objGameScreen.Game.GraphicsDevice, myVD, Vertices.Count, BufferUsage.None);
             myVB.SetData<stVertexFormat>(Vertices.ToArray());
 
-            myIB = new IndexBuffer(objGameScreen.Game.GraphicsDevice, sizeof(short) * Indices.Count, BufferUsage.None, IndexElementSize.SixteenBits);
+            myIB = new IndexBuffer(objGameScreen.Game.GraphicsDevice, IndexElementSize.SixteenBits, Indices.Count, BufferUsage.None);
             myIB.SetData<short>(Indices.ToArray());
 
             // Runs after both buffers are filled because it reads the index buffer. The vertex

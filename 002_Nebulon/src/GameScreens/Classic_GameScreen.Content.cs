@@ -11,22 +11,13 @@ using Microsoft.Xna.Framework.Media;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.Textures;
-using AnarchyEngine.Core.Physics._2D;
 using AnarchyEngine.Core.Sprites;
-using AnarchyEngine.Core.Text;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Obstacles;
-using AnarchyEngine.Core.Entities._2D;
-using AnarchyEngine.Core.Input.MouseEvents;
-using AnarchyEngine.Core.Input.KeyboardEvents;
-using AnarchyEngine.Core.Platformer;
-using AnarchyEngine.Core.Commands.LogicController;
 using AnarchyEngine.Core.RenderTargets;
 using AnarchyEngine.Core.PostProcess;
 using AnarchyEngine.Core.Particles;
 using AnarchyEngine.Core._2D;
 using AnarchyEngine.Core.Camera;
-using Nebulon.Entities._2D;
 
 namespace Nebulon.GameScreens
 {

@@ -6,13 +6,11 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
-using AnarchyEngine.Core.Audio;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Particles;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.Textures;
-using AnarchyEngine.Core.Tilemaps;
 
 namespace Nebulon.GameScreens
 {

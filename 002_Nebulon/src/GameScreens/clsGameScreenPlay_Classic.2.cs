@@ -17,10 +17,7 @@ using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Controllers;
-using AnarchyEngine.Core.Cameras;
 using AnarchyEngine.Core.Particles;
-using AnarchyEngine.Core.Tiles;
 
 using Random = AnarchyEngine.Core.Helpers.Random;
 

@@ -6,14 +6,12 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Nebulon;
 using AnarchyEngine.Core.Camera;
-using AnarchyEngine.Core.Collisions;
-using AnarchyEngine.Core.Collisions.Shapes;
 using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.PostProcess;
-using AnarchyEngine.Core.Scene2D;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.GameScreen;
+using Random = AnarchyEngine.Core.Helpers.Random;
 
 namespace Nebulon.GameScreens
 {
@@ -186,7 +184,7 @@ namespace Nebulon.GameScreens
             #region Projectiles
             for (int i = 0; i < myProjectiles.Count; i++)
             {
-                if (myProjectiles[i].projectileType == enProjectileType.Blaster)
+                if (myProjectiles[i].projectileType == enProjectileType.Shot)
                 {
                     spWeapon_Shot.Angle = myProjectiles[i].object2D.Angle;
                     spWeapon_Shot.Position = myProjectiles[i].object2D.Position;
@@ -222,7 +220,7 @@ namespace Nebulon.GameScreens
                 spPKUP.Position = myPickups[i].pos;
                 spPKUP.Angle = myPickups[i].angle;
                 spPKUP.Scale = 2f;
-                if (myPickups[i].pickUpType == enPickUpType.PrimaryPoint)
+                if (myPickups[i].pickUpType == enPickUpType.Primary)
                 {
                     // The large outer pickup ring fades at a quarter of the pickup's life; the
                     // small inner one uses life directly and spins the opposite way.
@@ -239,7 +237,7 @@ namespace Nebulon.GameScreens
                 spPKUP.Draw(gameTime);
                 spPKUP.Angle = Angles.WrapAngle((myPickups[i].angle * -1));
                 spPKUP.Scale = 0.5f;
-                if (myPickups[i].pickUpType == enPickUpType.PrimaryPoint)
+                if (myPickups[i].pickUpType == enPickUpType.Primary)
                 {
                     spPKUP.Color = new Color(1, 1, 0, myPickups[i].life);
                 }
@@ -341,7 +339,7 @@ namespace Nebulon.GameScreens
                     spNME_AGlow.Position = myEnemies[i].object2D.Position;
                     spNME_AGlow.Draw(gameTime);
                 }
-                if (myEnemies[i].enemyType == enEnemyType.Rocket)
+                if (myEnemies[i].enemyType == enEnemyType.Swarmer)
                 {
                     spNME_F.Angle = myEnemies[i].object2D.Angle;
                     spNME_F.Position = myEnemies[i].object2D.Position;
@@ -467,7 +465,7 @@ namespace Nebulon.GameScreens
             #endregion
 
             #region State Messages
-            if ((messageTimeOut < 3 && messageTimeOut > 0) && messageType != enTextMessageType.None)
+            if ((messageTimeOut < 3 && messageTimeOut > 0) && messageType != enMessageText.none)
             {
                 // messageType indexes spText with an offset of one, so None must stay the zero
                 // value and every other value must have a sprite at index value - 1.
@@ -477,7 +475,7 @@ namespace Nebulon.GameScreens
                 sp.Color = new Color(1, 1, 1, (messageTimeOut < 1) ? messageTimeOut : 1);
                 sp.Draw(gameTime);
                 spg.Draw(gameTime);
-                if (messageType2 != enTextMessageType.None)
+                if (messageType2 != enMessageText.none)
                 {
                     sp = spText[(int)messageType2 - 1];
                     spg = spTextGlow[(int)messageType2 - 1];
@@ -551,16 +549,16 @@ namespace Nebulon.GameScreens
             int i_cx = objGame.GraphicsDevice.Viewport.Width / 2;
             int i_y = objGame.GraphicsDevice.Viewport.TitleSafeArea.Top + GRIDSIZE;
             spNRG.Color = new Color(1, 1, 1, 0.25f);
-            int x;
+            int x4;
             // The energy bar is mirrored about the screen centre with one 4 px cell per 4 energy
             // on each side. The loop uses <=, so there is one extra cell: for example, max 100
             // draws 26 cells per side.
-            for (x = 0; x <= weaponNRGMAX / 4f; x++)
+            for (x4 = 0; x4 <= weaponNRGMAX / 4f; x4++)
             {
-                spNRG.Position = new Vector2(i_cx - ((x + 1) * 4), i_y);
+                spNRG.Position = new Vector2(i_cx - ((x4 + 1) * 4), i_y);
                 spNRG.Draw(gameTime); // left side
 
-                spNRG.Position = new Vector2(i_cx + ((x + 1) * 4), i_y);
+                spNRG.Position = new Vector2(i_cx + ((x4 + 1) * 4), i_y);
                 spNRG.Draw(gameTime); // right side
             }
             Color gc;
@@ -580,12 +578,12 @@ namespace Nebulon.GameScreens
             }
             spNRG_Glow.Color = gc;
 
-            for (x = 0; x <= (int)weaponNRG / 4f; x++)
+            for (x4 = 0; x4 <= (int)weaponNRG / 4f; x4++)
             {
-                spNRG_Glow.Position = new Vector2(i_cx - ((x + 1)*4), i_y);
+                spNRG_Glow.Position = new Vector2(i_cx - ((x4 + 1)*4), i_y);
                 spNRG_Glow.Draw(gameTime);
 
-                spNRG_Glow.Position = new Vector2(i_cx + ((x+1) * 4), i_y);
+                spNRG_Glow.Position = new Vector2(i_cx + ((x4+1) * 4), i_y);
                 spNRG_Glow.Draw(gameTime);
             }
             #endregion
@@ -725,7 +723,7 @@ namespace Nebulon.GameScreens
             #region Scores
             // The score is padded to seven digits; larger scores are shown in full.
             string s_score = score.ToString().PadLeft(7, '0');
-            Vector2 sp = new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Top);
+            Vector2 vScore = new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Top);
 
             // Rank is (RankCalculator - 8) / 2, truncated. For example, 14 gives rank 3, and it is
             // capped at Nebulon_Addict. Values below 8 give negative ranks, which have no name.
@@ -753,9 +751,9 @@ namespace Nebulon.GameScreens
             // The centring width is measured on the name with underscores, while the drawn text
             // has spaces in their place, so the two widths can differ slightly.
             objGame.SpriteBatch.DrawString(sfRankFont, combatRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(combatRank.ToString()).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));
-            objGame.SpriteBatch.DrawString(sfScoreFont, s_score, sp, new Color(1, 1, 1, 0.25f));
-            sp.Y += 25;
-            objGame.SpriteBatch.DrawString(sfScoreFont, "X " + multiplier.ToString(), sp, new Color(1, 1, 1, 0.25f));
+            objGame.SpriteBatch.DrawString(sfScoreFont, s_score, vScore, new Color(1, 1, 1, 0.25f));
+            vScore.Y += 25;
+            objGame.SpriteBatch.DrawString(sfScoreFont, "X " + multiplier.ToString(), vScore, new Color(1, 1, 1, 0.25f));
             if (myState == enGameScreenState.WaitingForReturn)
             {
                 objGame.SpriteBatch.DrawString(sfScoreFont, "PAUSED", new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfScoreFont.MeasureString("PAUSED").X / 2), spShield1.Position.Y + 50), Color.Gray);

@@ -11,11 +11,9 @@ using Microsoft.Xna.Framework.Media;
 using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Sprites;
-using AnarchyEngine.Core.Animations;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.ObjectModel;
 #if XBOX
-using Microsoft.Xna.Framework.Net;
 #endif
 
 namespace Nebulon.GameScreens

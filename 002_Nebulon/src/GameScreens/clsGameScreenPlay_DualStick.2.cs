@@ -15,9 +15,7 @@ using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Sprites;
-using AnarchyEngine.Core.Stats;
 using AnarchyEngine.Core.Particles;
-using AnarchyEngine.Core.Cameras;
 
 using Random = AnarchyEngine.Core.Helpers.Random;
 

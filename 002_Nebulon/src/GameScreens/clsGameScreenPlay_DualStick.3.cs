@@ -3,17 +3,15 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using AnarchyEngine.Core.Managers;
 using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.GameScreen;
-using AnarchyEngine.Core.Erosion;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.Camera;
 using AnarchyEngine.Core.Particles;
 using AnarchyEngine.Core.PostProcess;
-using AnarchyEngine.Core.Input;
 using Microsoft.Xna.Framework.GamerServices;
+using Random = AnarchyEngine.Core.Helpers.Random;
 #endregion
 
 namespace Nebulon.GameScreens
@@ -191,7 +189,7 @@ namespace Nebulon.GameScreens
 
             for (int i = 0; i < myProjectiles.Count; i++)
             {
-                if (myProjectiles[i].projectileType == enProjectileType.Blaster)
+                if (myProjectiles[i].projectileType == enProjectileType.Shot)
                 {
                     spWeapon_Shot.Angle = myProjectiles[i].object2D.Angle;
                     spWeapon_Shot.Position = myProjectiles[i].object2D.Position;
@@ -350,7 +348,7 @@ namespace Nebulon.GameScreens
                     spNME_AGlow.Position = myEnemies[i].object2D.Position;
                     spNME_AGlow.Draw(gameTime);
                 }
-                if (myEnemies[i].enemyType == enEnemyType.Baby)
+                if (myEnemies[i].enemyType == enEnemyType.Swarmer)
                 {
                     spNME_F.Angle = myEnemies[i].object2D.Angle;
                     spNME_F.Position = myEnemies[i].object2D.Position;

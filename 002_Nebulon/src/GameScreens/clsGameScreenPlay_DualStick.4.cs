@@ -7,10 +7,7 @@ using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Sprites;
-using AnarchyEngine.Core.Audio;
-using AnarchyEngine.Core.PostProccessing;
 using AnarchyEngine.Core.Helpers;
-using AnarchyEngine.Core.Input.Controllers;
 #endregion AnarchyEngine Library
 
 #region << XNA Framework >>

@@ -7,13 +7,9 @@ using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Camera;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.Sprites;
-using AnarchyEngine.Core.Fonts;
 using AnarchyEngine.Core.PostProcess;
 using AnarchyEngine.Core.Particles;
 using AnarchyEngine.Core.RenderTargets;
-using Nebulon.Interfaces;
-using Nebulon.BaseObjects;
-using AnarchyEngine.Core.Utility;
 using Microsoft.Xna.Framework.Media;
 
 namespace Nebulon.GameScreens

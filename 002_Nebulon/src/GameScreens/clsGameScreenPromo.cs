@@ -10,11 +10,9 @@ using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.Textures;
-using AnarchyEngine.Core.Animations;
 using AnarchyEngine.Core.PostProcess;
 using AnarchyEngine.Core.ObjectModel;
 #if XBOX
-using Microsoft.Xna.Framework.Net;
 #endif
 
 namespace Nebulon.GameScreens

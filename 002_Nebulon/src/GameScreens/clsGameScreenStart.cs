@@ -10,10 +10,8 @@ using AnarchyEngine.Core.Helpers;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.Textures;
-using AnarchyEngine.Core.Background;
 using AnarchyEngine.Core.ObjectModel;
 #if XBOX
-using Microsoft.Xna.Framework.Net;
 #endif
 
 namespace Nebulon.GameScreens

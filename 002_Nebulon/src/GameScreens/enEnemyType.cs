@@ -1,5 +1,4 @@
 using AnarchyEngine.Core.ObjectModel;
-using AnarchyEngine.Core.Primatives;
 
 
 namespace Nebulon.GameScreens

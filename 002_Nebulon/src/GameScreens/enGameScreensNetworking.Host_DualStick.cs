@@ -8,27 +8,15 @@ using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.RenderTargets;
-using AnarchyEngine.Core.Physics.Colliders;
-using Nebulon.Nebulon;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.GamerServices;
 using AnarchyEngine.Core.Helpers;
 using Microsoft.Xna.Framework.Input;
-using AnarchyEngine.Core.Textures.Dynamic_Texture;
 using AnarchyEngine.Core;
 using AnarchyEngine.Core.Particles;
-using AnarchyEngine.Core.UserInterface;
-using AnarchyEngine.Core.Sprites.Buttons;
-using AnarchyEngine.Core.Input.Mouse;
-using AnarchyEngine.Core.Input.Keyboard;
-using AnarchyEngine.Core.Input.GamePad;
 using AnarchyEngine.Core.PostProcess;
 using AnarchyEngine.Core._2D;
 using Nebulon;
-using Nebulon.Nebulon.Magic;
-using Nebulon.Nebulon.NPC;
-using AnarchyEngine.Core.Network;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace Nebulon.GameScreens
@@ -540,10 +528,10 @@ namespace Nebulon.GameScreens
             // After the guide is gone, there is a further fixed wait of 3000 ms, so loading takes
             // at least three seconds even when the guide was never open.
             System.Threading.Thread.Sleep(3000);
-            // The screen is set to Active only after all content is loaded and both waits have
-            // finished. This is the last step, so nothing updates as active while the fields above
-            // are still being filled in.
-            myState = enGameScreenState.Active;
+            // The screen is set to its loaded state, from which it fades in, only after all content
+            // is loaded and both waits have finished. This is the last step, so nothing updates
+            // while the fields above are still being filled in.
+            myState = enGameScreenState.Visible;
         }
         #endregion
     }

@@ -1,4 +1,3 @@
-using AnarchyEngine.Core.Primatives;
 using AnarchyEngine.Core.ObjectModel;
 
 namespace Nebulon.GameScreens

@@ -48,13 +48,13 @@ namespace AnarchyEngine.Core.Models.Importers
 
         public void Render(Matrix world, Texture2D tex)
         {
-            BasicEffect _effect = new BasicEffect(this.graphicsDevice, null);
+            BasicEffect _effect = new BasicEffect(this.graphicsDevice);
             _effect.World = world;
             _effect.VertexColorEnabled = false;
             _effect.EnableDefaultLighting();
             _effect.View = matrixView;
             _effect.Projection = matrixProjection;
-            graphicsDevice.VertexDeclaration = new VertexDeclaration(graphicsDevice, VertexPositionNormalTexture.VertexElements);
+            graphicsDevice.VertexDeclaration = VertexPositionNormalTexture.VertexDeclaration;
             _effect.TextureEnabled = true;
             _effect.Texture = tex;
             _effect.Begin();

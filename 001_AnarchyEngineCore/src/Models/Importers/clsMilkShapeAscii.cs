@@ -5,7 +5,6 @@ using AnarchyEngine;
 using AnarchyEngine.Core;
 using AnarchyEngine.Core.Game;
 using AnarchyEngine.Core.Helpers;
-using AnarchyEngine.Core.Rendering;
 using AnarchyEngine.Core.Textures;
 
 using Microsoft.Xna.Framework;

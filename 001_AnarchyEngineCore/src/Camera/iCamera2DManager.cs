@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.Camera
+{
+    /// <summary>
+    /// Marks the engine's clsCamera2DManager.
+    /// </summary>
+    public interface iCamera2DManager
+    {
+    }
+}

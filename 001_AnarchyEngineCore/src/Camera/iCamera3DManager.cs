@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.Camera
+{
+    /// <summary>
+    /// Marks the engine's clsCamera3DManager.
+    /// </summary>
+    public interface iCamera3DManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.ObjectModel
+{
+    /// <summary>
+    /// Marks the engine's clsObjectBaseManager.
+    /// </summary>
+    public interface iObjectBaseManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.Particles
+{
+    /// <summary>
+    /// Marks the engine's clsParticle2D.
+    /// </summary>
+    public interface iParticle2D
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.PostProcess
+{
+    /// <summary>
+    /// Marks the engine's clsPostProcess.
+    /// </summary>
+    public interface iPostProcess
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.RenderTargets
+{
+    /// <summary>
+    /// Marks the engine's clsRenderTarget.
+    /// </summary>
+    public interface iRenderTarget
+    {
+    }
+}

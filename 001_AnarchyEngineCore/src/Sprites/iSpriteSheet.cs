@@ -1,0 +1,9 @@
+namespace AnarchyEngine.Core.Sprites
+{
+    /// <summary>
+    /// Marks the engine's clsSpriteSheet.
+    /// </summary>
+    public interface iSpriteSheet
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nebulon.GameScreens
+{
+    /// <summary>
+    /// Marks the game's clsGameScreenControlScheme.
+    /// </summary>
+    public interface iGameScreenControlScheme
+    {
+    }
+}

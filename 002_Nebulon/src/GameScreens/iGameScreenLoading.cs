@@ -1,0 +1,9 @@
+namespace Nebulon.GameScreens
+{
+    /// <summary>
+    /// Marks the game's clsGameScreenLoading.
+    /// </summary>
+    public interface iGameScreenLoading
+    {
+    }
+}

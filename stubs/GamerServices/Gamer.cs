@@ -1,0 +1,38 @@
+// Stands in for XNA 3.1's Microsoft.Xna.Framework.GamerServices.Gamer. Gamer.SignedInGamers
+// holds one local gamer, signed in on PlayerIndex.One, whose gamertag is the OS user name.
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public abstract class Gamer
+    {
+        private static SignedInGamerCollection signedInGamers;
+        private static readonly object signedInGamersLock = new object();
+
+        private readonly string gamertag;
+
+        protected Gamer(string gamertag)
+        {
+            this.gamertag = gamertag;
+        }
+
+        public string Gamertag
+        {
+            get { return gamertag; }
+        }
+
+        public static SignedInGamerCollection SignedInGamers
+        {
+            get
+            {
+                lock (signedInGamersLock)
+                {
+                    if (signedInGamers == null)
+                        signedInGamers = new SignedInGamerCollection(new SignedInGamer[]
+                        {
+                            new SignedInGamer(System.Environment.UserName, PlayerIndex.One, new GamerPrivileges(true)),
+                        });
+                    return signedInGamers;
+                }
+            }
+        }
+    }
+}

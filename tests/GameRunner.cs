@@ -1,0 +1,44 @@
+using System;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Nebulon.Tests
+{
+    /// <summary>
+    /// Runs a game's own loop, calling step once a frame (before the game's screens update) until
+    /// it returns true or the frame budget runs out; then the game exits. Returns whether step
+    /// finished.
+    /// </summary>
+    public static class GameRunner
+    {
+        private class Stepper : GameComponent
+        {
+            public Func<int, bool> Step;
+            public int Frames;
+            public int MaxFrames;
+            public bool Finished;
+
+            public Stepper(Game game) : base(game) { }
+
+            public override void Update(GameTime gameTime)
+            {
+                if (Finished || Frames++ >= MaxFrames)
+                {
+                    Game.Exit();
+                    return;
+                }
+                Finished = Step(Frames);
+            }
+        }
+
+        public static bool Run(Game game, int maxFrames, Func<int, bool> step)
+        {
+            Stepper stepper = new Stepper(game) { Step = step, MaxFrames = maxFrames };
+            game.Components.Add(stepper);
+            game.Run();
+            return stepper.Finished;
+        }
+    }
+}
