@@ -2570,6 +2570,9 @@ namespace Nebulon.GameScreens
                                 vibrationL = 1.0f;
                                 vibrationR = 1.0f;
                             }
+
+                            if (j >= myProjectiles.Count)
+                                break;
                         }
 
                         // player
