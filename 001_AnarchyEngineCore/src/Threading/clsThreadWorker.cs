@@ -23,7 +23,7 @@ namespace AnarchyEngine.Core.Threading
         }
 
         /// <summary>
-        /// Each call creates a new thread running PerformTask once; Stop only aborts the most
+        /// Each call creates a new thread running PerformTask once; Stop only waits for the most
         /// recent one.
         /// </summary>
         public void Start()
@@ -34,7 +34,7 @@ namespace AnarchyEngine.Core.Threading
 
         public void Stop()
         {
-            objThread.Abort();            
+            objThread.Join();
         }
 
         /// <summary>
