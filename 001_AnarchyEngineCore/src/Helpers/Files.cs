@@ -14,8 +14,8 @@ namespace AnarchyEngine.Core.Helpers
         /// <param name="removeExtension">Remove extension</param>
         public static string GetFileName(string fileName, bool removeExtension)
         {
-            // Only backslashes split the path, so a path using forward slashes comes back whole.
-            string[] str = Helpers.Arrays.SplitString(fileName, '\\');
+            // Backslashes and forward slashes both split the path.
+            string[] str = Helpers.Arrays.SplitString(fileName.Replace('/', '\\'), '\\');
 
             if (removeExtension) return RemoveFileExtension(str[str.GetUpperBound(0)]);
             else return str[str.GetUpperBound(0)];
@@ -177,7 +177,7 @@ namespace AnarchyEngine.Core.Helpers
                 {
                     sTmp = Path.GetFileName(oFile);
                     if (sTmp.ToUpper() == sFilename.ToUpper())
-                        return sStartPath + "\\" + sFilename;
+                        return oFile;
                 }//foreach
             }//if 
 
