@@ -9,7 +9,8 @@ namespace Nebulon.Tests
     /// <summary>
     /// Runs a game's own loop, calling step once a frame (before the game's screens update) until
     /// it returns true or the frame budget runs out; then the game exits. Returns whether step
-    /// finished.
+    /// finished. Tests leave their games undisposed: on DesktopGL a disposed game's GL context is
+    /// deleted inside the next game's loop, which crashes the process (MonoGame issue 7353).
     /// </summary>
     public static class GameRunner
     {

@@ -10,17 +10,15 @@ namespace Nebulon.Tests
         [Fact]
         public void ProgramShowsStartOnceLoadingHasFadedAway()
         {
-            using (clsNebulon game = new clsNebulon())
-            {
-                game.LoadingScreenType = typeof(clsGameScreenLoading);
-                bool started = GameRunner.Run(game, 1800, frame =>
-                    Array.IndexOf(game.GameScreens.Objects() ?? new string[0], "LOADING") < 0 &&
-                    game.GameScreens.Object("START").State == enGameScreenState.Active);
+            clsNebulon game = new clsNebulon();
+            game.LoadingScreenType = typeof(clsGameScreenLoading);
+            bool started = GameRunner.Run(game, 1800, frame =>
+                Array.IndexOf(game.GameScreens.Objects() ?? new string[0], "LOADING") < 0 &&
+                game.GameScreens.Object("START").State == enGameScreenState.Active);
 
-                Assert.True(started);
-                Assert.IsType<clsGameScreenStart>(game.GameScreens.Object("START"));
-                Assert.Equal(1f, game.GameScreens.Object("START").Fade);
-            }
+            Assert.True(started);
+            Assert.IsType<clsGameScreenStart>(game.GameScreens.Object("START"));
+            Assert.Equal(1f, game.GameScreens.Object("START").Fade);
         }
     }
 }
