@@ -15,6 +15,7 @@ namespace Nebulon
                 // Set before Run, so the loading screen type is in place before LoadContent opens
                 // the first screen.
                 game.LoadingScreenType = typeof(GameScreens.clsGameScreenLoading);
+                game.Components.Add(new Microsoft.Xna.Framework.Input.VirtualGamePad(game));
                 game.Run();
             }
         }
