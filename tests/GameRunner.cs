@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +40,12 @@ namespace Nebulon.Tests
         {
             Stepper stepper = new Stepper(game) { Step = step, MaxFrames = maxFrames };
             game.Components.Add(stepper);
+            // MonoGame (DesktopGL) queues a disposed game's GL context in a static list that the next
+            // game's loop deletes, after SDL has been shut down and started again: the process
+            // crashes (MonoGame issue #7353). That context went with the old display; drop it.
+            IList staleContexts = typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) as IList;
+            if (staleContexts != null)
+                staleContexts.Clear();
             game.Run();
             return stepper.Finished;
         }
