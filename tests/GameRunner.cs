@@ -12,8 +12,7 @@ namespace Nebulon.Tests
     /// <summary>
     /// Runs a game's own loop, calling step once a frame (before the game's screens update) until
     /// it returns true or the frame budget runs out; then the game exits. Returns whether step
-    /// finished. Tests leave their games undisposed: on DesktopGL a disposed game's GL context is
-    /// deleted inside the next game's loop, which crashes the process (MonoGame issue 7353).
+    /// finished, and disposes the game.
     /// </summary>
     public static class GameRunner
     {
@@ -41,13 +40,15 @@ namespace Nebulon.Tests
         {
             Stepper stepper = new Stepper(game) { Step = step, MaxFrames = maxFrames };
             game.Components.Add(stepper);
-            // MonoGame (DesktopGL) queues a disposed game's GL context in a static list that the next
-            // game's loop deletes, after SDL has been shut down and started again: the process
-            // crashes (MonoGame issue #7353). That context went with the old display; drop it.
+            // MonoGame (DesktopGL) keeps a disposed game's GL context in a static list that the next
+            // game's loop deletes after SDL has started again, which crashes the process (MonoGame
+            // issue 7353). That context went with the old window; drop it.
             IList staleContexts = typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) as IList;
             if (staleContexts != null)
                 staleContexts.Clear();
             game.Run();
+            // The window goes with the game, so the next game's window is the only one.
+            game.Dispose();
             return stepper.Finished;
         }
     }

@@ -47,6 +47,18 @@ namespace Microsoft.Xna.Framework.Input
 
         [DllImport(SdlLibrary)]
         private static extern IntPtr SDL_GetError();
+
+        [DllImport(SdlLibrary)]
+        private static extern int SDL_NumJoysticks();
+
+        [DllImport(SdlLibrary)]
+        private static extern int SDL_JoystickGetDeviceInstanceID(int deviceIndex);
+
+        [DllImport(SdlLibrary)]
+        private static extern int SDL_JoystickInstanceID(IntPtr joystick);
+
+        [DllImport(SdlLibrary)]
+        private static extern int SDL_JoystickDetachVirtual(int deviceIndex);
         #endregion
 
         #region Mapping
@@ -110,6 +122,7 @@ namespace Microsoft.Xna.Framework.Input
                 joystick = SDL_JoystickOpen(deviceIndex);
             if (joystick == IntPtr.Zero)
                 throw new InvalidOperationException("The virtual game controller could not be attached: " + Marshal.PtrToStringUTF8(SDL_GetError()));
+            Game.Exiting += (sender, e) => Detach();
 
             base.Initialize();
         }
@@ -138,6 +151,20 @@ namespace Microsoft.Xna.Framework.Input
             SDL_JoystickSetVirtualAxis(joystick, AxisTriggerRight, (down & Buttons.RightTrigger) != 0 ? AxisMax : AxisMin);
 
             base.Update(gameTime);
+        }
+
+        /// <summary>
+        /// Unplugs the controller when the game ends, so a later game in the same process does not
+        /// see it, with whatever it held.
+        /// </summary>
+        private void Detach()
+        {
+            int id = SDL_JoystickInstanceID(joystick);
+            for (int i = 0; i < SDL_NumJoysticks(); i++)
+            {
+                if (SDL_JoystickGetDeviceInstanceID(i) == id)
+                    SDL_JoystickDetachVirtual(i);
+            }
         }
 
         private void SetStick(int axis, Buttons down, Buttons negative, Buttons positive)
