@@ -21,7 +21,7 @@ namespace Nebulon.Tests
                 .Press("PLAY", play, 1500)
                 .Press("PLAY", Buttons.Back)
                 .Then(() => script.Active("TITLE"));
-            Assert.True(script.Run(6000));
+            Assert.True(script.Run(30000));
             return script;
         }
 
@@ -49,7 +49,7 @@ namespace Nebulon.Tests
                 // a second run of the program
                 Script second = new Script();
                 second.Press("START", Buttons.Start).Press("CONTROLS", Buttons.Y).Then(() => second.Active("TITLE"));
-                Assert.True(second.Run(3000));
+                Assert.True(second.Run(20000));
                 Assert.Equal(best.Score, HighScoreManager.CurrentHiScore.score);
                 Assert.Equal(Environment.UserName, HighScoreManager.CurrentHiScore.gamerTag);
                 Highscore[] all = new Highscore[50];

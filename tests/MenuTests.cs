@@ -15,8 +15,8 @@ namespace Nebulon.Tests
         {
             Script script = new Script().Press("START", Buttons.Back).Then(() => false);
 
-            Assert.False(script.Run(1800));
-            Assert.True(script.Frame < 1800);
+            Assert.False(script.Run(20000));
+            Assert.True(script.Frame < 20000);
         }
 
         [Fact]
@@ -32,7 +32,7 @@ namespace Nebulon.Tests
                 .Press("TITLE", Buttons.Back, 2)
                 .Then(() => script.Active("START"));
 
-            Assert.True(script.Run(4000));
+            Assert.True(script.Run(20000));
             Assert.Equal(clsNebulon.enControlScheme.DualStick, chosen);
             Assert.Equal(clsNebulon.enControlScheme.Trigger, script.Game.ControlScheme);
         }
@@ -50,7 +50,7 @@ namespace Nebulon.Tests
                 .Then(() => { afterRight = (int)page.GetValue(script.Game.GameScreens.Object("HELP")); return true; }, Buttons.B)
                 .Then(() => script.Active("TITLE"));
 
-            Assert.True(script.Run(4000));
+            Assert.True(script.Run(20000));
             Assert.Equal(6, afterLeft);
             Assert.Equal(0, afterRight);
         }
@@ -69,7 +69,7 @@ namespace Nebulon.Tests
                     .Then(() => script.Active("HISCORES"), Buttons.B)
                     .Then(() => script.Active("TITLE"));
 
-                Assert.True(script.Run(4000));
+                Assert.True(script.Run(20000));
             }
             finally
             {

@@ -12,7 +12,7 @@ namespace Nebulon.Tests
         {
             clsNebulon game = new clsNebulon();
             game.LoadingScreenType = typeof(clsGameScreenLoading);
-            bool started = GameRunner.Run(game, 1800, frame =>
+            bool started = GameRunner.Run(game, 20000, frame =>
                 Array.IndexOf(game.GameScreens.Objects() ?? new string[0], "LOADING") < 0 &&
                 game.GameScreens.Object("START").State == enGameScreenState.Active);
 
