@@ -152,6 +152,11 @@ namespace AnarchyEngine.Core.Terrain
 
             myPatchTP.FixTextureCoords();
             myPatchTP.GetIndices();
+            myPatchBT.GetIndices();
+            myPatchLT.GetIndices();
+            myPatchRT.GetIndices();
+            myPatchFT.GetIndices();
+            myPatchBK.GetIndices();
             
 
             // Buffers are recreated on every call, sized by their element counts.
