@@ -69,8 +69,8 @@ namespace AnarchyEngine.Core.GameScreen
         }
 
         /// <summary>
-        /// Octaves i = 0..3 use frequency 2i and amplitude 0.75i: frequencies 0, 2, 4, 6 with
-        /// amplitudes 0, 0.75, 1.5, 2.25, so the sum can exceed 1.
+        /// Octaves i = 0..3 use frequency 2^i and amplitude 0.75^i: frequencies 1, 2, 4, 8 with
+        /// amplitudes 1, 0.75, 0.56, 0.42, so the sum can still exceed 1.
         /// </summary>
         public float GetNoise(float x, float y)
         {
@@ -84,8 +84,8 @@ namespace AnarchyEngine.Core.GameScreen
  
             for (int i = 0; i <= octaveSubtract; ++i)
             {
-                float frequency2 = i * 2;
-                float amplitude = frequency * i;
+                float frequency2 = (float)System.Math.Pow(2, i);
+                float amplitude = (float)System.Math.Pow(frequency, i);
  
                 total += InterpolatedNoise(x * frequency2, y * frequency2) * amplitude;
             }
