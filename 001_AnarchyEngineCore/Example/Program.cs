@@ -1,0 +1,30 @@
+using System;
+using AnarchyEngine.Core.GameScreen;
+
+namespace AnarchyEngine.Example
+{
+    /// <summary>
+    /// Starts the engine with one of its screens, named on the command line.
+    /// </summary>
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            Type screenType;
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "3d": screenType = typeof(clsGameScreen3DTest); break;
+                case "noise": screenType = typeof(clsGameScreenNoise); break;
+                default:
+                    Console.Error.WriteLine("usage: Example 3d|noise");
+                    return 1;
+            }
+
+            using (clsExampleGame game = new clsExampleGame(screenType))
+            {
+                game.Run();
+            }
+            return 0;
+        }
+    }
+}
