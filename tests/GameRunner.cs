@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,8 +10,8 @@ namespace Nebulon.Tests
 {
     /// <summary>
     /// Runs a game's own loop, calling step once a frame (before the game's screens update) until
-    /// it returns true or the frame budget runs out; then the game exits. Returns whether step
-    /// finished.
+    /// it returns true or the frame budget runs out; then the game exits and its graphics device
+    /// is disposed. Returns whether step finished.
     /// </summary>
     public static class GameRunner
     {
@@ -37,7 +39,18 @@ namespace Nebulon.Tests
         {
             Stepper stepper = new Stepper(game) { Step = step, MaxFrames = maxFrames };
             game.Components.Add(stepper);
-            game.Run();
+            try
+            {
+                game.Run();
+            }
+            finally
+            {
+                // MonoGame queues a disposed device's GL context and deletes it in the next game's
+                // loop, after this game's window system has been shut down, which crashes the test
+                // host. So the device goes now, while its window still exists.
+                game.GraphicsDevice.Dispose();
+                typeof(GraphicsDevice).GetMethod("DisposeContexts", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            }
             return stepper.Finished;
         }
     }
