@@ -774,7 +774,7 @@ namespace Nebulon.GameScreens
 
                 f = a - demoTime;
 
-                objGame.SpriteBatch.DrawString(sfScoreFont, f.Minutes.ToString() + ":" + f.Seconds.ToString(), new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom), Color.White);
+                objGame.SpriteBatch.DrawString(sfScoreFont, f.Minutes.ToString() + ":" + f.Seconds.ToString(), new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - sfScoreFont.LineSpacing), Color.White);
             }
             #endregion
 

@@ -756,7 +756,7 @@ namespace Nebulon.GameScreens
                 objGame.SpriteBatch.DrawString(sfScoreFont, time,
                     new Vector2(
                         objGame.GraphicsDevice.Viewport.TitleSafeArea.Left,
-                        objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom),
+                        objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - sfScoreFont.LineSpacing),
                     Color.White);
             }
 
