@@ -26,10 +26,7 @@ namespace AnarchyEngine.Core.ObjectModel
         protected float myYaw;
         protected float myPitch;
         protected float myRoll;
-        /// <summary>
-        /// Starts at zero, so World scales the object to nothing until a scale is set.
-        /// </summary>
-        protected float myScale;
+        protected float myScale = 1f;
         #endregion
 
         #region getters & setters
