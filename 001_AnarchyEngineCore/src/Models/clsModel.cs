@@ -53,7 +53,7 @@ namespace AnarchyEngine.Core.Models
             set { myFrameCount = value; }
         }
 
-        private Matrix myPreRot;
+        private Matrix myPreRot = Matrix.Identity;
 
         private Vector3 myRotationFix = Vector3.Zero;
         public Vector3 RotationFix
@@ -206,8 +206,6 @@ namespace AnarchyEngine.Core.Models
             for (int i = 0; i < currTransform.GetUpperBound(0) + 1; i++)
             {
                 currTransform[i] = Matrix.Lerp(currTransform[i], prevTransform[i], objModelInstance.myInterpolationPos);
-                // myPreRot is only set through the RotationFix setter; until then it holds the
-                // default all-zero Matrix.
                 currTransform[i] *= myPreRot * objModelInstance.WorldMatrix;
             }
 
