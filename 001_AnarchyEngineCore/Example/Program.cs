@@ -15,8 +15,12 @@ namespace AnarchyEngine.Example
             {
                 case "3d": screenType = typeof(clsGameScreen3DTest); break;
                 case "noise": screenType = typeof(clsGameScreenNoise); break;
+                case "model" when args.Length > 1:
+                    screenType = typeof(clsGameScreenModel);
+                    clsGameScreenModel.FileName = args[1];
+                    break;
                 default:
-                    Console.Error.WriteLine("usage: Example 3d|noise");
+                    Console.Error.WriteLine("usage: Example 3d|noise|model <MilkShape ASCII or .m2 file>");
                     return 1;
             }
 
