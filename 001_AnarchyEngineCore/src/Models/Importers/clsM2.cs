@@ -127,8 +127,11 @@ namespace AnarchyEngine.Core.Models.Importers
                         }
                     }
 
-                    sb.WriteLine("Frames: " + totalTimeStamps / 10f);
+                    sb.WriteLine("// MilkShape 3D ASCII");
+                    sb.WriteLine();
+                    sb.WriteLine("Frames: " + (int)Math.Ceiling(totalTimeStamps / 10f));
                     sb.WriteLine("Frame: 1");
+                    sb.WriteLine();
                     sb.WriteLine("Meshes: " + M2_LOD.subMeshes.Count);
 
                     int vertOffSet = 0;
@@ -164,7 +167,9 @@ namespace AnarchyEngine.Core.Models.Importers
                         vertOffSet += (int)M2_LOD.subMeshes[i].vertexCount;
                     }
 
+                    sb.WriteLine();
                     sb.WriteLine("Materials: 0");
+                    sb.WriteLine();
                     //Loop thru the M2 Skelleton and export bones
                     sb.WriteLine("Bones: " + M2_Bones.Count);
 
