@@ -141,9 +141,9 @@ namespace AnarchyEngine.Core.Models
                         result[iBone] = Matrix.Lerp(kfPre, kfPost, interTime) * Matrix.CreateScale(myScale);
                     }
                     break;
-                // A static model returns one matrix in an array sized by the bone count, so a
-                // static model needs at least one bone entry or this throws.
                 case enModelType.Static:
+                    // Static models get a one-element array, whatever the bone count.
+                    result = new Matrix[1];
                     result[0] = Matrix.Identity * Matrix.CreateScale(myScale);
                     break;
             }
