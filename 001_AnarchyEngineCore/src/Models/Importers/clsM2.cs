@@ -336,7 +336,7 @@ namespace AnarchyEngine.Core.Models.Importers
             M2_Bones = new List<stM2_Bone>();
 
             br.BaseStream.Position = M2_Header.ofsBones;
-            for (int i = 0; i <= M2_Header.nBones - 1; i++)
+            for (int i = 0; i < M2_Header.nBones; i++)
             {
                 stM2_Bone b = new stM2_Bone();
 
