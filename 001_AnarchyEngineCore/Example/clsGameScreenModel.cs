@@ -43,6 +43,8 @@ namespace AnarchyEngine.Example
 
             // Loaded, baked (CreateModel before SetupBones) and given one looping animation.
             myModel = clsMilkShapeAscii.Load(fileName, Game);
+            if (myM2 != null)
+                File.Delete(fileName);
             myModel.GameScreen = this;
             myModel.CreateModel();
             myModel.SetupBones();
