@@ -53,7 +53,7 @@ namespace AnarchyEngine.Core.Models
             set { myFrameCount = value; }
         }
 
-        private Matrix myPreRot;
+        private Matrix myPreRot = Matrix.Identity;
 
         private Vector3 myRotationFix = Vector3.Zero;
         public Vector3 RotationFix
@@ -141,9 +141,9 @@ namespace AnarchyEngine.Core.Models
                         result[iBone] = Matrix.Lerp(kfPre, kfPost, interTime) * Matrix.CreateScale(myScale);
                     }
                     break;
-                // A static model returns one matrix in an array sized by the bone count, so a
-                // static model needs at least one bone entry or this throws.
                 case enModelType.Static:
+                    // Static models get a one-element array, whatever the bone count.
+                    result = new Matrix[1];
                     result[0] = Matrix.Identity * Matrix.CreateScale(myScale);
                     break;
             }
@@ -206,8 +206,6 @@ namespace AnarchyEngine.Core.Models
             for (int i = 0; i < currTransform.GetUpperBound(0) + 1; i++)
             {
                 currTransform[i] = Matrix.Lerp(currTransform[i], prevTransform[i], objModelInstance.myInterpolationPos);
-                // myPreRot is only set through the RotationFix setter; until then it holds the
-                // default all-zero Matrix.
                 currTransform[i] *= myPreRot * objModelInstance.WorldMatrix;
             }
 

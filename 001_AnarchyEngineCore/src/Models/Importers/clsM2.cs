@@ -127,8 +127,11 @@ namespace AnarchyEngine.Core.Models.Importers
                         }
                     }
 
-                    sb.WriteLine("Frames: " + totalTimeStamps / 10f);
+                    sb.WriteLine("// MilkShape 3D ASCII");
+                    sb.WriteLine();
+                    sb.WriteLine("Frames: " + (int)Math.Ceiling(totalTimeStamps / 10f));
                     sb.WriteLine("Frame: 1");
+                    sb.WriteLine();
                     sb.WriteLine("Meshes: " + M2_LOD.subMeshes.Count);
 
                     int vertOffSet = 0;
@@ -164,7 +167,9 @@ namespace AnarchyEngine.Core.Models.Importers
                         vertOffSet += (int)M2_LOD.subMeshes[i].vertexCount;
                     }
 
+                    sb.WriteLine();
                     sb.WriteLine("Materials: 0");
+                    sb.WriteLine();
                     //Loop thru the M2 Skelleton and export bones
                     sb.WriteLine("Bones: " + M2_Bones.Count);
 
@@ -331,7 +336,7 @@ namespace AnarchyEngine.Core.Models.Importers
             M2_Bones = new List<stM2_Bone>();
 
             br.BaseStream.Position = M2_Header.ofsBones;
-            for (int i = 0; i <= M2_Header.nBones - 1; i++)
+            for (int i = 0; i < M2_Header.nBones; i++)
             {
                 stM2_Bone b = new stM2_Bone();
 
