@@ -42,6 +42,15 @@ namespace Nebulon.Tests
         }
 
         [Fact]
+        public void ObjectFacesATargetAcrossTheWrapPoint()
+        {
+            clsObject2D ship = new clsObject2D();
+            ship.Angle = 355f;
+            Assert.True(ship.Facing(10f, new Vector2(100, 5)));
+            Assert.False(ship.Facing(10f, new Vector2(0, 100)));
+        }
+
+        [Fact]
         public void QuaternionYawComesBackInEveryQuadrant()
         {
             clsObject3D obj = new clsObject3D();

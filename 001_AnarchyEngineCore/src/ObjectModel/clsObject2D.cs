@@ -141,14 +141,10 @@ namespace AnarchyEngine.Core.ObjectModel
         public bool Facing(float thresholdDegrees, Vector2 targetPosition)
         {
             float angle = Angles.AngleToTarget(Position, targetPosition);
-            // Adding 360 on both sides avoids negative values, but a range crossing the wrap point
-            // is not handled.
-            float facing = Angle + 360f;
+            // The short way round, so a range crossing the wrap point is handled.
+            float facing = Angles.GetShortAngle(Angle, angle);
 
-            float min = angle - thresholdDegrees + 360;
-            float max = angle + thresholdDegrees + 360;
-
-            if (facing >= min && facing <= max)
+            if (facing <= thresholdDegrees)
             {
                 return true;
             }

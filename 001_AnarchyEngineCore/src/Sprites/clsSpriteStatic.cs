@@ -56,9 +56,7 @@ namespace AnarchyEngine.Core.Sprites
 
         public virtual void Draw(GameTime gameTime)
         {
-            // The source rectangle is one pixel smaller than the texture in each dimension, so the
-            // last row and column are not drawn.
-            Rectangle rSpace = new Rectangle(0, 0, myTexture.Resource.Width - 1, myTexture.Resource.Height - 1);
+            Rectangle rSpace = new Rectangle(0, 0, myTexture.Resource.Width, myTexture.Resource.Height);
             // Integer division centres the origin, for example a 33x33 texture gives 16,16.
             Vector2 origin = new Vector2(myTexture.Resource.Width / 2, myTexture.Resource.Height / 2);
 
