@@ -1007,7 +1007,7 @@ namespace Nebulon.GameScreens
                     st.object2D.Position += st.velocity;
 
                     Vector2 v2Wave = st.object2D.Position;
-                    v2Wave.X += (float)Math.Cos(Modulator.ModulatePlus(gameTime.ElapsedGameTime.TotalSeconds, 5) * MathHelper.Pi) * 3;
+                    v2Wave.X += (float)Math.Cos(Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * MathHelper.Pi) * 3;
                     st.object2D.Position = v2Wave;
                     st.object2D.Angle -= 10;
 
@@ -1196,7 +1196,7 @@ namespace Nebulon.GameScreens
                     st.object2D.Position += st.velocity;
 
                     Vector2 v2Wave = st.object2D.Position;
-                    v2Wave.X += (float)Math.Cos(Modulator.ModulatePlus(gameTime.ElapsedGameTime.TotalSeconds, 5) * MathHelper.Pi) * 3;
+                    v2Wave.X += (float)Math.Cos(Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * MathHelper.Pi) * 3;
                     st.object2D.Position = v2Wave;
 
                     myEnemies[i] = st;
@@ -1407,7 +1407,7 @@ namespace Nebulon.GameScreens
                             bRestart = true;
                             break;
                         }
-						if (myEnemies[i].enemyType == enEnemyType.Egg && myEnemies[j].enemyType == enEnemyType.Queen && score > 1000 || myEnemies[i].enemyType == enEnemyType.Queen && myEnemies[j].enemyType == enEnemyType.Egg && score > 2500)
+						if (myEnemies[i].enemyType == enEnemyType.Egg && myEnemies[j].enemyType == enEnemyType.Queen && score > 2500 || myEnemies[i].enemyType == enEnemyType.Queen && myEnemies[j].enemyType == enEnemyType.Egg && score > 2500)
 						{
 							Vector2 v2SpawnHere = new Vector2();
 							v2SpawnHere.X = myEnemies[i].object2D.Position.X;
@@ -1633,7 +1633,7 @@ namespace Nebulon.GameScreens
 
 					for (int j = 0; j < myProjectiles.Count; j++)
                     {
-                        if (myProjectiles[j].bPlayerOwned == false && Vector2.Distance(spShip.Position, myProjectiles[j].object2D.Position) < 32)
+                        if (myProjectiles[j].bPlayerOwned == false && Vector2.Distance(spShip.Position, myProjectiles[j].object2D.Position) < 32 && deathTimeOut == 0 && immuneTimeOut <= 0)
                         {
                             myPS_WD.Position = spShip.Position;
                             myPS_WD.Emit(new Color(1f, 1f, 0f, .25f), myProjectiles[j].object2D.Angle + 180);

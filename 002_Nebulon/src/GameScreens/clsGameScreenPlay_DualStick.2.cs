@@ -1513,9 +1513,7 @@ namespace Nebulon.GameScreens
 
                     // wobble
                     Vector2 wobble = zy.object2D.Position;
-                    // The X wobble is based on the frame's elapsed time, not total time. With a
-                    // fixed step it gives a constant offset of up to 3 units per frame.
-                    wobble.X += (float)Math.Cos(AnarchyEngine.Core.Helpers.Modulator.ModulatePlus(gameTime.ElapsedGameTime.TotalSeconds, 5.0f) * MathHelper.Pi) * 3.0f;
+                    wobble.X += (float)Math.Cos(AnarchyEngine.Core.Helpers.Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5.0f) * MathHelper.Pi) * 3.0f;
                     zy.object2D.Position = wobble;
 
                     // spin
@@ -1556,7 +1554,7 @@ namespace Nebulon.GameScreens
                     // wobble
                     Vector2 wobble = zy.object2D.Position;
                     // The wobble is the same as for swarmers.
-                    wobble.X += (float)Math.Cos(AnarchyEngine.Core.Helpers.Modulator.ModulatePlus(gameTime.ElapsedGameTime.TotalSeconds, 5.0f) * MathHelper.Pi) * 3.0f;
+                    wobble.X += (float)Math.Cos(AnarchyEngine.Core.Helpers.Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5.0f) * MathHelper.Pi) * 3.0f;
                     zy.object2D.Position = wobble;
 
                     // update
@@ -2104,8 +2102,7 @@ namespace Nebulon.GameScreens
                         }
                         // Merge chain: egg + egg gives a drone above 100 points, egg + drone gives
                         // a stealer above 500, egg + stealer gives a queen above 1000, and egg +
-                        // queen gives a king. Which index holds the egg picks the king's score
-                        // gate: 1000 when the egg is first, 2500 when the queen is.
+                        // queen gives a king above 2500.
                         if ((myEnemies[i].enemyType == enEnemyType.Egg && myEnemies[j].enemyType == enEnemyType.Drone && score > 500) ||
                             (myEnemies[i].enemyType == enEnemyType.Drone && myEnemies[j].enemyType == enEnemyType.Egg && score > 500))
                         {
@@ -2168,7 +2165,7 @@ namespace Nebulon.GameScreens
                         }
                         // Two enemies merge only when closer than 32 units, the same radius used
                         // for every hit test here.
-                        if ((myEnemies[i].enemyType == enEnemyType.Egg && myEnemies[j].enemyType == enEnemyType.Queen && score > 1000) ||
+                        if ((myEnemies[i].enemyType == enEnemyType.Egg && myEnemies[j].enemyType == enEnemyType.Queen && score > 2500) ||
                             (myEnemies[i].enemyType == enEnemyType.Queen && myEnemies[j].enemyType == enEnemyType.Egg && score > 2500))
                         {
                             // release king
@@ -2497,7 +2494,7 @@ namespace Nebulon.GameScreens
                     for (int j = 0; j < myProjectiles.Count; j++)
                     {
                         // enemy fire
-                        if (!myProjectiles[j].bPlayerOwned && Vector2.Distance(this.spShip.Position, myProjectiles[j].object2D.Position) < 32)
+                        if (!myProjectiles[j].bPlayerOwned && Vector2.Distance(this.spShip.Position, myProjectiles[j].object2D.Position) < 32 && deathTimeOut == 0 && immuneTimeOut <= 0)
                         {
                             // Enemy fire is tested against the ship, not this enemy, so it sits
                             // inside the enemy loop and is checked once for each enemy visited.
@@ -2533,9 +2530,7 @@ namespace Nebulon.GameScreens
                             {
                                 // bang
                                 deathTimeOut = 5.0f;
-                                // This is the same death sequence as contact, but this path runs
-                                // while immune or dying too, because it is outside the immunity
-                                // check.
+                                // This is the same death sequence as contact.
                                 lives--;
                                 spawnDeaths++;
 
