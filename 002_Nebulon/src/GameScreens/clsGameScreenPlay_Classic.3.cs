@@ -65,14 +65,13 @@ namespace Nebulon.GameScreens
             {
                 if (myEnemies[i].enemyType == enEnemyType.Vortex)
                 {
-                    // Vortex scale grows while lifeTimer is between 0 and 1 and shrinks while it
-                    // is between 2 and 3. For example, lifeTimer 0.5 gives A = 1 and B = 0.5, and
-                    // lifeTimer 2.5 gives the same. Between 1 and 2 neither branch runs, so the
-                    // scale left from the previous vortex or frame is kept.
-                    if (myEnemies[i].lifeTimer <= 1)
+                    // Vortex scale grows while lifeTimer is between 0 and 1, holds until 2 and
+                    // shrinks while it is between 2 and 3. For example, lifeTimer 0.5 gives A = 1
+                    // and B = 0.5, and lifeTimer 2.5 gives the same.
+                    if (myEnemies[i].lifeTimer < 2)
                     {
-                        spVortexA.Scale = myEnemies[i].lifeTimer * 2;
-                        spVortexB.Scale = myEnemies[i].lifeTimer;
+                        spVortexA.Scale = Math.Min(myEnemies[i].lifeTimer, 1) * 2;
+                        spVortexB.Scale = Math.Min(myEnemies[i].lifeTimer, 1);
                     }
                     if (myEnemies[i].lifeTimer >= 2)
                     {
@@ -310,10 +309,10 @@ namespace Nebulon.GameScreens
                     // Same scale curve as the refraction pass, so the visible vortex matches its
                     // distortion. Here it is drawn once at half alpha instead of twelve times at
                     // full white.
-                    if (myEnemies[i].lifeTimer <= 1)
+                    if (myEnemies[i].lifeTimer < 2)
                     {
-                        spVortexA.Scale = myEnemies[i].lifeTimer * 2;
-                        spVortexB.Scale = myEnemies[i].lifeTimer;
+                        spVortexA.Scale = Math.Min(myEnemies[i].lifeTimer, 1) * 2;
+                        spVortexB.Scale = Math.Min(myEnemies[i].lifeTimer, 1);
                     }
                     if (myEnemies[i].lifeTimer >= 2)
                     {
@@ -551,9 +550,8 @@ namespace Nebulon.GameScreens
             spNRG.Color = new Color(1, 1, 1, 0.25f);
             int x4;
             // The energy bar is mirrored about the screen centre with one 4 px cell per 4 energy
-            // on each side. The loop uses <=, so there is one extra cell: for example, max 100
-            // draws 26 cells per side.
-            for (x4 = 0; x4 <= weaponNRGMAX / 4f; x4++)
+            // on each side.
+            for (x4 = 0; x4 < weaponNRGMAX / 4f; x4++)
             {
                 spNRG.Position = new Vector2(i_cx - ((x4 + 1) * 4), i_y);
                 spNRG.Draw(gameTime); // left side
@@ -578,7 +576,7 @@ namespace Nebulon.GameScreens
             }
             spNRG_Glow.Color = gc;
 
-            for (x4 = 0; x4 <= (int)weaponNRG / 4f; x4++)
+            for (x4 = 0; x4 < (int)weaponNRG / 4f; x4++)
             {
                 spNRG_Glow.Position = new Vector2(i_cx - ((x4 + 1)*4), i_y);
                 spNRG_Glow.Draw(gameTime);
@@ -748,9 +746,7 @@ namespace Nebulon.GameScreens
             }
             combatRank = r_n;
 
-            // The centring width is measured on the name with underscores, while the drawn text
-            // has spaces in their place, so the two widths can differ slightly.
-            objGame.SpriteBatch.DrawString(sfRankFont, combatRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(combatRank.ToString()).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));
+            objGame.SpriteBatch.DrawString(sfRankFont, combatRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(combatRank.ToString().Replace("_", " ")).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));
             objGame.SpriteBatch.DrawString(sfScoreFont, s_score, vScore, new Color(1, 1, 1, 0.25f));
             vScore.Y += 25;
             objGame.SpriteBatch.DrawString(sfScoreFont, "X " + multiplier.ToString(), vScore, new Color(1, 1, 1, 0.25f));
@@ -765,16 +761,15 @@ namespace Nebulon.GameScreens
 
             if (Guide.IsTrialMode)
             {
-                // The trial countdown is shown as four minutes minus demoTime. Seconds are not
-                // zero-padded, so 3:05 shows as "3:5", and once demoTime passes four minutes the
-                // parts go negative.
+                // The trial countdown is shown as four minutes minus demoTime, as m:ss; once
+                // demoTime passes four minutes the parts go negative.
                 TimeSpan a = new TimeSpan(0, 4, 0);
 
                 TimeSpan f;
 
                 f = a - demoTime;
 
-                objGame.SpriteBatch.DrawString(sfScoreFont, f.Minutes.ToString() + ":" + f.Seconds.ToString(), new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - sfScoreFont.LineSpacing), Color.White);
+                objGame.SpriteBatch.DrawString(sfScoreFont, f.Minutes.ToString() + ":" + f.Seconds.ToString("00"), new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, (float)objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - sfScoreFont.LineSpacing), Color.White);
             }
             #endregion
 

@@ -78,14 +78,13 @@ namespace Nebulon.GameScreens
             {
                 if (myEnemies[i].enemyType == enEnemyType.Vortex)
                 {
-                    // A vortex grows during its first second and shrinks between 2 and 3 seconds.
-                    // For example, lifeTimer 0.5 gives A=1.0 and B=0.5, and lifeTimer 2.5 gives
-                    // the same. Between 1 and 2 neither branch runs, so the shared sprites keep
-                    // whatever scale they were last given.
-                    if (myEnemies[i].lifeTimer <= 1.0f)
+                    // A vortex grows during its first second, holds until 2 and shrinks between
+                    // 2 and 3 seconds. For example, lifeTimer 0.5 gives A=1.0 and B=0.5, and
+                    // lifeTimer 2.5 gives the same.
+                    if (myEnemies[i].lifeTimer < 2.0f)
                     {
-                        spVortexA.Scale = myEnemies[i].lifeTimer * 2.0f;
-                        spVortexB.Scale = myEnemies[i].lifeTimer;
+                        spVortexA.Scale = Math.Min(myEnemies[i].lifeTimer, 1.0f) * 2.0f;
+                        spVortexB.Scale = Math.Min(myEnemies[i].lifeTimer, 1.0f);
                     }
                     if (myEnemies[i].lifeTimer >= 2.0f)
                     {
@@ -315,10 +314,10 @@ namespace Nebulon.GameScreens
                 }
                 if (myEnemies[i].enemyType == enEnemyType.Vortex)
                 {
-                    if (myEnemies[i].lifeTimer <= 1.0f)
+                    if (myEnemies[i].lifeTimer < 2.0f)
                     {
-                        spVortexA.Scale = myEnemies[i].lifeTimer * 2.0f;
-                        spVortexB.Scale = myEnemies[i].lifeTimer;
+                        spVortexA.Scale = Math.Min(myEnemies[i].lifeTimer, 1.0f) * 2.0f;
+                        spVortexB.Scale = Math.Min(myEnemies[i].lifeTimer, 1.0f);
                     }
                     if (myEnemies[i].lifeTimer >= 2.0f)
                     {
@@ -562,9 +561,8 @@ namespace Nebulon.GameScreens
 
             spNRG.Color = new Color(1, 1, 1, 0.25f);
             // The energy frame has one mirrored pair of 4-pixel segments per 4 units of maximum
-            // energy, spreading out from the screen centre. Because the test is <=, a maximum of
-            // 100 gives 26 pairs.
-            for (int i = 0; i <= weaponNRGMAX / 4.0f; i++)
+            // energy, spreading out from the screen centre.
+            for (int i = 0; i < weaponNRGMAX / 4.0f; i++)
             {
                 spNRG.Position = new Vector2(x4 - ((i + 1) * 4), y4);
                 spNRG.Draw(gameTime);
@@ -588,9 +586,8 @@ namespace Nebulon.GameScreens
             {
                 spNRG_Glow.Color = new Color(1, 0, 0, 0.75f);
             }
-            // The filled pairs follow current energy in the same 4-unit steps. For example,
-            // weaponNRG 50 gives 13 pairs, and because of <= even 0 energy draws one pair.
-            for (int i = 0; i <= (int)weaponNRG / 4.0f; i++)
+            // The filled pairs follow current energy in the same 4-unit steps.
+            for (int i = 0; i < (int)weaponNRG / 4.0f; i++)
             {
                 spNRG_Glow.Position = new Vector2(x4 - ((i + 1) * 4), y4);
                 spNRG_Glow.Draw(gameTime);
@@ -725,7 +722,7 @@ namespace Nebulon.GameScreens
             }
             combatRank = enRank;
             // The rank name is drawn with its underscores replaced by spaces.
-            objGame.SpriteBatch.DrawString(sfRankFont, enRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(enRank.ToString()).X / 2.0f), y4 + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
+            objGame.SpriteBatch.DrawString(sfRankFont, enRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(enRank.ToString().Replace("_", " ")).X / 2.0f), y4 + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
 
             objGame.SpriteBatch.DrawString(sfScoreFont, _strPad, _vPos2, new Color(1, 1, 1, 0.25f));
             _vPos2.Y += 25;
