@@ -351,7 +351,7 @@ namespace Nebulon.GameScreens
             spWeapon_ShotGlow = new clsSpriteStatic();
             spWeapon_ShotGlow.Camera = myCamera;
             spWeapon_ShotGlow.GameScreen = this;
-            spWeapon_ShotGlow.Texture = txWeapon_Shot;
+            spWeapon_ShotGlow.Texture = txWeapon_ShotGlow;
             spWeapon_ShotGlow.Scale = 1f;
             spWeapon_ShotGlow.Color = new Color(1f, 1f, 0f, 0.5f);
             spWeapon_ShotGlow.Initialise();
@@ -383,7 +383,7 @@ namespace Nebulon.GameScreens
             spMissileGlow = new clsSpriteStatic();
             spMissileGlow.Camera = myCamera;
             spMissileGlow.GameScreen = this;
-            spMissileGlow.Texture = txMissile;
+            spMissileGlow.Texture = txMissileGlow;
             spMissileGlow.Scale = 1f;
             spMissileGlow.Color = new Color(1f, 1f, 0f, 0.5f);
             spMissileGlow.Initialise();

@@ -129,12 +129,11 @@ namespace Nebulon.GameScreens
             Texture2D tx =  spHelp[currentScreen].Texture.Resource;
 
             Rectangle dest;
-            // Lowered by 10 pixels while keeping the full safe-area height, so the bottom edge
-            // goes 10 pixels past the title-safe area.
+            // Lowered by 10 pixels and 10 pixels shorter, so it stays inside the title-safe area.
             dest = new Rectangle(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left,
                 (objGame.GraphicsDevice.Viewport.TitleSafeArea.Top + 10),
                 (objGame.GraphicsDevice.Viewport.TitleSafeArea.Width),
-                (objGame.GraphicsDevice.Viewport.TitleSafeArea.Height)
+                (objGame.GraphicsDevice.Viewport.TitleSafeArea.Height - 10)
                 );
 
             objGame.SpriteBatch.Draw(tx, dest, Color.White);

@@ -183,8 +183,8 @@ namespace Nebulon.GameScreens
             GameTips.Add("Remember to keep an eye on your shields.");
             GameTips.Add("Nebulon continuously adapts to your skill level - this is represented by your rank.");
 
-            // The first tip is shown immediately, without the "Tip: " prefix that Update adds.
-            gameTip = GameTips[Random.RandomInteger(0, GameTips.Count - 1)];
+            // The first tip is shown immediately, with the "Tip: " prefix that Update adds.
+            gameTip = "Tip: " + GameTips[Random.RandomInteger(0, GameTips.Count - 1)];
 
             myPP = new clsPostProcessManager();
             myPP.GameScreen = this;

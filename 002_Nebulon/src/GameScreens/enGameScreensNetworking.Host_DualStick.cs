@@ -228,7 +228,7 @@ namespace Nebulon.GameScreens
             spWeapon_Shot.Initialise();
 
             spWeapon_ShotGlow = new clsSpriteStatic(); spWeapon_ShotGlow.GameScreen = this;
-            spWeapon_ShotGlow.Camera = myCamera; spWeapon_ShotGlow.Texture = txWeapon_Shot;
+            spWeapon_ShotGlow.Camera = myCamera; spWeapon_ShotGlow.Texture = txWeapon_ShotGlow;
             spWeapon_ShotGlow.Scale = 1f;
             spWeapon_ShotGlow.Color = new Color(1f, 1f, 0f, 0.5f);
             spWeapon_ShotGlow.Initialise();
@@ -252,7 +252,7 @@ namespace Nebulon.GameScreens
             spMissile.Initialise();
 
             spMissileGlow = new clsSpriteStatic(); spMissileGlow.GameScreen = this;
-            spMissileGlow.Camera = myCamera; spMissileGlow.Texture = txMissile;
+            spMissileGlow.Camera = myCamera; spMissileGlow.Texture = txMissileGlow;
             spMissileGlow.Scale = 1f;
             spMissileGlow.Color = new Color(1f, 1f, 0f, 0.5f);
             spMissileGlow.Initialise();
