@@ -205,6 +205,36 @@ namespace Nebulon.Tests
         }
 
         [Fact]
+        public void EveryPatchSpansTheTextureAndSplitPatchesTakeTheirShare()
+        {
+            bool done = RunScreen<clsGameScreen3DTest>(600, screen =>
+            {
+                clsTerrainSystem ts = new clsTerrainSystem();
+                ts.GameScreen = screen;
+                ts.Initialise();
+                // Each patch's corners (slots 0, 1, 2 and 5 of its six vertices) span 0 to 1.
+                int[] corners = { 0, 1, 2, 5 };
+                Vector2[] whole = { Vector2.Zero, Vector2.UnitX, Vector2.UnitY, Vector2.One };
+                for (int p = 0; p < 6; p++)
+                    Assert.Equal(whole, corners.Select(i => ts.Vertices[p * 6 + i].texturecoord));
+
+                // The top patch maps x and z from -6 to 6 onto 0 to 1; its nine children's corners
+                // fall on thirds of that.
+                ts.DistanceCheck(10, new Vector3(0, 11, 0));
+                for (int v = 36; v < ts.Vertices.Count; v += 6)
+                {
+                    foreach (int i in corners)
+                    {
+                        stVertexFormat c = ts.Vertices[v + i];
+                        Assert.True(Vector2.Distance(new Vector2(c.position.X + 6, c.position.Z + 6) / 12, c.texturecoord) < 1e-4f, c.position + " " + c.texturecoord);
+                    }
+                }
+                return true;
+            });
+            Assert.True(done);
+        }
+
+        [Fact]
         public void NoiseScreenFillsItsTextureFromPerlinNoise()
         {
             using (clsGameBase game = new clsGameBase())

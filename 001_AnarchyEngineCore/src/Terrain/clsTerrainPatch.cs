@@ -108,8 +108,9 @@ namespace AnarchyEngine.Core.Terrain
         #endregion
         #region Methods
         /// <summary>
-        /// At LOD 1 this stretches the whole texture, 0 to 1, over the patch's four corners, then
-        /// repeats down every existing child.
+        /// At LOD 1 this stretches the whole texture, 0 to 1, over the patch's four corners; below
+        /// that each corner takes the parent's coordinates interpolated at its place in the 3x3
+        /// split. Then it repeats down every existing child.
         /// </summary>
         public void FixTextureCoords()
         {
@@ -144,6 +145,22 @@ namespace AnarchyEngine.Core.Terrain
                 stVertexFormat myParentVertexTR = myTS.Vertices[myParent.myIndices[1]];
                 stVertexFormat myParentVertexBL = myTS.Vertices[myParent.myIndices[2]];
                 stVertexFormat myParentVertexBR = myTS.Vertices[myParent.myIndices[5]];
+
+                // The child's TL corner in thirds of the parent: across from its TL-BL side, and
+                // from its TL-TR side, which enQuadPosition's bottom row touches.
+                float myX = (int)myRelativePosition % 3 / 3.0f;
+                float myY = (2 - (int)myRelativePosition / 3) / 3.0f;
+                Vector2 Interpolate(float x, float y) => Vector2.Lerp(Vector2.Lerp(myParentVertexTL.texturecoord, myParentVertexTR.texturecoord, x), Vector2.Lerp(myParentVertexBL.texturecoord, myParentVertexBR.texturecoord, x), y);
+
+                myVertexTL.texturecoord = Interpolate(myX, myY);
+                myVertexTR.texturecoord = Interpolate(myX + 1 / 3.0f, myY);
+                myVertexBL.texturecoord = Interpolate(myX, myY + 1 / 3.0f);
+                myVertexBR.texturecoord = Interpolate(myX + 1 / 3.0f, myY + 1 / 3.0f);
+
+                myTS.Vertices[myIndices[0]] = myVertexTL;
+                myTS.Vertices[myIndices[1]] = myVertexTR;
+                myTS.Vertices[myIndices[2]] = myVertexBL;
+                myTS.Vertices[myIndices[5]] = myVertexBR;
             }
 
             if (myHasChildren)

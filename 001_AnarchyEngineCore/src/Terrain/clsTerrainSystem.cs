@@ -102,6 +102,7 @@ namespace AnarchyEngine.Core.Terrain
             myPatchFT.Initialise();
             myPatchFT.Matrix = Matrix.CreateRotationX(MathHelper.ToRadians(-90)) * Matrix.CreateTranslation(0, 0, 5.001f);
             myPatchFT.CreatePatch(new Vector3(0, 0, 0), 10f, 1);
+            myPatchFT.FixTextureCoords();
 
             myPatchBK = new clsTerrainPatch();
             myPatchBK.TerrainSystem = this;
