@@ -27,9 +27,7 @@ namespace AnarchyEngine.Core.Helpers
         /// <param name="fileName">Full Path</param>
         public static string GetFilePath(string fileName)
         {
-            // Removes every occurrence of the file name, so a folder with the same name as the
-            // file is removed too.
-            return fileName.Replace(GetFileName(fileName, false), "");
+            return fileName.Substring(0, fileName.Length - GetFileName(fileName, false).Length);
         }
 
         /// <summary>
@@ -38,10 +36,10 @@ namespace AnarchyEngine.Core.Helpers
         /// <param name="fileName">Full Path</param>
         public static string GetFileExtension(string fileName)
         {
-            // Returns an empty string when there is no dot; a dot in a folder name counts as well,
-            // so "a.b\c" gives "b\c".
+            // Returns an empty string when the file name has no dot; a dot in a folder name does
+            // not count, so "a.b\c" gives "".
             string result = "";
-            char[] filePathArray = fileName.ToCharArray();
+            char[] filePathArray = GetFileName(fileName, false).ToCharArray();
 
             int lastDot = -1;
             for (int i = 0; i < filePathArray.Length; i++)

@@ -69,9 +69,8 @@ namespace AnarchyEngine.Core.Threading
 
         public void DisposeWorker(string workerID)
         {
-            // Removing inside a forward loop skips the entry after each removal, so consecutive
-            // duplicate ids may survive.
-            for (int i = 0; i < myThreadWorkers.Count; i++)
+            // Runs backwards, so a removal does not skip the entry after it.
+            for (int i = myThreadWorkers.Count - 1; i >= 0; i--)
             {
                 if (myThreadWorkers[i].WorkerID == workerID)
                 {
