@@ -284,8 +284,9 @@ namespace AnarchyEngine.Core.Game
             {
                 stSound gameSound = GetSound(id);
                 // Any failure, such as a missing asset, returns null instead of throwing.
-                gameSound.sfx.Play();
-                return null;
+                SoundEffectInstance sfx = gameSound.sfx.CreateInstance();
+                sfx.Play();
+                return sfx;
             }
             catch
             {
