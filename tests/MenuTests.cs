@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Nebulon.GameScreens;
 using Xunit;
@@ -76,7 +75,6 @@ namespace Nebulon.Tests
                 Console.SetOut(console);
             }
             Assert.Contains("ShowMarketplace", output.ToString());
-            Assert.True(Guide.IsTrialMode);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace AnarchyEngine.Core.PostProcess
             Indices.Add((short)1);
             Indices.Add((short)3);
 
-            // Six 16-bit indices take 2 * 6 = 12 bytes.
+            // Room for the six 16-bit indices above.
             fsIB = new IndexBuffer(objGame.GraphicsDevice, IndexElementSize.SixteenBits, 6, BufferUsage.None);
             fsIB.SetData<short>(Indices.ToArray());
         }

@@ -14,6 +14,7 @@ using AnarchyEngine.Core.Sprites;
 using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.ObjectModel;
 #if XBOX
+using Microsoft.Xna.Framework.Net;
 #endif
 
 namespace Nebulon.GameScreens

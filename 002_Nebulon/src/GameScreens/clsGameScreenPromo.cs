@@ -13,6 +13,7 @@ using AnarchyEngine.Core.Textures;
 using AnarchyEngine.Core.PostProcess;
 using AnarchyEngine.Core.ObjectModel;
 #if XBOX
+using Microsoft.Xna.Framework.Net;
 #endif
 
 namespace Nebulon.GameScreens
