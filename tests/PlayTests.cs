@@ -28,23 +28,34 @@ namespace Nebulon.Tests
 
         /// <summary>
         /// Starts a game in the scheme that CONTROLS picks with the given button (Y trigger, X
-        /// dual-stick), then runs the steps one frame apart on the play screen; each step gets the
-        /// screen's private fields by name.
+        /// dual-stick), then runs the steps one frame apart on the play screen.
         /// </summary>
-        private static void Play(Buttons scheme, params Action<Func<string, object>, Action<string, object>>[] steps)
+        private static void Play(Buttons scheme, params Action<object>[] steps)
         {
             Script script = new Script();
             script.Press("START", Buttons.Start).Press("CONTROLS", scheme).Press("TITLE", Buttons.A)
                 .Then(() => script.Active("PLAY"));
-            foreach (var step in steps)
-                script.Then(() =>
-                {
-                    object play = script.Game.GameScreens.Object("PLAY");
-                    step(name => play.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(play),
-                        (name, value) => play.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(play, value));
-                    return true;
-                });
+            foreach (Action<object> step in steps)
+                script.Then(() => { step(script.Game.GameScreens.Object("PLAY")); return true; });
             Assert.True(script.Run(30000));
+        }
+
+        /// <summary>
+        /// The play screen's private field of that name.
+        /// </summary>
+        private static FieldInfo Field(object play, string name)
+        {
+            return play.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        private static object Get(object play, string name)
+        {
+            return Field(play, name).GetValue(play);
+        }
+
+        private static void Set(object play, string name, object value)
+        {
+            Field(play, name).SetValue(play, value);
         }
 
         [Theory]
@@ -54,9 +65,9 @@ namespace Nebulon.Tests
         {
             List<enEnemyType> at2000 = null, at3000 = null;
             Play(scheme,
-                (get, set) => Place(get, set, 2000, enEnemyType.Egg, enEnemyType.Queen),
-                (get, set) => { at2000 = Types(get); Place(get, set, 3000, enEnemyType.Queen, enEnemyType.Egg); },
-                (get, set) => at3000 = Types(get));
+                play => Place(play, 2000, enEnemyType.Egg, enEnemyType.Queen),
+                play => { at2000 = Types(play); Place(play, 3000, enEnemyType.Queen, enEnemyType.Egg); },
+                play => at3000 = Types(play));
 
             Assert.DoesNotContain(enEnemyType.King, at2000);
             Assert.Contains(enEnemyType.Queen, at2000);
@@ -64,19 +75,19 @@ namespace Nebulon.Tests
             Assert.DoesNotContain(enEnemyType.Queen, at3000);
         }
 
-        private static void Place(Func<string, object> get, Action<string, object> set, int score, params enEnemyType[] types)
+        private static void Place(object play, int score, params enEnemyType[] types)
         {
-            set("score", score);
-            List<stEnemy> enemies = (List<stEnemy>)get("myEnemies");
+            Set(play, "score", score);
+            List<stEnemy> enemies = (List<stEnemy>)Get(play, "myEnemies");
             enemies.Clear();
-            Vector2 spot = ((clsObject2D)get("spShip")).Position + new Vector2(300, 0);
+            Vector2 spot = ((clsObject2D)Get(play, "spShip")).Position + new Vector2(300, 0);
             foreach (enEnemyType type in types)
                 enemies.Add(new stEnemy(spot, 0, Vector2.Zero, type));
         }
 
-        private static List<enEnemyType> Types(Func<string, object> get)
+        private static List<enEnemyType> Types(object play)
         {
-            return ((List<stEnemy>)get("myEnemies")).ConvertAll(e => e.enemyType);
+            return ((List<stEnemy>)Get(play, "myEnemies")).ConvertAll(e => e.enemyType);
         }
 
         [Theory]
@@ -87,21 +98,21 @@ namespace Nebulon.Tests
             float immuneShields = 0, shields = 0;
             int immuneLives = 0;
             Play(scheme,
-                (get, set) =>
+                play =>
                 {
-                    Place(get, set, 0, enEnemyType.Egg);
-                    set("deathTimeOut", 0f);
-                    set("immuneTimeOut", 1f);
-                    stProjectile shot = new stProjectile(((clsObject2D)get("spShip")).Position, 0, Vector2.Zero, enProjectileType.Shot, 1f, false);
-                    ((List<stProjectile>)get("myProjectiles")).Add(shot);
+                    Place(play, 0, enEnemyType.Egg);
+                    Set(play, "deathTimeOut", 0f);
+                    Set(play, "immuneTimeOut", 1f);
+                    stProjectile shot = new stProjectile(((clsObject2D)Get(play, "spShip")).Position, 0, Vector2.Zero, enProjectileType.Shot, 1f, false);
+                    ((List<stProjectile>)Get(play, "myProjectiles")).Add(shot);
                 },
-                (get, set) =>
+                play =>
                 {
-                    immuneShields = (float)get("shieldPower");
-                    immuneLives = (int)get("lives");
-                    set("immuneTimeOut", 0f);
+                    immuneShields = (float)Get(play, "shieldPower");
+                    immuneLives = (int)Get(play, "lives");
+                    Set(play, "immuneTimeOut", 0f);
                 },
-                (get, set) => shields = (float)get("shieldPower"));
+                play => shields = (float)Get(play, "shieldPower"));
 
             Assert.Equal(4f, immuneShields);
             Assert.Equal(3, immuneLives);

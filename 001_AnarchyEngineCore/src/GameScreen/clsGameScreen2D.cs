@@ -22,18 +22,6 @@ namespace AnarchyEngine.Core.GameScreen
         {
             get { return myRenderTarget == null ? null : myRenderTarget.OutPut; }
         }
-        public override void Initialise()
-        {
-            base.Initialise();
-        }
-        public override void Update(GameTime gameTime)
-        {
-            base.Update(gameTime);
-        }
-        public override void Draw(GameTime gameTime)
-        {
-            base.Draw(gameTime);
-        }
         protected override void LoadContent()
         {
             // The target is made first, so subclasses can use it once base.LoadContent returns.
