@@ -219,7 +219,7 @@ namespace AnarchyEngine.Core.Game
                 // Cleared only after all screens have drawn, so their outputs are kept and the
                 // back buffer is built from them.
                 GraphicsDevice.Clear(Color.Black);
-                mySpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+                mySpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
                 // compile final output using screens AlphaBlend method
                 for (int i = 0; i <= keys.GetUpperBound(0); i++)

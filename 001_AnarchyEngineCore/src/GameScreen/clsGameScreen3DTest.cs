@@ -153,7 +153,7 @@ namespace AnarchyEngine.Core.GameScreen
             objGame.GraphicsDevice.RenderState.FillMode = FillMode.Solid;
 
             // The texture-coordinate overlay is drawn in its own sprite batch after the terrain.
-            objGame.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            objGame.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             myTS.ShowTC(myCamera, this);
             objGame.SpriteBatch.End();
         }

@@ -35,7 +35,7 @@ namespace AnarchyEngine.Core.GameScreen
             // texture.
             this.myRenderTarget.Begin();
             objGame.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black, 1.0f, 0);
-            objGame.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            objGame.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             objGame.SpriteBatch.Draw(this.image, new Vector2(0.0f, 0.0f), Color.White);
             objGame.SpriteBatch.End();
             this.myRenderTarget.End();

@@ -229,21 +229,13 @@ namespace AnarchyEngine.Core.Terrain
         }
 
         /// <summary>
-        /// A new vertex is appended at every LOD. The index returned is always the last one in
+        /// A new vertex is appended for every call. The index returned is the last one in
         /// myTS.Vertices, cast to short, so it wraps once that list passes 32767 entries.
         /// </summary>
         private short GetIndex(int vertex)
         {
-            if (myLOD == 1)
-            {
-                myTS.Vertices.Add(new stVertexFormat(myVertexPositions[vertex], Vector2.Zero, Vector3.Up, Vector3.Up, Vector3.Up, 0.0f));
-                return (short)(myTS.Vertices.Count - 1);
-            }
-            else
-            {
-                myTS.Vertices.Add(new stVertexFormat(myVertexPositions[vertex], Vector2.Zero, Vector3.Up, Vector3.Up, Vector3.Up, 0.0f));
-                return (short)(myTS.Vertices.Count - 1);
-            }
+            myTS.Vertices.Add(new stVertexFormat(myVertexPositions[vertex], Vector2.Zero, Vector3.Up, Vector3.Up, Vector3.Up, 0.0f));
+            return (short)(myTS.Vertices.Count - 1);
         }
 
         /// <summary>

@@ -746,7 +746,8 @@ namespace Nebulon.GameScreens
             }
             combatRank = r_n;
 
-            objGame.SpriteBatch.DrawString(sfRankFont, combatRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(combatRank.ToString().Replace("_", " ")).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));
+            string rankName = combatRank.ToString().Replace("_", " ");
+            objGame.SpriteBatch.DrawString(sfRankFont, rankName, new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(rankName).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));
             objGame.SpriteBatch.DrawString(sfScoreFont, s_score, vScore, new Color(1, 1, 1, 0.25f));
             vScore.Y += 25;
             objGame.SpriteBatch.DrawString(sfScoreFont, "X " + multiplier.ToString(), vScore, new Color(1, 1, 1, 0.25f));

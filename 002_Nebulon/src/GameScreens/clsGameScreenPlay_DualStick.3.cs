@@ -722,7 +722,8 @@ namespace Nebulon.GameScreens
             }
             combatRank = enRank;
             // The rank name is drawn with its underscores replaced by spaces.
-            objGame.SpriteBatch.DrawString(sfRankFont, enRank.ToString().Replace("_", " "), new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(enRank.ToString().Replace("_", " ")).X / 2.0f), y4 + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
+            string rankName = enRank.ToString().Replace("_", " ");
+            objGame.SpriteBatch.DrawString(sfRankFont, rankName, new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(rankName).X / 2.0f), y4 + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
 
             objGame.SpriteBatch.DrawString(sfScoreFont, _strPad, _vPos2, new Color(1, 1, 1, 0.25f));
             _vPos2.Y += 25;
