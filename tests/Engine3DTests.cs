@@ -82,20 +82,18 @@ namespace Nebulon.Tests
         /// </summary>
         private static bool RunScreen<T>(int maxFrames, Func<T, bool> step) where T : clsGameScreenBase
         {
-            using (clsGameBase game = new clsGameBase())
+            clsGameBase game = new clsGameBase();
+            return GameRunner.Run(game, maxFrames, frame =>
             {
-                return GameRunner.Run(game, maxFrames, frame =>
+                if (frame == 1)
                 {
-                    if (frame == 1)
-                    {
-                        game.LoadingScreenType = typeof(clsGameScreen2D);
-                        game.LoadScreen("SCREEN", typeof(T));
-                        return false;
-                    }
-                    T screen = (T)game.GameScreens.Object("SCREEN");
-                    return screen.State == enGameScreenState.Active && step(screen);
-                });
-            }
+                    game.LoadingScreenType = typeof(clsGameScreen2D);
+                    game.LoadScreen("SCREEN", typeof(T));
+                    return false;
+                }
+                T screen = (T)game.GameScreens.Object("SCREEN");
+                return screen.State == enGameScreenState.Active && step(screen);
+            });
         }
 
         [Fact]
@@ -237,51 +235,46 @@ namespace Nebulon.Tests
         [Fact]
         public void NoiseScreenFillsItsTextureFromPerlinNoise()
         {
-            using (clsGameBase game = new clsGameBase())
+            GameRunner.RunOnce(game =>
             {
-                bool done = GameRunner.Run(game, 10, frame =>
-                {
-                    clsNoiseOnMainThread screen = new clsNoiseOnMainThread();
-                    screen.Game = game;
-                    screen.Load();
-                    Assert.Equal(enGameScreenState.FadeIn, screen.State);
-                    screen.Draw(new GameTime());
-                    Color[] output = Pixels(screen.OutPut);
-                    int w = screen.OutPut.Width;
+                clsNoiseOnMainThread screen = new clsNoiseOnMainThread();
+                screen.Game = game;
+                screen.Load();
+                Assert.Equal(enGameScreenState.FadeIn, screen.State);
+                screen.Draw(new GameTime());
+                Color[] output = Pixels(screen.OutPut);
+                int w = screen.OutPut.Width;
 
-                    // The screen starts at a random whole offset from 0 to 100 on each axis and
-                    // steps 0.0075 per texel; one offset must give every texel. (Offsets 57 apart
-                    // in x and 1 in y give the same noise, so there may be two.)
-                    PerlinNoise noise = new PerlinNoise();
-                    int matches = 0;
-                    for (int rx = 0; rx <= 100; rx++)
+                // The screen starts at a random whole offset from 0 to 100 on each axis and
+                // steps 0.0075 per texel; one offset must give every texel. (Offsets 57 apart
+                // in x and 1 in y give the same noise, so there may be two.)
+                PerlinNoise noise = new PerlinNoise();
+                int matches = 0;
+                for (int rx = 0; rx <= 100; rx++)
+                {
+                    for (int ry = 0; ry <= 100; ry++)
                     {
-                        for (int ry = 0; ry <= 100; ry++)
+                        bool same = true;
+                        float nx = rx;
+                        for (int x = 0; x < 128 && same; x++)
                         {
-                            bool same = true;
-                            float nx = rx;
-                            for (int x = 0; x < 128 && same; x++)
+                            nx += 0.0075f;
+                            float ny = ry;
+                            for (int y = 0; y < 128 && same; y++)
                             {
-                                nx += 0.0075f;
-                                float ny = ry;
-                                for (int y = 0; y < 128 && same; y++)
-                                {
-                                    ny += 0.0075f;
-                                    float v = noise.GetNoise(nx, ny);
-                                    same = output[y * w + x] == new Color(v / 2, v, 1 - v);
-                                }
+                                ny += 0.0075f;
+                                float v = noise.GetNoise(nx, ny);
+                                same = output[y * w + x] == new Color(v / 2, v, 1 - v);
                             }
-                            if (same)
-                                matches++;
                         }
+                        if (same)
+                            matches++;
                     }
-                    Assert.InRange(matches, 1, 2);
-                    // Outside the 128x128 texture the target stays clear.
-                    Assert.Equal(Color.Black, output[300 * w + 400]);
-                    return true;
-                });
-                Assert.True(done);
-            }
+                }
+                Assert.InRange(matches, 1, 2);
+                // Outside the 128x128 texture the target stays clear.
+                Assert.Equal(Color.Black, output[300 * w + 400]);
+            });
         }
     }
 }

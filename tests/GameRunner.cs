@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using AnarchyEngine.Core.Game;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -50,6 +51,16 @@ namespace Nebulon.Tests
             // The window goes with the game, so the next game's window is the only one.
             game.Dispose();
             return stepper.Finished;
+        }
+
+        /// <summary>
+        /// Runs a bare engine game for one frame and hands it to step, which has the graphics
+        /// device and SpriteBatch to work with.
+        /// </summary>
+        public static void RunOnce(Action<clsGameBase> step)
+        {
+            clsGameBase game = new clsGameBase();
+            Assert.True(Run(game, 10, frame => { step(game); return true; }));
         }
     }
 }

@@ -18,14 +18,7 @@ namespace Nebulon.Tests
         private static clsModel LoadMilkShape(string fileName)
         {
             clsModel model = null;
-            using (clsGameBase game = new clsGameBase())
-            {
-                Assert.True(GameRunner.Run(game, 10, frame =>
-                {
-                    model = clsMilkShapeAscii.Load(fileName, game);
-                    return true;
-                }));
-            }
+            GameRunner.RunOnce(game => model = clsMilkShapeAscii.Load(fileName, game));
             return model;
         }
 

@@ -4,8 +4,10 @@ namespace Microsoft.Xna.Framework.GamerServices
 {
     public abstract class Gamer
     {
-        private static SignedInGamerCollection signedInGamers;
-        private static readonly object signedInGamersLock = new object();
+        private static readonly SignedInGamerCollection signedInGamers = new SignedInGamerCollection(new SignedInGamer[]
+        {
+            new SignedInGamer(System.Environment.UserName, PlayerIndex.One, new GamerPrivileges(true)),
+        });
 
         private readonly string gamertag;
 
@@ -21,18 +23,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static SignedInGamerCollection SignedInGamers
         {
-            get
-            {
-                lock (signedInGamersLock)
-                {
-                    if (signedInGamers == null)
-                        signedInGamers = new SignedInGamerCollection(new SignedInGamer[]
-                        {
-                            new SignedInGamer(System.Environment.UserName, PlayerIndex.One, new GamerPrivileges(true)),
-                        });
-                    return signedInGamers;
-                }
-            }
+            get { return signedInGamers; }
         }
     }
 }

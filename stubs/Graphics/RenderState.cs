@@ -1,6 +1,6 @@
 // Stands in for XNA 3.1's GraphicsDevice.RenderState. XNA 4.0 and MonoGame keep these settings
-// in immutable state objects, so each setter installs a new RasterizerState, DepthStencilState or
-// BlendState on the device that differs from the current one only in the value set.
+// in immutable state objects, so each setter that changes a value installs a new RasterizerState,
+// DepthStencilState or BlendState on the device that differs from the current one only in it.
 namespace Microsoft.Xna.Framework.Graphics
 {
     public sealed class RenderState
@@ -25,6 +25,8 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             set
             {
+                if (device.RasterizerState.CullMode == value)
+                    return;
                 RasterizerState state = CopyRasterizerState();
                 state.CullMode = value;
                 device.RasterizerState = state;
@@ -35,6 +37,8 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             set
             {
+                if (device.RasterizerState.FillMode == value)
+                    return;
                 RasterizerState state = CopyRasterizerState();
                 state.FillMode = value;
                 device.RasterizerState = state;
@@ -46,6 +50,8 @@ namespace Microsoft.Xna.Framework.Graphics
             set
             {
                 DepthStencilState old = device.DepthStencilState;
+                if (old.DepthBufferWriteEnable == value)
+                    return;
                 DepthStencilState state = new DepthStencilState();
                 state.DepthBufferEnable = old.DepthBufferEnable;
                 state.DepthBufferWriteEnable = value;
