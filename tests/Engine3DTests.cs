@@ -3,6 +3,7 @@ using System.Linq;
 using AnarchyEngine.Core.Game;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Models;
+using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Scene;
 using AnarchyEngine.Core.Terrain;
 using Microsoft.Xna.Framework;
@@ -53,6 +54,8 @@ namespace Nebulon.Tests
         {
             SkinnedRenders++;
         }
+
+        public clsSceneProbe(clsObjectBaseManager objectManager, string objectID) : base(objectManager, objectID) { }
     }
 
     /// <summary>
@@ -158,20 +161,20 @@ namespace Nebulon.Tests
                 ts.GameScreen = screen;
                 ts.Initialise();
                 ts.CreateMesh();
-                // Six patches of two triangles; each corner index adds a vertex.
-                Assert.Equal(36, ts.Vertices.Count);
+                // Six patches of two triangles, which share two of their four corners.
+                Assert.Equal(24, ts.Vertices.Count);
                 Assert.Equal(36, ts.Indices.Count);
 
-                // Only the top patch (centre 0,6.1,0) is within 10 of this point. It splits into
-                // nine leaves 4 wide; at 4.9 from the point the middle one stays whole (< 4 splits).
+                // Only the top patch (centre 0,5.001,0) is within 10 of this point. It splits into
+                // nine leaves 10/3 wide; at 6 from the point the middle one stays whole (< 4 splits).
                 ts.DistanceCheck(10, new Vector3(0, 11, 0));
                 ts.CreateMesh();
                 Assert.Equal(9 * 6 + 5 * 6, ts.Indices.Count);
-                Assert.Equal(36 + 9 * 6, ts.Vertices.Count);
-                float[] grid = { -6f, -2f, 2f, 6f };
-                foreach (stVertexFormat v in ts.Vertices.Skip(36))
+                Assert.Equal(24 + 9 * 4, ts.Vertices.Count);
+                float[] grid = { -5f, -5f / 3, 5f / 3, 5f };
+                foreach (stVertexFormat v in ts.Vertices.Skip(24))
                 {
-                    Assert.Equal(6.1f, v.position.Y, 3);
+                    Assert.Equal(5.001f, v.position.Y, 3);
                     Assert.Contains(grid, g => Math.Abs(g - v.position.X) < 1e-3f);
                     Assert.Contains(grid, g => Math.Abs(g - v.position.Z) < 1e-3f);
                 }
@@ -187,7 +190,7 @@ namespace Nebulon.Tests
                 ts.DistanceCheck(10, new Vector3(0, 100, 0));
                 ts.CreateMesh();
                 Assert.Equal(36, ts.Indices.Count);
-                Assert.Equal(90, ts.Vertices.Count);
+                Assert.Equal(60, ts.Vertices.Count);
 
                 Vector3[] before = ts.Vertices.Select(v => v.position).ToArray();
                 ts.Spherify();
@@ -210,22 +213,25 @@ namespace Nebulon.Tests
                 clsTerrainSystem ts = new clsTerrainSystem();
                 ts.GameScreen = screen;
                 ts.Initialise();
-                // Each patch's corners (slots 0, 1, 2 and 5 of its six vertices) span 0 to 1.
-                int[] corners = { 0, 1, 2, 5 };
+                // Each patch's four corners span 0 to 1.
                 Vector2[] whole = { Vector2.Zero, Vector2.UnitX, Vector2.UnitY, Vector2.One };
                 for (int p = 0; p < 6; p++)
-                    Assert.Equal(whole, corners.Select(i => ts.Vertices[p * 6 + i].texturecoord));
+                    Assert.Equal(whole, ts.Vertices.Skip(p * 4).Take(4).Select(v => v.texturecoord));
 
-                // The top patch maps x and z from -6 to 6 onto 0 to 1; its nine children's corners
+                // The top patch maps x and z from -5 to 5 onto 0 to 1; its nine children's corners
                 // fall on thirds of that.
                 ts.DistanceCheck(10, new Vector3(0, 11, 0));
-                for (int v = 36; v < ts.Vertices.Count; v += 6)
+                foreach (stVertexFormat c in ts.Vertices.Skip(24))
+                    Assert.True(Vector2.Distance(new Vector2(c.position.X + 5, c.position.Z + 5) / 10, c.texturecoord) < 1e-4f, c.position + " " + c.texturecoord);
+
+                // Both triangles of every patch cover part of the texture.
+                ts.CreateMesh();
+                for (int i = 0; i < ts.Indices.Count; i += 3)
                 {
-                    foreach (int i in corners)
-                    {
-                        stVertexFormat c = ts.Vertices[v + i];
-                        Assert.True(Vector2.Distance(new Vector2(c.position.X + 6, c.position.Z + 6) / 12, c.texturecoord) < 1e-4f, c.position + " " + c.texturecoord);
-                    }
+                    Vector2 a = ts.Vertices[ts.Indices[i]].texturecoord;
+                    Vector2 b = ts.Vertices[ts.Indices[i + 1]].texturecoord;
+                    Vector2 c = ts.Vertices[ts.Indices[i + 2]].texturecoord;
+                    Assert.True(Math.Abs((b.X - a.X) * (c.Y - a.Y) - (c.X - a.X) * (b.Y - a.Y)) > 1e-4f, "no texture area at " + i);
                 }
                 return true;
             });

@@ -51,6 +51,18 @@ namespace Nebulon.Tests
         }
 
         [Fact]
+        public void OrientateLevelsOutToAUnitRotationWithTheSameHeading()
+        {
+            clsObject3D obj = new clsObject3D();
+            obj.Rotation = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(30), MathHelper.ToRadians(40), 0);
+
+            obj.Orientate(1);
+
+            Assert.Equal(1f, obj.Rotation.Length(), 4);
+            Assert.Equal(30f, obj.Yaw, 2);
+        }
+
+        [Fact]
         public void QuaternionYawComesBackInEveryQuadrant()
         {
             clsObject3D obj = new clsObject3D();

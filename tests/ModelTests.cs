@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using AnarchyEngine.Core.Collision;
 using AnarchyEngine.Core.Game;
@@ -20,6 +21,23 @@ namespace Nebulon.Tests
             clsModel model = null;
             GameRunner.RunOnce(game => model = clsMilkShapeAscii.Load(fileName, game));
             return model;
+        }
+
+        /// <summary>
+        /// Runs test where a comma separates the decimals.
+        /// </summary>
+        private static void InGerman(Action test)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                test();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>
@@ -123,7 +141,8 @@ namespace Nebulon.Tests
         [Fact]
         public void MilkShapeImportReadsMeshesBonesAndKeys()
         {
-            clsModel model = LoadMilkShape(Path.Combine(AppContext.BaseDirectory, "Data", "lamp.txt"));
+            clsModel model = null;
+            InGerman(() => model = LoadMilkShape(Path.Combine(AppContext.BaseDirectory, "Data", "lamp.txt")));
 
             Assert.Equal(30, model.FrameCount);
             Assert.Equal(enModelType.Skinned, model.ModelType);
@@ -176,8 +195,14 @@ namespace Nebulon.Tests
             WriteM2(fileName);
             clsM2 m2 = new clsM2();
             m2.Load(fileName);
-            m2.Export(fileName, enM2_ExportFormat.MilkShapeAscii);
-            clsModel model = LoadMilkShape(fileName);
+            clsModel model = null;
+            InGerman(() =>
+            {
+                m2.Export(fileName, enM2_ExportFormat.MilkShapeAscii);
+                model = LoadMilkShape(fileName);
+            });
+            // Nothing keeps the file open.
+            new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 
             Assert.Equal(2, model.Meshes.Count);
             int first = 0;

@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using AnarchyEngine.Core.GameScreen;
 using AnarchyEngine.Core.Models;
 using AnarchyEngine.Core.Models.Importers;
+using AnarchyEngine.Core.ObjectModel;
 using AnarchyEngine.Core.Scene;
 using AnarchyEngine.Core.Textures;
 
@@ -102,8 +103,8 @@ namespace AnarchyEngine.Example
                               myInstance.animTimeA, myInstance.animTimeB, myInstance.myInterpolationPos);
         }
 
-        public clsGameScreenModel()
-            : base()
+        public clsGameScreenModel(clsObjectBaseManager objectManager, String objectID)
+            : base(objectManager, objectID)
         {
         }
     }

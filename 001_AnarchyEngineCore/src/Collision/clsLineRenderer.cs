@@ -40,8 +40,8 @@ namespace AnarchyEngine.Core.Collision
         private void CreateShape(Vector3 start, Vector3 end)
             {
 
-            // Every Draw rebuilds the declaration and both buffers for the given endpoints, so
-            // each call allocates new GPU resources.
+            // Every Draw rebuilds both buffers for the given endpoints and releases the previous
+            // ones.
             vertexDecl =
             VertexPositionNormalTexture.VertexDeclaration;
 
@@ -52,6 +52,7 @@ namespace AnarchyEngine.Core.Collision
             _vertices[0] = new VertexPositionNormalTexture(start, Vector3.Forward, Vector2.One);
             _vertices[1] = new VertexPositionNormalTexture(end, Vector3.Forward, Vector2.One);
             // Create the buffer of vertex data
+            if (buffer != null) buffer.Dispose();
             buffer = new VertexBuffer(objGraphics
             , vertexDecl, _vertices.Length
             , BufferUsage.None);
@@ -71,6 +72,7 @@ namespace AnarchyEngine.Core.Collision
             };
 
             // Size is a count of 16-bit indices.
+            if (_indexBuffer != null) _indexBuffer.Dispose();
             _indexBuffer = new IndexBuffer(objGraphics, IndexElementSize.SixteenBits, tempIB.Length, BufferUsage.None);
             _indexBuffer.SetData(tempIB);
             }

@@ -78,7 +78,7 @@ namespace AnarchyEngine.Core.Collision
 
             }
             // setup render pipelines
-            basicEffect.EnableDefaultLighting();
+            basicEffect.VertexColorEnabled = true;
             basicEffect.View = view;
             basicEffect.Projection = proj;
             basicEffect.World = Transforms;

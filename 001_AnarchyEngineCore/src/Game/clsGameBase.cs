@@ -249,8 +249,10 @@ namespace AnarchyEngine.Core.Game
         /// <returns></returns>
         public bool CanLoadScreen()
         {
-            // Unlike Update and Draw, there is no null check, so this fails when no screens exist.
+            // With no screens, Objects() gives null and there is no loading screen either.
             string[] screenKeys = myGameScreens.Objects();
+            if (screenKeys == null)
+                return true;
             for (int i = 0; i <= screenKeys.GetUpperBound(0); i++)
             {
                 if (screenKeys[i] == "LOADING")

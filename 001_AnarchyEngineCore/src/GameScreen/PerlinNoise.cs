@@ -49,11 +49,11 @@ namespace AnarchyEngine.Core.GameScreen
         /// </summary>
         public float InterpolatedNoise(float x, float y)
         {
-            // The cast truncates toward zero, so a negative input gives a negative fraction.
-            int integerX = (int)x;
+            // Rounded down, so a negative input also gives a fraction from 0 to 1.
+            int integerX = (int)System.Math.Floor(x);
             float fractionalX = x - integerX;
 
-            int integerY = (int)y;
+            int integerY = (int)System.Math.Floor(y);
             float fractionalY = y - integerY;
  
             float v1 = Noise((int)integerX, (int)integerY);

@@ -46,7 +46,7 @@ namespace AnarchyEngine.Core.GameScreen
             myTS.Initialise();
             myTS.CreateMesh();
 
-            // Starts the camera above the top patch, which its matrix lifts to y 6.1.
+            // Starts the camera above the top patch, which its matrix lifts to y 5.001.
             myCamera.Position = new Vector3(0, 11, 0);
 
             System.Threading.Thread.Sleep(1000);

@@ -17,15 +17,16 @@ namespace AnarchyEngine.Core.Helpers
         public static void CalculateTangents(IndexBuffer IB, ref VertexBuffer fromVB, ref VertexDeclaration fromDecl, bool calcTangent, bool calcBinormal, int iStream)
         {
             // Conversion only happens when a requested element is absent from the stream.
-            if ((GetVertexElementByteOffset(fromDecl, VertexElementUsage.Tangent, 0, iStream) == -1 && calcTangent == true) || (GetVertexElementByteOffset(fromDecl, VertexElementUsage.Binormal, 0, iStream) == -1 && calcBinormal == true))
+            bool addTangent = GetVertexElementByteOffset(fromDecl, VertexElementUsage.Tangent, 0, iStream) == -1 && calcTangent == true;
+            bool addBinormal = GetVertexElementByteOffset(fromDecl, VertexElementUsage.Binormal, 0, iStream) == -1 && calcBinormal == true;
+            if (addTangent || addBinormal)
             {
                 // Convert to a new VertexDefinition
                 VertexElement[] fromElements = fromDecl.GetVertexElements();
-                // One extra slot for each flag set, not only for the elements that are missing, so
-                // a flag for an element already present adds a duplicate.
-                VertexElement[] toElements = new VertexElement[fromElements.Length + (calcTangent ? 1 : 0) + (calcBinormal ? 1 : 0)];
+                // One extra slot for each requested element that is missing.
+                VertexElement[] toElements = new VertexElement[fromElements.Length + (addTangent ? 1 : 0) + (addBinormal ? 1 : 0)];
                 fromElements.CopyTo(toElements, 0);
-                if (calcTangent)
+                if (addTangent)
                 {
                     // The new elements go after the existing data, so the tangent starts at the
                     // old stride.
@@ -35,11 +36,11 @@ namespace AnarchyEngine.Core.Helpers
                         VertexElementUsage.Tangent,
                         0);
                 }
-                if (calcBinormal)
+                if (addBinormal)
                 {
                     // Place the binormal after the 12-byte tangent when both are added.
-                    toElements[fromElements.Length + (calcTangent ? 1 : 0)] = new VertexElement(
-                        (short)(fromDecl.GetVertexStrideSize(iStream) + (calcTangent ? 12 : 0)),
+                    toElements[fromElements.Length + (addTangent ? 1 : 0)] = new VertexElement(
+                        (short)(fromDecl.GetVertexStrideSize(iStream) + (addTangent ? 12 : 0)),
                         VertexElementFormat.Vector3,
                         VertexElementUsage.Binormal,
                         0);
@@ -73,7 +74,7 @@ namespace AnarchyEngine.Core.Helpers
                 // Two bytes per 16-bit index; a trailing partial triangle is ignored by the
                 // division by three.
                 indicesCount = IB.SizeInBytes / 2;
-                short[] indices = new short[indicesCount];
+                ushort[] indices = new ushort[indicesCount];
                 IB.GetData(indices);
                 int triangleCount = indicesCount / 3;
 
@@ -119,9 +120,11 @@ namespace AnarchyEngine.Core.Helpers
                     float t1 = texCoord2.Y - texCoord1.Y;
                     float t2 = texCoord3.Y - texCoord1.Y;
 
-                    // Inverse of the UV determinant. Degenerate UVs (zero area) give infinity, and
-                    // that spreads into every vertex sharing the triangle.
+                    // Inverse of the UV determinant. A triangle with degenerate UVs (zero area)
+                    // gives infinity and adds nothing to its vertices.
                     float r = 1.0f / (s1 * t2 - s2 * t1);
+                    if (float.IsInfinity(r))
+                        continue;
 
                     Vector3 tangent = new Vector3((t2 * x1 - t1 * x2) * r,
                             (t2 * y1 - t1 * y2) * r,
@@ -149,7 +152,7 @@ namespace AnarchyEngine.Core.Helpers
                     Vector3 n = new Vector3(X, Y, Z);
 
                     // Gram-Schmidt orthogonalize
-                    if (tangentOffset != -1)
+                    if (calcTangent && tangentOffset != -1)
                     {
                         Vector3 t = tan1[i];
                         t = Vector3.Normalize(t - n * Vector3.Dot(n, t));
@@ -165,7 +168,7 @@ namespace AnarchyEngine.Core.Helpers
                         for (int j = 0; j < Tb.Length; j++)
                             fromVBBytes[i * stride + tangentOffset + j + 8] = Tb[j];
                     }
-                    if (binormalOffset != -1)
+                    if (calcBinormal && binormalOffset != -1)
                     {
                         Vector3 t2 = verts[i];
                         t2 = Vector3.Normalize(t2 - n * Vector3.Dot(n, t2));
@@ -231,6 +234,8 @@ namespace AnarchyEngine.Core.Helpers
                     float t2 = texCoord3.Y - texCoord1.Y;
 
                     float r = 1.0f / (s1 * t2 - s2 * t1);
+                    if (float.IsInfinity(r))
+                        continue;
 
                     Vector3 tangent = new Vector3((t2 * x1 - t1 * x2) * r,
                             (t2 * y1 - t1 * y2) * r,
@@ -257,7 +262,7 @@ namespace AnarchyEngine.Core.Helpers
                     Vector3 n = new Vector3(X, Y, Z);
 
                     // Gram-Schmidt orthogonalize
-                    if (tangentOffset != -1)
+                    if (calcTangent && tangentOffset != -1)
                     {
                         Vector3 t = tan1[i];
                         t = Vector3.Normalize(t - n * Vector3.Dot(n, t));
@@ -271,7 +276,7 @@ namespace AnarchyEngine.Core.Helpers
                         for (int j = 0; j < Tb.Length; j++)
                             fromVBBytes[i * stride + tangentOffset + j + 8] = Tb[j];
                     }
-                    if (binormalOffset != -1)
+                    if (calcBinormal && binormalOffset != -1)
                     {
                         Vector3 t2 = verts[i];
                         t2 = Vector3.Normalize(t2 - n * Vector3.Dot(n, t2));
@@ -366,8 +371,7 @@ namespace AnarchyEngine.Core.Helpers
         {
             byte[] vbBytes = new byte[vb.SizeInBytes];
             vb.GetData(vbBytes);
-            // The vertex count uses stream 0's stride, whatever fromStreamIndex is.
-            int numVerts = vb.SizeInBytes / fromDecl.GetVertexStrideSize(0);
+            int numVerts = vb.SizeInBytes / fromDecl.GetVertexStrideSize(fromStreamIndex);
 
             List<int> elementLinks = new List<int>();
             for (int i = 0; i < fromDecl.GetVertexElements().Length; i++)

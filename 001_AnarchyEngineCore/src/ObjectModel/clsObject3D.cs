@@ -225,9 +225,9 @@ namespace AnarchyEngine.Core.ObjectModel
         // level out pitch and roll, keeping the current heading
         public void Orientate(float interpolation)
         {
-            // Zeroing X and Z keeps only the turn about the up axis; the result is not
-            // renormalised before the slerp.
-            Quaternion level = new Quaternion(0, myRotation.Y, 0, myRotation.W);
+            // Zeroing X and Z keeps only the turn about the up axis; the result is renormalised
+            // before the slerp.
+            Quaternion level = Quaternion.Normalize(new Quaternion(0, myRotation.Y, 0, myRotation.W));
             Slerp(level, interpolation);
         }
 

@@ -29,10 +29,9 @@ namespace AnarchyEngine.Core.ObjectModel
             {
                 try
                 {
-                    // objectParameters is not passed on here, so the created type needs a
-                    // parameterless constructor. A duplicate key throws from Dictionary.Add and is
-                    // rewrapped below.
-                    myObjects.Add(objectKey, (clsObjectBase)Activator.CreateInstance(objectType));
+                    // The created type needs a (manager, key, ...) constructor that takes
+                    // Parameters. A duplicate key throws from Dictionary.Add and is rewrapped below.
+                    myObjects.Add(objectKey, (clsObjectBase)Activator.CreateInstance(objectType, Parameters(objectKey, objectParameters)));
                 }
                 catch (Exception error)
                 {

@@ -49,7 +49,7 @@ namespace AnarchyEngine.Core.Particles
 		{
 			//Get Random Angle
 
-			int angle = Random.RandomInteger(1, 1);
+			int angle = Random.RandomInteger(0, 359);
 
 			//Emit Impact
 

@@ -216,8 +216,8 @@ namespace AnarchyEngine.Core.Terrain
             myIndices[1] = GetIndex(1);
             myIndices[2] = GetIndex(2);
 
-            myIndices[3] = GetIndex(2);
-            myIndices[4] = GetIndex(1);
+            myIndices[3] = myIndices[2];
+            myIndices[4] = myIndices[1];
             myIndices[5] = GetIndex(3);
 
             // Patches shallower than LODMin subdivide straight away, so every branch reaches at

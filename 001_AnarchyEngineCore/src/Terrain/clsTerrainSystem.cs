@@ -68,8 +68,8 @@ namespace AnarchyEngine.Core.Terrain
             myPatchTP.GameScreen = objGameScreen;
             myPatchTP.Initialise();
             // XNA multiplies row vectors, so each patch is rotated first and then translated.
-            myPatchTP.Matrix = Matrix.CreateRotationX(MathHelper.ToRadians(-180)) * Matrix.CreateTranslation(0, 6.1f, 0);
-            myPatchTP.CreatePatch(new Vector3(0, 0, 0), 12f, 1);
+            myPatchTP.Matrix = Matrix.CreateRotationX(MathHelper.ToRadians(-180)) * Matrix.CreateTranslation(0, 5.001f, 0);
+            myPatchTP.CreatePatch(new Vector3(0, 0, 0), 10f, 1);
             myPatchTP.FixTextureCoords();
 
             myPatchBT = new clsTerrainPatch();
@@ -160,7 +160,10 @@ namespace AnarchyEngine.Core.Terrain
             myPatchBK.GetIndices();
             
 
-            // Buffers are recreated on every call, sized by their element counts.
+            // Buffers are recreated on every call, sized by their element counts; the old ones
+            // are released.
+            if (myVB != null) myVB.Dispose();
+            if (myIB != null) myIB.Dispose();
             myVB = new VertexBuffer(objGameScreen.Game.GraphicsDevice, myVD, Vertices.Count, BufferUsage.None);
             myVB.SetData<stVertexFormat>(Vertices.ToArray());
 

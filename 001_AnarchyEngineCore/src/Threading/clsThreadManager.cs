@@ -49,12 +49,16 @@ namespace AnarchyEngine.Core.Threading
             }
         }
 
+        /// <summary>
+        /// Unsignals the worker's handle, so a worker that waits on it stops there until
+        /// ResumeWorker; the caller goes on.
+        /// </summary>
         public void PauseWorker(string workerID)
         {
             for (int i = 0; i < myThreadWorkers.Count; i++)
             {
                 if (myThreadWorkers[i].WorkerID == workerID)
-                    myWaitHandles[i].WaitOne();
+                    myWaitHandles[i].Reset();
             }
         }
 
@@ -76,6 +80,7 @@ namespace AnarchyEngine.Core.Threading
                 {
                     myThreadWorkers[i].Stop();
                     myThreadWorkers.RemoveAt(i);
+                    myWaitHandles[i].Close();
                     myWaitHandles.RemoveAt(i);
                 }
             }

@@ -34,7 +34,8 @@ namespace AnarchyEngine.Core.Threading
 
         public void Stop()
         {
-            objThread.Join();
+            if (objThread != null)
+                objThread.Join();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -11,6 +12,7 @@ namespace AnarchyEngine.Core.Models.Importers
         #region Variables
 
         private BinaryReader br;
+        private BasicEffect _effect;
         private GraphicsDevice graphicsDevice;
         private Matrix matrixView;
         private Matrix matrixProjection;
@@ -48,7 +50,8 @@ namespace AnarchyEngine.Core.Models.Importers
 
         public void Render(Matrix world, Texture2D tex)
         {
-            BasicEffect _effect = new BasicEffect(this.graphicsDevice);
+            if (_effect == null)
+                _effect = new BasicEffect(this.graphicsDevice);
             _effect.World = world;
             _effect.VertexColorEnabled = false;
             _effect.EnableDefaultLighting();
@@ -86,13 +89,16 @@ namespace AnarchyEngine.Core.Models.Importers
             if (File.Exists(fileName))
             {
                 br = new System.IO.BinaryReader(File.OpenRead(fileName));
-                LoadHeader();
-                LoadVertices();
-                LoadBones();
-                LoadAnimations();
-                FixPivots();
-                LoadLOD();
-                BuildIndexBuffer();
+                using (br)
+                {
+                    LoadHeader();
+                    LoadVertices();
+                    LoadBones();
+                    LoadAnimations();
+                    FixPivots();
+                    LoadLOD();
+                    BuildIndexBuffer();
+                }
             }
         }
 
@@ -112,8 +118,8 @@ namespace AnarchyEngine.Core.Models.Importers
             switch (exportFormat)
             {
                 case enM2_ExportFormat.MilkShapeAscii:
-
-                    StreamWriter sb = new StreamWriter(fileName);
+                {
+                    using StreamWriter sb = new StreamWriter(fileName);
                     int totalTimeStamps = 0;
                     //Get the total time stamps the model animates in
                     for (int i = 0; i < M2_Bones.Count; i++)
@@ -146,14 +152,14 @@ namespace AnarchyEngine.Core.Models.Importers
                         for (int j = M2_LOD.subMeshes[i].vertexStart; j < M2_LOD.subMeshes[i].vertexStart + M2_LOD.subMeshes[i].vertexCount; j++)
                         {
                             //the 0 is the flag for the bone / 4=vert 5=u 6=v 7=bone
-                            sb.WriteLine("0" + " " + Vertices[j].Position.X + " " + Vertices[j].Position.Y + " " + Vertices[j].Position.Z + " " + Vertices[j].TextureCoordinate.X + " " + Vertices[j].TextureCoordinate.Y + " " + M2_Vertices[j].BoneIndices[0]);
+                            sb.WriteLine(string.Format(CultureInfo.InvariantCulture, "0 {0} {1} {2} {3} {4} {5}", Vertices[j].Position.X, Vertices[j].Position.Y, Vertices[j].Position.Z, Vertices[j].TextureCoordinate.X, Vertices[j].TextureCoordinate.Y, M2_Vertices[j].BoneIndices[0]));
                         }
 
                         sb.WriteLine(M2_LOD.subMeshes[i].vertexCount);
                         //2. both the vertices and normals have the flag / normals only have xyz
                         for (int j = M2_LOD.subMeshes[i].vertexStart; j < M2_LOD.subMeshes[i].vertexStart + M2_LOD.subMeshes[i].vertexCount; j++)
                         {
-                            sb.WriteLine(Vertices[j].Normal.X + " " + Vertices[j].Normal.Y + " " + Vertices[j].Normal.Z);
+                            sb.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", Vertices[j].Normal.X, Vertices[j].Normal.Y, Vertices[j].Normal.Z));
                         }
 
                         sb.WriteLine(M2_LOD.subMeshes[i].triangleCount / 3);
@@ -177,20 +183,20 @@ namespace AnarchyEngine.Core.Models.Importers
                     {
                         sb.WriteLine(@"""JOINT" + i + @"""");
                         sb.WriteLine(@"""JOINT" + M2_Bones[i].ParentBoneID + @"""");
-                        sb.WriteLine("0" + " " + M2_Bones[i].PivotPoint.X + " " + M2_Bones[i].PivotPoint.Y + " " + M2_Bones[i].PivotPoint.Z + " " + "0" + " " + "0" + " " + "0");
+                        sb.WriteLine(string.Format(CultureInfo.InvariantCulture, "0 {0} {1} {2} 0 0 0", M2_Bones[i].PivotPoint.X, M2_Bones[i].PivotPoint.Y, M2_Bones[i].PivotPoint.Z));
 
                         sb.WriteLine(M2_Bones[i].Translations.Values.Count);
                         //Export bone Translations at their timestamps
                         for (int j = 0; j < M2_Bones[i].Translations.Values.Count; j++)
                         {
-                            sb.WriteLine(M2_Bones[i].Translations.TimeStamps[j] / 10f + " " + M2_Bones[i].Translations.Values[j].X + " " + M2_Bones[i].Translations.Values[j].Z + " " + M2_Bones[i].Translations.Values[j].Y);
+                            sb.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", M2_Bones[i].Translations.TimeStamps[j] / 10f, M2_Bones[i].Translations.Values[j].X, M2_Bones[i].Translations.Values[j].Z, M2_Bones[i].Translations.Values[j].Y));
                         }
 
                         sb.WriteLine(M2_Bones[i].Rotations.Values.Count);
                         //Export bone Rotations at their timestamps
                         for (int j = 0; j < M2_Bones[i].Rotations.Values.Count; j++)
                         {
-                            sb.WriteLine(M2_Bones[i].Rotations.TimeStamps[j] / 10f + " " + M2_Bones[i].Rotations.Values[j].X + " " + M2_Bones[i].Rotations.Values[j].Y + " " + M2_Bones[i].Rotations.Values[j].Z);
+                            sb.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", M2_Bones[i].Rotations.TimeStamps[j] / 10f, M2_Bones[i].Rotations.Values[j].X, M2_Bones[i].Rotations.Values[j].Y, M2_Bones[i].Rotations.Values[j].Z));
                         }
 
                         //Other stuff scaling/billboard etc. - wont export scaling
@@ -199,6 +205,7 @@ namespace AnarchyEngine.Core.Models.Importers
                     sb.Close();
 
                     break;
+                }
             }
         }
 
@@ -291,7 +298,7 @@ namespace AnarchyEngine.Core.Models.Importers
             M2_Vertices = new List<stM2_Vertex>();
 
             br.BaseStream.Position = M2_Header.ofsVertices;
-            for (int i = 0; i <= M2_Header.nVertices - 1; i++)
+            for (int i = 0; i < M2_Header.nVertices; i++)
             {
                 stM2_Vertex m2Vertex = new stM2_Vertex();
 
@@ -407,7 +414,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 translations.Interpolations = new List<Vector2>();
                 br.BaseStream.Position = translations.ofsInterpolations;
                 if (br.BaseStream.Position != 0)
-                    for (int j = 0; j <= translations.nInterpolations - 1; j++)
+                    for (int j = 0; j < translations.nInterpolations; j++)
                     {
                         float randomFloat1 = br.ReadSingle();
                         float randomFloat2 = br.ReadSingle();
@@ -420,7 +427,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 translations.TimeStamps = new List<int>();
                 br.BaseStream.Position = translations.ofsTimeStamps;
                 if (br.BaseStream.Position != 0)
-                    for (int k = 0; k <= translations.nTimeStamps - 1; k++)
+                    for (int k = 0; k < translations.nTimeStamps; k++)
                     {
                         int ts = (int)br.ReadUInt32();
                         translations.TimeStamps.Add(ts);
@@ -432,7 +439,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 br.BaseStream.Position = translations.ofsValues;
                 //if this isnt 0 the model probably has a translation animation and a skeleton - not all models are rigged etc.
                 if (br.BaseStream.Position != 0)
-                    for (int l = 0; l <= translations.nValues - 1; l++)
+                    for (int l = 0; l < translations.nValues; l++)
                     {
                         float x = br.ReadSingle();
                         float y = br.ReadSingle();
@@ -456,7 +463,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 rotations.Interpolations = new List<Vector2>();
                 br.BaseStream.Position = rotations.ofsInterpolations;
                 if (br.BaseStream.Position != 0)
-                    for (int j = 0; j <= rotations.nInterpolations - 1; j++)
+                    for (int j = 0; j < rotations.nInterpolations; j++)
                     {
                         float randomFloat1 = br.ReadSingle();
                         float randomFloat2 = br.ReadSingle();
@@ -469,7 +476,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 rotations.TimeStamps = new List<int>();
                 br.BaseStream.Position = rotations.ofsTimeStamps;
                 if (br.BaseStream.Position != 0)
-                    for (int k = 0; k <= rotations.nTimeStamps - 1; k++)
+                    for (int k = 0; k < rotations.nTimeStamps; k++)
                     {
                         int ts = (int)br.ReadUInt32();
                         rotations.TimeStamps.Add(ts);
@@ -480,7 +487,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 rotations.Values = new List<Vector3>();
                 br.BaseStream.Position = rotations.ofsValues;
                 if (br.BaseStream.Position != 0)  //if this isnt 0 the model probably has a rotation animation and a skeleton - not all models are rigged etc.
-                    for (int l = 0; l <= rotations.nValues - 1; l++)
+                    for (int l = 0; l < rotations.nValues; l++)
                     {
                         float x = (float)br.ReadInt16();
                         float y = br.ReadInt16();
@@ -591,7 +598,7 @@ namespace AnarchyEngine.Core.Models.Importers
             br.BaseStream.Position = M2_LOD.ofsIndexList;
             EnsureAvailable(M2_LOD.nIndexList, 2);
             M2_LOD.Indices = new uint[M2_LOD.nIndexList];
-            for (int i = 0; i <= M2_LOD.nIndexList - 1; i++)
+            for (int i = 0; i < M2_LOD.nIndexList; i++)
             {
                 M2_LOD.Indices[i] = br.ReadUInt16();
             }
@@ -600,7 +607,7 @@ namespace AnarchyEngine.Core.Models.Importers
             br.BaseStream.Position = M2_LOD.ofsTriangleList;
             EnsureAvailable(M2_LOD.nTriangleList, 2);
             M2_LOD.Triangles = new uint[M2_LOD.nTriangleList];
-            for (int i = 0; i <= M2_LOD.nTriangleList - 1; i++)
+            for (int i = 0; i < M2_LOD.nTriangleList; i++)
             {
                 M2_LOD.Triangles[i] = br.ReadUInt16();
             }
@@ -644,7 +651,7 @@ namespace AnarchyEngine.Core.Models.Importers
         private void BuildIndexBuffer()
         {
             Indices = new List<int>();
-            for (int i = 0; i <= M2_LOD.nTriangleList - 1; i++)
+            for (int i = 0; i < M2_LOD.nTriangleList; i++)
             {
                 uint vertexIndex = M2_LOD.Indices[M2_LOD.Triangles[i]];
                 if (vertexIndex >= Vertices.Count)

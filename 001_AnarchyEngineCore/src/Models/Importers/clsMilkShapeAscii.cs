@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 using AnarchyEngine;
@@ -26,8 +27,8 @@ namespace AnarchyEngine.Core.Models.Importers
         public static clsModel Load(String fileName, clsGameBase objGame)
         {
             clsModel outModel = new clsModel();                                               // Create the model
-            // The reader is never closed on either success or a parse exception.
-            TextReader textStream = new StreamReader(fileName);                                                  // Open the file
+            // The reader is closed on leaving, on success or a parse exception.
+            using TextReader textStream = new StreamReader(fileName);                                                  // Open the file
 
             // Skip first two lines
             textStream.ReadLine();      
@@ -71,8 +72,8 @@ namespace AnarchyEngine.Core.Models.Importers
                     stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
 
                     // Store position, uv and bone index
-                    Vertex.myPosition = new Vector3(float.Parse(stringArray[1]), float.Parse(stringArray[2]), float.Parse(stringArray[3]));
-                    Vertex.myTexCoord = new Vector2(float.Parse(stringArray[4]), float.Parse(stringArray[5]));
+                    Vertex.myPosition = new Vector3(float.Parse(stringArray[1], CultureInfo.InvariantCulture), float.Parse(stringArray[2], CultureInfo.InvariantCulture), float.Parse(stringArray[3], CultureInfo.InvariantCulture));
+                    Vertex.myTexCoord = new Vector2(float.Parse(stringArray[4], CultureInfo.InvariantCulture), float.Parse(stringArray[5], CultureInfo.InvariantCulture));
                     // A bone index of -1 marks an unattached vertex in this format.
                     Vertex.myBoneIndex = int.Parse(stringArray[6]);
 
@@ -95,9 +96,9 @@ namespace AnarchyEngine.Core.Models.Importers
                     stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
 
                     // Convert to a vector and add to the local storage
-                    v3Normal = new Vector3(float.Parse(stringArray[0]),
-                                        float.Parse(stringArray[1]),
-                                        float.Parse(stringArray[2]));
+                    v3Normal = new Vector3(float.Parse(stringArray[0], CultureInfo.InvariantCulture),
+                                        float.Parse(stringArray[1], CultureInfo.InvariantCulture),
+                                        float.Parse(stringArray[2], CultureInfo.InvariantCulture));
                     objMesh.myNormals.Add(v3Normal);
                 } // Next Normal
 
@@ -178,8 +179,8 @@ namespace AnarchyEngine.Core.Models.Importers
 
                 // Get the position and rotation of the bone
                 stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
-                newBone.myPosition = new Vector3(float.Parse(stringArray[1]), float.Parse(stringArray[2]), float.Parse(stringArray[3]));
-                newBone.myRotation = new Vector3(float.Parse(stringArray[4]), float.Parse(stringArray[5]), float.Parse(stringArray[6]));
+                newBone.myPosition = new Vector3(float.Parse(stringArray[1], CultureInfo.InvariantCulture), float.Parse(stringArray[2], CultureInfo.InvariantCulture), float.Parse(stringArray[3], CultureInfo.InvariantCulture));
+                newBone.myRotation = new Vector3(float.Parse(stringArray[4], CultureInfo.InvariantCulture), float.Parse(stringArray[5], CultureInfo.InvariantCulture), float.Parse(stringArray[6], CultureInfo.InvariantCulture));
 
                 // Number of position key frames
                 int positionFrames = 0;
@@ -193,8 +194,8 @@ namespace AnarchyEngine.Core.Models.Importers
                     stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
 
                     clsBoneAnimFrame newFrame = new clsBoneAnimFrame();
-                    newFrame.myTime = float.Parse(stringArray[0]);
-                    newFrame.myOffSet = new Vector3(float.Parse(stringArray[1]), float.Parse(stringArray[2]), float.Parse(stringArray[3]));
+                    newFrame.myTime = float.Parse(stringArray[0], CultureInfo.InvariantCulture);
+                    newFrame.myOffSet = new Vector3(float.Parse(stringArray[1], CultureInfo.InvariantCulture), float.Parse(stringArray[2], CultureInfo.InvariantCulture), float.Parse(stringArray[3], CultureInfo.InvariantCulture));
                     newBone.myPositionKeys.Add(newFrame);
 
                 }
@@ -211,8 +212,8 @@ namespace AnarchyEngine.Core.Models.Importers
                     stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
 
                     clsBoneAnimFrame newFrame = new clsBoneAnimFrame();
-                    newFrame.myTime = float.Parse(stringArray[0]);
-                    newFrame.myOffSet = new Vector3(float.Parse(stringArray[1]), float.Parse(stringArray[2]), float.Parse(stringArray[3]));
+                    newFrame.myTime = float.Parse(stringArray[0], CultureInfo.InvariantCulture);
+                    newFrame.myOffSet = new Vector3(float.Parse(stringArray[1], CultureInfo.InvariantCulture), float.Parse(stringArray[2], CultureInfo.InvariantCulture), float.Parse(stringArray[3], CultureInfo.InvariantCulture));
                     newBone.myRotationKeys.Add(newFrame);
                 }
 
