@@ -93,6 +93,30 @@ namespace Nebulon.Tests
         [Theory]
         [InlineData(Buttons.Y)]
         [InlineData(Buttons.X)]
+        public void AOnTheGameOverScreenEndsTheGame(Buttons scheme)
+        {
+            Script script = new Script();
+            object play = null;
+            script.Press("START", Buttons.Start).Press("CONTROLS", scheme).Press("TITLE", Buttons.A)
+                .Then(() => script.Active("PLAY"))
+                .Then(() =>
+                {
+                    play = script.Game.GameScreens.Object("PLAY");
+                    Set(play, "lives", 0);
+                    Set(play, "deathTimeOut", 0.01f);
+                    return true;
+                })
+                // A, once the death timer has run out; a trial game goes on to PROMO.
+                .Then(() => (float)Get(play, "deathTimeOut") == 0, Buttons.A)
+                .Then(() => script.Active("PROMO"));
+
+            // Well inside the four minutes of trial play, whose end would also bring PROMO.
+            Assert.True(script.Run(5000));
+        }
+
+        [Theory]
+        [InlineData(Buttons.Y)]
+        [InlineData(Buttons.X)]
         public void EnemyFireCostsNothingWhileTheShipIsImmune(Buttons scheme)
         {
             float immuneShields = 0, shields = 0;

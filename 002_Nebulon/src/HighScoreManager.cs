@@ -54,7 +54,7 @@ namespace Nebulon
                 }
 
                 // GET THE STORAGE CONTAINER ON THE STORAGE DEVICE
-                StorageContainer container = objGame.StorageDeviceManager.Device.OpenContainer("Nebulon");
+                using StorageContainer container = objGame.StorageDeviceManager.Device.OpenContainer("Nebulon");
 
                 // BUILD THE FULL FILEPATH TO THE HIGH SCORE FILE TO LOAD
                 string filename = System.IO.Path.Combine(container.Path, "hiscore.dat");
@@ -69,7 +69,7 @@ namespace Nebulon
                 }
 
                 // OPEN THE FILE FOR READING
-                System.IO.StreamReader reader = System.IO.File.OpenText(filename);
+                using System.IO.StreamReader reader = System.IO.File.OpenText(filename);
 
                 // READ EACH VALUE
                 CurrentHiScore.gamerTag = reader.ReadLine();
@@ -99,13 +99,13 @@ namespace Nebulon
                 if (!objGame.StorageDeviceManager.Device.IsConnected) return;
 
                 // GET THE STORAGE CONTAINER ON THE STORAGE DEVICE
-                StorageContainer container = objGame.StorageDeviceManager.Device.OpenContainer("Nebulon");
+                using StorageContainer container = objGame.StorageDeviceManager.Device.OpenContainer("Nebulon");
 
                 // BUILD THE FULL FILEPATH TO THE HIGH SCORE FILE TO SAVE
                 string filename = System.IO.Path.Combine(container.Path, "hiscore.dat");
 
                 // OPEN THE FILE FOR WRITING
-                System.IO.StreamWriter writer = new System.IO.StreamWriter(filename);
+                using System.IO.StreamWriter writer = new System.IO.StreamWriter(filename);
 
                 // WRITE THE CONTENTS OF THE HIGH SCORE FILE
                 writer.WriteLine(CurrentHiScore.gamerTag);

@@ -235,7 +235,7 @@ namespace Nebulon.GameScreens
             ((clsObject2D)myCamera).Position = Vector2.Lerp(((clsObject2D)myCamera).Position + vel * 1, spShip.Position, 0.05f);
 
 
-            if( deathTimeOut > 0 )
+            if( deathTimeOut > 0 || lives == 0 )
 			{
 				float fChk = deathTimeOut;
 				deathTimeOut -= 0.02f;
@@ -712,6 +712,7 @@ namespace Nebulon.GameScreens
                 if( !myCamera.IsOnScreen(myProjectiles[i].object2D))
                 {
                     myProjectiles.RemoveAt(i);
+                    i--;
                 }
             }
             

@@ -116,10 +116,9 @@ namespace Nebulon.GameScreens
             }
             myPS_R.Draw(gameTime);
             myPS_TRAIL.Draw(gameTime);
-            // ElapsedGameTime is the frame delta, not the running time, so this position barely
-            // moves. The sprite is positioned and turned here but never drawn in this pass.
-            spRefract.Position = new Vector2(400 + (float)Math.Cos(Modulator.ModulatePlusMinus(gameTime.ElapsedGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100,
-                                                300 - (float)Math.Sin(Modulator.ModulatePlusMinus(gameTime.ElapsedGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100);
+            // The sprite is positioned and turned here but never drawn in this pass.
+            spRefract.Position = new Vector2(400 + (float)Math.Cos(Modulator.ModulatePlusMinus(gameTime.TotalGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100,
+                                                300 - (float)Math.Sin(Modulator.ModulatePlusMinus(gameTime.TotalGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100);
             spRefract.TurnLeft(0.1f);
 
             objGame.SpriteBatch.End();

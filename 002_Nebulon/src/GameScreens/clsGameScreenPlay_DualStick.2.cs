@@ -327,8 +327,8 @@ namespace Nebulon.GameScreens
             // lerp to ship
             myCamera.Position = Vector2.Lerp(myCamera.Position + vel * 1.0f, this.spShip.Position, 0.05f);
 
-            // death
-            if (deathTimeOut > 0)
+            // death; at zero lives this runs every frame, waiting for A
+            if (deathTimeOut > 0 || lives == 0)
             {
                 // check for zero
                 float dTime = deathTimeOut;
@@ -1055,6 +1055,7 @@ namespace Nebulon.GameScreens
                 {
                     // go away
                     myProjectiles.RemoveAt(i);
+                    i--;
                 }
             }
 

@@ -132,8 +132,8 @@ namespace Nebulon.GameScreens
             myPS_TRAIL.Draw(gameTime);
 
             spRefract.Position = new Vector2(
-                400.0f + (float)Math.Cos(Modulator.ModulatePlusMinus(gameTime.ElapsedGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100,
-                300.0f - (float)Math.Sin(Modulator.ModulatePlusMinus(gameTime.ElapsedGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100);
+                400.0f + (float)Math.Cos(Modulator.ModulatePlusMinus(gameTime.TotalGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100,
+                300.0f - (float)Math.Sin(Modulator.ModulatePlusMinus(gameTime.TotalGameTime.TotalSeconds, 0.1f) * MathHelper.Pi) * 100);
             spRefract.TurnLeft(0.1f);
 
             objGame.SpriteBatch.End();
