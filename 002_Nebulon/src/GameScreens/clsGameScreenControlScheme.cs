@@ -89,11 +89,11 @@ namespace Nebulon.GameScreens
 			Texture2D HelpTexture = spHelp[0].Texture.Resource;
 			// Stretches the picture over the title safe area rather than drawing at the sprite's
 			// centred position and scale.
-			Rectangle newFullTitleSafe2 = new Rectangle(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left,
+			Rectangle titleSafe = new Rectangle(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left,
 					objGame.GraphicsDevice.Viewport.TitleSafeArea.Top,
 					objGame.GraphicsDevice.Viewport.TitleSafeArea.Width,
 					objGame.GraphicsDevice.Viewport.TitleSafeArea.Height);
-			objGame.SpriteBatch.Draw(HelpTexture, newFullTitleSafe2, Color.White);
+			objGame.SpriteBatch.Draw(HelpTexture, titleSafe, Color.White);
 
 			//end
 			objGame.SpriteBatch.End();

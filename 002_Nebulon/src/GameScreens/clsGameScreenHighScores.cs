@@ -44,7 +44,7 @@ namespace Nebulon.GameScreens
         SpriteFont sfRankFont;
 
         enScoreMode scoreMode;
-        int refreshRate;
+        int refreshCounter;
         int hOffSet;
         float scoreAlpha;
         float scoreTimeOut;
@@ -93,11 +93,11 @@ namespace Nebulon.GameScreens
 
             #region High Scores
 
-            // Increment the refresh rate
-            refreshRate++;
+            // Increment the refresh counter
+            refreshCounter++;
 
             // Refresh the scores every second
-            if (refreshRate >= 60) refreshRate = 0;
+            if (refreshCounter >= 60) refreshCounter = 0;
 
             // Increment the time for the current score window
             scoreTimeOut += 0.01f;
@@ -111,10 +111,10 @@ namespace Nebulon.GameScreens
             // Change to the next score window
             if (scoreTimeOut > 5.0f)
             {
-                // Resetting refreshRate here makes the refresh below run on the same frame the
+                // Resetting refreshCounter here makes the refresh below run on the same frame the
                 // mode changes, so the new table loads at once.
                 scoreTimeOut = 0;
-                refreshRate = 0;
+                refreshCounter = 0;
 
                 scoreMode += 1;
                 // Wraps after the fourth mode, so the order is local trigger, local dual stick,
@@ -123,7 +123,7 @@ namespace Nebulon.GameScreens
             }
 
             // Refresh the scores
-            if (refreshRate == 0)
+            if (refreshCounter == 0)
             {
                 // Online modes fetch the full table. Local modes pass the controller's player
                 // index.
@@ -146,7 +146,7 @@ namespace Nebulon.GameScreens
                     tempScores[i].Score = 0;
                 }
 
-                int score = 0;
+                int matchCount = 0;
                 string mode = "";
 
                 switch (scoreMode)
@@ -167,10 +167,10 @@ namespace Nebulon.GameScreens
                         // their original order.
                         if (realScores[i].Message.Contains(mode))
                         {
-                            tempScores[score].Gamer = realScores[i].Gamer;
-                            tempScores[score].Score = realScores[i].Score;
-                            tempScores[score].Message = realScores[i].Message.Replace(mode, "");
-                            score++;
+                            tempScores[matchCount].Gamer = realScores[i].Gamer;
+                            tempScores[matchCount].Score = realScores[i].Score;
+                            tempScores[matchCount].Message = realScores[i].Message.Replace(mode, "");
+                            matchCount++;
                         }
                     }
                 }

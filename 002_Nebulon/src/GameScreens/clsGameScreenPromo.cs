@@ -33,12 +33,12 @@ namespace Nebulon.GameScreens
 		/// <summary>
 		/// Collection for screenshot textures.
 		/// </summary>
-		private List<clsTexture2D> txHelp = new List<clsTexture2D>();
+		private List<clsTexture2D> txShots = new List<clsTexture2D>();
 
 		/// <summary>
 		/// Collection for screenshots.
 		/// </summary>
-		private List<clsSpriteStatic> spHelp = new List<clsSpriteStatic>();
+		private List<clsSpriteStatic> spShots = new List<clsSpriteStatic>();
 
 		/// <summary>
 		/// Current screenshot to show.
@@ -95,7 +95,7 @@ namespace Nebulon.GameScreens
 		/// </summary>
 		/// <remarks>
 		/// Use code to fade in and out, or some other effect for each sprite in 
-		/// spHelp. Set determined limit to wait before moving onto next screenshot.
+		/// spShots. Set determined limit to wait before moving onto next screenshot.
 		/// This screen must be forced, or the user is not required to upgrade.
 		/// </remarks>
 		/// <param name="gameTime">A snapshot of the Game's current timing values.</param>
@@ -120,7 +120,7 @@ namespace Nebulon.GameScreens
 				shotTime = 0f;
 				alpha = 0f;
 				currentShot += 1;
-				if (currentShot > spHelp.Count - 1)
+				if (currentShot > spShots.Count - 1)
 				{
 					currentShot = 0;
 				}
@@ -203,12 +203,12 @@ namespace Nebulon.GameScreens
 				//start sprite batch
 				objGame.SpriteBatch.Begin(SpriteBlendMode.Additive);
 
-					for(int i=0; i< spHelp.Count; i++)
+					for(int i=0; i< spShots.Count; i++)
 					{
 						if (currentShot == i)
 						{
 							objGame.SpriteBatch.Draw(
-								spHelp[i].Texture.Resource,
+								spShots[i].Texture.Resource,
                                 new Rectangle(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, 
                                     objGame.GraphicsDevice.Viewport.TitleSafeArea.Top, 
                                     objGame.GraphicsDevice.Viewport.TitleSafeArea.Width, 
@@ -219,7 +219,7 @@ namespace Nebulon.GameScreens
 						else
 						{
 							objGame.SpriteBatch.Draw(
-								spHelp[i].Texture.Resource,
+								spShots[i].Texture.Resource,
 								new Rectangle(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, 
                                     objGame.GraphicsDevice.Viewport.TitleSafeArea.Top, 
                                     objGame.GraphicsDevice.Viewport.TitleSafeArea.Width,
@@ -270,19 +270,19 @@ namespace Nebulon.GameScreens
 		private void LoadShot(string sShot)
         {
 			//load shot
-			txHelp.Add(new clsTexture2D());
-			txHelp[txHelp.Count-1].GameScreen = (clsGameScreenBase)this;
-			txHelp[txHelp.Count-1].LoadContent(sShot);
-			txHelp[txHelp.Count-1].Initialise();
+			txShots.Add(new clsTexture2D());
+			txShots[txShots.Count-1].GameScreen = (clsGameScreenBase)this;
+			txShots[txShots.Count-1].LoadContent(sShot);
+			txShots[txShots.Count-1].Initialise();
 
 			//position shot
-			spHelp.Add(new clsSpriteStatic());
-			spHelp[spHelp.Count-1].GameScreen = (clsGameScreenBase)this;
-			spHelp[spHelp.Count-1].Texture = txHelp[txHelp.Count-1];
-			spHelp[spHelp.Count-1].Scale = 1f;
-			spHelp[spHelp.Count-1].Color = new Color(1f,1f,1f,1f);
-			spHelp[spHelp.Count-1].Initialise();
-			spHelp[spHelp.Count-1].Position = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height / 2f);
+			spShots.Add(new clsSpriteStatic());
+			spShots[spShots.Count-1].GameScreen = (clsGameScreenBase)this;
+			spShots[spShots.Count-1].Texture = txShots[txShots.Count-1];
+			spShots[spShots.Count-1].Scale = 1f;
+			spShots[spShots.Count-1].Color = new Color(1f,1f,1f,1f);
+			spShots[spShots.Count-1].Initialise();
+			spShots[spShots.Count-1].Position = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height / 2f);
 		}
 	}
 }

@@ -40,8 +40,8 @@ namespace Nebulon.GameScreens
         #region textures
         Core.Textures.clsTexture2D txLoadingLogo;
         Core.Textures.clsTexture2D txLoadingLogoGlow;
-        Core.Textures.clsTexture2D txLoadingText;
-        Core.Textures.clsTexture2D txLoadingTextGlow;
+        Core.Textures.clsTexture2D txTitleLogo;
+        Core.Textures.clsTexture2D txTitleLogoGlow;
         Core.Textures.clsTexture2D txCloudsA;
         Core.Textures.clsTexture2D txCloudsB;
         Core.Textures.clsTexture2D txStart2Play;
@@ -54,8 +54,8 @@ namespace Nebulon.GameScreens
         #region sprites
         Core.Sprites.clsSpriteStatic spLoadingLogo;
         Core.Sprites.clsSpriteStatic spLoadingLogoGlow;
-        Core.Sprites.clsSpriteStatic spLoadingText;
-        Core.Sprites.clsSpriteStatic spLoadingTextGlow;
+        Core.Sprites.clsSpriteStatic spTitleLogo;
+        Core.Sprites.clsSpriteStatic spTitleLogoGlow;
         Core.Sprites.clsSpriteStatic spStart2Play;
         Core.Sprites.clsSpriteStatic spStart2PlayGlow;
         Core.Sprites.clsSpriteStatic spCloudsA;
@@ -68,7 +68,7 @@ namespace Nebulon.GameScreens
 
         float creditCounter = 0.0f;
         Color creditColor = Color.White;
-        Color creditColor2 = Color.White;
+        Color contributorColor = Color.White;
         int currentCredit = 0;
 
         Song sng_Music;
@@ -164,11 +164,11 @@ namespace Nebulon.GameScreens
             // an overlay is up or another load is pending.
             if ((objGame.Controller.MenuSelect)  && (currentMenuItem == 0) && (objGame.CanLoadScreen()) && !Guide.IsVisible)
             {
-                clsNebulon g = (clsNebulon)this.Game;
+                clsNebulon objNebulon = (clsNebulon)this.Game;
 
                 // Only the two listed schemes load a play screen. Any other scheme value leaves
                 // the title active but still returns.
-                switch (g.ControlScheme)
+                switch (objNebulon.ControlScheme)
                 {
                     case clsNebulon.enControlScheme.Trigger:
                         // The state is set to UnLoading before the new screen is requested. The
@@ -254,8 +254,8 @@ namespace Nebulon.GameScreens
             spLoadingLogo.Draw(gameTime);
             spLoadingLogoGlow.Draw(gameTime);
 
-            spLoadingText.Draw(gameTime);
-            spLoadingTextGlow.Draw(gameTime);
+            spTitleLogo.Draw(gameTime);
+            spTitleLogoGlow.Draw(gameTime);
 
             if (Guide.IsTrialMode)
                 spBuy.Draw(gameTime);
@@ -270,7 +270,7 @@ namespace Nebulon.GameScreens
             // The logo glow alpha runs from 0.5 down to 0.25 as the pulse rises, while the text
             // and menu glows run from 0 up to 0.5, so the two glows swap emphasis.
             spLoadingLogoGlow.Color = new Color(1f, 1f, 1f, (1f - pulseRate*0.5f)/2f);
-            spLoadingTextGlow.Color = new Color(1f, 1f, 1f, (0f + pulseRate * 1f) / 2f);
+            spTitleLogoGlow.Color = new Color(1f, 1f, 1f, (0f + pulseRate * 1f) / 2f);
 
             spStart2PlayGlow.Color = new Color(1f, 1f, 1f, (0f + pulseRate * 1f) / 2f);
             
@@ -297,11 +297,11 @@ namespace Nebulon.GameScreens
 
             // The credit title sits at five sixths of the viewport height minus 50. With a height
             // of 720 that is 720 / 6 * 5 - 50 = 550.
-            Vector2 txtPos2 = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height);
-            txtPos2.X -= sfCreditFont.MeasureString(gameCredits[currentCredit].title).X * 0.5f;
-            txtPos2.Y /= 6;
-            txtPos2.Y *= 5;
-            txtPos2.Y -= 50;
+            Vector2 creditPos = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height);
+            creditPos.X -= sfCreditFont.MeasureString(gameCredits[currentCredit].title).X * 0.5f;
+            creditPos.Y /= 6;
+            creditPos.Y *= 5;
+            creditPos.Y -= 50;
 
             
             // During counter 0..1 the title fades in to a third of full alpha and the contributors
@@ -309,7 +309,7 @@ namespace Nebulon.GameScreens
             if (creditCounter < 1.0f)
             {
                 creditColor = new Color(1f, 1f, 1f, (float)(creditCounter) / 3.0f);
-                creditColor2 = new Color(1f, 1f, 1f, (float)(creditCounter) / 1.0f);
+                contributorColor = new Color(1f, 1f, 1f, (float)(creditCounter) / 1.0f);
             }
 
             // From 2 to 3 both fade to zero. From 3 to 4 the computed alpha is negative, which the
@@ -318,37 +318,37 @@ namespace Nebulon.GameScreens
             if (creditCounter > 2.0f && creditCounter < 4.0f)
             {
                 creditColor = new Color(1f, 1f, 1f, (float)(3.0f - creditCounter) / 3.0f);
-                creditColor2 = new Color(1f, 1f, 1f, (float)(3.0f - creditCounter) / 1.0f);
+                contributorColor = new Color(1f, 1f, 1f, (float)(3.0f - creditCounter) / 1.0f);
             }
 
 
 
-            this.objGame.SpriteBatch.DrawString(sfCreditFont, gameCredits[currentCredit].title, txtPos2, creditColor);
+            this.objGame.SpriteBatch.DrawString(sfCreditFont, gameCredits[currentCredit].title, creditPos, creditColor);
 
             // Only entry 0 draws the image, 60 px below the title, using the contributor fade.
             // That entry's contributor list holds a single empty string.
             if (currentCredit == 0)
             {
-                txtPos2 = new Vector2(objGame.GraphicsDevice.Viewport.Width/2f, txtPos2.Y+60);
-                spDOG.Position = txtPos2;
-                spDOG.Color = creditColor2;
+                creditPos = new Vector2(objGame.GraphicsDevice.Viewport.Width/2f, creditPos.Y+60);
+                spDOG.Position = creditPos;
+                spDOG.Color = contributorColor;
                 spDOG.Draw(gameTime);
             }
             
 
             // Contributors stack in 15 px steps below the title line, each one centred on its own
             // width.
-            for (int i = 0; i <= gameCredits[currentCredit].contributers.GetUpperBound(0); i++)
+            for (int i = 0; i <= gameCredits[currentCredit].contributors.GetUpperBound(0); i++)
             {
-                txtPos2 = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height);
-                txtPos2.Y /= 6;
-                txtPos2.Y *= 5;
-                txtPos2.Y -= 50;
+                creditPos = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2f, objGame.GraphicsDevice.Viewport.Height);
+                creditPos.Y /= 6;
+                creditPos.Y *= 5;
+                creditPos.Y -= 50;
 
-                txtPos2.X -= sfCreditFont.MeasureString(gameCredits[currentCredit].contributers[i]).X * 0.5f;
-                txtPos2.Y += 15*(i+1);
+                creditPos.X -= sfCreditFont.MeasureString(gameCredits[currentCredit].contributors[i]).X * 0.5f;
+                creditPos.Y += 15*(i+1);
 
-                objGame.SpriteBatch.DrawString(sfCreditFont, gameCredits[currentCredit].contributers[i], txtPos2, creditColor2);
+                objGame.SpriteBatch.DrawString(sfCreditFont, gameCredits[currentCredit].contributors[i], creditPos, contributorColor);
 
             }
                 
@@ -402,13 +402,13 @@ namespace Nebulon.GameScreens
             this.txLoadingLogoGlow.GameScreen = this;
             this.txLoadingLogoGlow.LoadContent(@"Textures\loading_logo_glow");
                         
-            this.txLoadingText = new clsTexture2D();
-            this.txLoadingText.GameScreen = this;
-            this.txLoadingText.LoadContent(@"Textures\title_logo");
+            this.txTitleLogo = new clsTexture2D();
+            this.txTitleLogo.GameScreen = this;
+            this.txTitleLogo.LoadContent(@"Textures\title_logo");
 
-            this.txLoadingTextGlow = new clsTexture2D();
-            this.txLoadingTextGlow.GameScreen = this;
-            this.txLoadingTextGlow.LoadContent(@"Textures\title_logo_glow");
+            this.txTitleLogoGlow = new clsTexture2D();
+            this.txTitleLogoGlow.GameScreen = this;
+            this.txTitleLogoGlow.LoadContent(@"Textures\title_logo_glow");
 
             this.txStart2Play = new clsTexture2D();
             this.txStart2Play.GameScreen = this;
@@ -453,22 +453,22 @@ namespace Nebulon.GameScreens
             this.spLoadingLogoGlow.Y = (float)(objGame.GraphicsDevice.Viewport.Height / 3);
             this.spLoadingLogoGlow.Scale = 5.0f;
 
-            this.spLoadingText = new clsSpriteStatic();
-            this.spLoadingText.GameScreen = this;
-            this.spLoadingText.Texture = this.txLoadingText;
-            this.spLoadingText.X = (float)(objGame.GraphicsDevice.Viewport.Width / 2);
-            this.spLoadingText.Y = (float)(objGame.GraphicsDevice.Viewport.Height / 3);
+            this.spTitleLogo = new clsSpriteStatic();
+            this.spTitleLogo.GameScreen = this;
+            this.spTitleLogo.Texture = this.txTitleLogo;
+            this.spTitleLogo.X = (float)(objGame.GraphicsDevice.Viewport.Width / 2);
+            this.spTitleLogo.Y = (float)(objGame.GraphicsDevice.Viewport.Height / 3);
 
-            this.spLoadingTextGlow = new clsSpriteStatic();
-            this.spLoadingTextGlow.GameScreen = this;
-            this.spLoadingTextGlow.Texture = this.txLoadingTextGlow;
-            this.spLoadingTextGlow.X = (float)(objGame.GraphicsDevice.Viewport.Width / 2);
-            this.spLoadingTextGlow.Y = (float)(objGame.GraphicsDevice.Viewport.Height / 3);
+            this.spTitleLogoGlow = new clsSpriteStatic();
+            this.spTitleLogoGlow.GameScreen = this;
+            this.spTitleLogoGlow.Texture = this.txTitleLogoGlow;
+            this.spTitleLogoGlow.X = (float)(objGame.GraphicsDevice.Viewport.Width / 2);
+            this.spTitleLogoGlow.Y = (float)(objGame.GraphicsDevice.Viewport.Height / 3);
 
             this.spBuy.X = (float)(objGame.GraphicsDevice.Viewport.Width / 2);
             // The buy prompt is placed relative to the title text, so it must be positioned after
-            // spLoadingText is set up.
-            this.spBuy.Y = this.spLoadingText.Y + 50;
+            // spTitleLogo is set up.
+            this.spBuy.Y = this.spTitleLogo.Y + 50;
 
             this.spStart2Play = new clsSpriteStatic();
             this.spStart2Play.GameScreen = this;

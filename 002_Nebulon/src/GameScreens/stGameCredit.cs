@@ -6,15 +6,15 @@ namespace Nebulon.GameScreens
 	public struct stGameCredit
 	{
 		public string title;
-		public string[] contributers;
+		public string[] contributors;
 
 		/// <summary>
 		/// The array is stored as given, not copied.
 		/// </summary>
-		public stGameCredit(string title, string[] contributers)
+		public stGameCredit(string title, string[] contributors)
 		{
 			this.title = title;
-			this.contributers = contributers;
+			this.contributors = contributors;
 		}
 	}
 }
