@@ -119,7 +119,7 @@ namespace Nebulon.GameScreens
                 scoreMode += 1;
                 // Wraps after the fourth mode, so the order is local trigger, local dual stick,
                 // online trigger, online dual stick, and back again.
-                if ((int)scoreMode > 3) scoreMode = enScoreMode.LocalClassic;
+                if (scoreMode > enScoreMode.GlobalDualStick) scoreMode = enScoreMode.LocalClassic;
             }
 
             // Refresh the scores

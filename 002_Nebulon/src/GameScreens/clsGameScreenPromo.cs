@@ -271,13 +271,13 @@ namespace Nebulon.GameScreens
         {
 			//load shot
 			txShots.Add(new clsTexture2D());
-			txShots[txShots.Count-1].GameScreen = (clsGameScreenBase)this;
+			txShots[txShots.Count-1].GameScreen = this;
 			txShots[txShots.Count-1].LoadContent(sShot);
 			txShots[txShots.Count-1].Initialise();
 
 			//position shot
 			spShots.Add(new clsSpriteStatic());
-			spShots[spShots.Count-1].GameScreen = (clsGameScreenBase)this;
+			spShots[spShots.Count-1].GameScreen = this;
 			spShots[spShots.Count-1].Texture = txShots[txShots.Count-1];
 			spShots[spShots.Count-1].Scale = 1f;
 			spShots[spShots.Count-1].Color = new Color(1f,1f,1f,1f);

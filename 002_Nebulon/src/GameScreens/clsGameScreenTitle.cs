@@ -308,8 +308,8 @@ namespace Nebulon.GameScreens
             // fade in to full. From 1 to 2 the last colours are held.
             if (creditCounter < 1.0f)
             {
-                creditColor = new Color(1f, 1f, 1f, (float)(creditCounter) / 3.0f);
-                contributorColor = new Color(1f, 1f, 1f, (float)(creditCounter) / 1.0f);
+                creditColor = new Color(1f, 1f, 1f, creditCounter / 3.0f);
+                contributorColor = new Color(1f, 1f, 1f, creditCounter / 1.0f);
             }
 
             // From 2 to 3 both fade to zero. From 3 to 4 the computed alpha is negative, which the
@@ -317,8 +317,8 @@ namespace Nebulon.GameScreens
             // starts.
             if (creditCounter > 2.0f && creditCounter < 4.0f)
             {
-                creditColor = new Color(1f, 1f, 1f, (float)(3.0f - creditCounter) / 3.0f);
-                contributorColor = new Color(1f, 1f, 1f, (float)(3.0f - creditCounter) / 1.0f);
+                creditColor = new Color(1f, 1f, 1f, (3.0f - creditCounter) / 3.0f);
+                contributorColor = new Color(1f, 1f, 1f, (3.0f - creditCounter) / 1.0f);
             }
 
 
