@@ -13,12 +13,12 @@ namespace AnarchyEngine.Core.Camera
     /// </summary>
     public class clsCamera3D : clsObject3D
     {
-        private Matrix myProjecionMatrix;
+        private Matrix myProjectionMatrix;
 
         public Matrix Projection
         {
-            get { return myProjecionMatrix; }
-            set { myProjecionMatrix = value; }
+            get { return myProjectionMatrix; }
+            set { myProjectionMatrix = value; }
         }
 
         public void SetDefaultProjection()
@@ -26,7 +26,7 @@ namespace AnarchyEngine.Core.Camera
             // Aspect ratio comes from the current viewport, so a graphics device must exist when
             // this is called, and resizing needs a fresh call. The near plane is 0.0001, which
             // spreads depth precision thinly.
-            myProjecionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.Pi / 4f,((float)objGameScreen.Game.GraphicsDevice.Viewport.Width / ((float)objGameScreen.Game.GraphicsDevice.Viewport.Height)), 0.0001f, 1000.0f);
+            myProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.Pi / 4f,((float)objGameScreen.Game.GraphicsDevice.Viewport.Width / ((float)objGameScreen.Game.GraphicsDevice.Viewport.Height)), 0.0001f, 1000.0f);
         }
 
         public clsCamera3D()

@@ -120,136 +120,136 @@ namespace AnarchyEngine.Core.Collision
             // Vector from this centre to the other centre, in this box's space.
             Vector3 t = otherBoxCenterInThisModelSpace - myCenter;
 
-            Matrix3 mortherToThis = new Matrix3(worldToOtherModelTransformation);
+            Matrix3 otherToThis = new Matrix3(worldToOtherModelTransformation);
             // Absolute values give the other box's projected radius on each axis.
-            Matrix3 absMortherToThis = Matrices.Abs(mortherToThis);
+            Matrix3 absOtherToThis = Matrices.Abs(otherToThis);
 
             float ra, rb, t2;
 
             //A0
             ra = System.Math.Abs(t.X);
-            rb = Vector3.Dot(otherExtents, absMortherToThis.Column(0));
+            rb = Vector3.Dot(otherExtents, absOtherToThis.Column(0));
             t2 = myExtents.X + rb;
             if (ra > t2) return false;
 
             //A1
             ra = System.Math.Abs(t.Y);
-            rb = Vector3.Dot(otherExtents, absMortherToThis.Column(1));
+            rb = Vector3.Dot(otherExtents, absOtherToThis.Column(1));
             t2 = myExtents.Y + rb;
             if (ra > t2) return false;
 
             //A2
             ra = System.Math.Abs(t.Z);
-            rb = Vector3.Dot(otherExtents, absMortherToThis.Column(2));
+            rb = Vector3.Dot(otherExtents, absOtherToThis.Column(2));
             t2 = myExtents.Z + rb;
             if (ra > t2) return false;
 
             //B0
-            ra = System.Math.Abs(Vector3.Dot(mortherToThis.Row(0), t));
-            rb = Vector3.Dot(myExtents, absMortherToThis.Row(0));
+            ra = System.Math.Abs(Vector3.Dot(otherToThis.Row(0), t));
+            rb = Vector3.Dot(myExtents, absOtherToThis.Row(0));
             t2 = rb + otherExtents.X;
             if (ra > t2) return false;
 
             //B1
-            ra = System.Math.Abs(Vector3.Dot(mortherToThis.Row(1), t));
-            rb = Vector3.Dot(myExtents, absMortherToThis.Row(1));
+            ra = System.Math.Abs(Vector3.Dot(otherToThis.Row(1), t));
+            rb = Vector3.Dot(myExtents, absOtherToThis.Row(1));
             t2 = rb + otherExtents.Y;
             if (ra > t2) return false;
 
             //B2
-            ra = System.Math.Abs(Vector3.Dot(mortherToThis.Row(2), t));
-            rb = Vector3.Dot(myExtents, absMortherToThis.Row(2));
+            ra = System.Math.Abs(Vector3.Dot(otherToThis.Row(2), t));
+            rb = Vector3.Dot(myExtents, absOtherToThis.Row(2));
             t2 = rb + otherExtents.Z;
             if (ra > t2) return false;
 
             //A0xB0
-            ra = System.Math.Abs((t.Z * mortherToThis[0, 1]) - (t.Y *
-            mortherToThis[0, 2]));
-            rb = (myExtents.Y * absMortherToThis[0, 2]) + (myExtents.Z
-            * absMortherToThis[0, 1]);
-            t2 = (otherExtents.Y * absMortherToThis[2, 0]) +
+            ra = System.Math.Abs((t.Z * otherToThis[0, 1]) - (t.Y *
+            otherToThis[0, 2]));
+            rb = (myExtents.Y * absOtherToThis[0, 2]) + (myExtents.Z
+            * absOtherToThis[0, 1]);
+            t2 = (otherExtents.Y * absOtherToThis[2, 0]) +
             (otherExtents.Z
-            * absMortherToThis[1, 0]);
+            * absOtherToThis[1, 0]);
             if (ra > rb + t2) return false;
 
             //A0xB1
-            ra = System.Math.Abs((t.Z * mortherToThis[1, 1]) - (t.Y *
-            mortherToThis[1, 2]));
-            rb = (myExtents.Y * absMortherToThis[1, 2]) + (myExtents.Z
-            * absMortherToThis[1, 1]);
-            t2 = (otherExtents.X * absMortherToThis[2, 0]) +
+            ra = System.Math.Abs((t.Z * otherToThis[1, 1]) - (t.Y *
+            otherToThis[1, 2]));
+            rb = (myExtents.Y * absOtherToThis[1, 2]) + (myExtents.Z
+            * absOtherToThis[1, 1]);
+            t2 = (otherExtents.X * absOtherToThis[2, 0]) +
             (otherExtents.Z
-            * absMortherToThis[0, 0]);
+            * absOtherToThis[0, 0]);
             if (ra > rb + t2) return false;
 
             //A0xB2
-            ra = System.Math.Abs((t.Z * mortherToThis[2, 1]) - (t.Y *
-            mortherToThis[2, 2]));
-            rb = (myExtents.Y * absMortherToThis[2, 2]) + (myExtents.Z
-            * absMortherToThis[2, 1]);
-            t2 = (otherExtents.X * absMortherToThis[1, 0]) +
+            ra = System.Math.Abs((t.Z * otherToThis[2, 1]) - (t.Y *
+            otherToThis[2, 2]));
+            rb = (myExtents.Y * absOtherToThis[2, 2]) + (myExtents.Z
+            * absOtherToThis[2, 1]);
+            t2 = (otherExtents.X * absOtherToThis[1, 0]) +
             (otherExtents.Y
-            * absMortherToThis[0, 0]);
+            * absOtherToThis[0, 0]);
             if (ra > rb + t2) return false;
 
             //A1xB0
-            ra = System.Math.Abs((t.X * mortherToThis[0, 2]) - (t.Z *
-            mortherToThis[0, 0]));
-            rb = (myExtents.X * absMortherToThis[0, 2]) + (myExtents.Z
-            * absMortherToThis[0, 0]);
-            t2 = (otherExtents.Y * absMortherToThis[2, 1]) +
+            ra = System.Math.Abs((t.X * otherToThis[0, 2]) - (t.Z *
+            otherToThis[0, 0]));
+            rb = (myExtents.X * absOtherToThis[0, 2]) + (myExtents.Z
+            * absOtherToThis[0, 0]);
+            t2 = (otherExtents.Y * absOtherToThis[2, 1]) +
             (otherExtents.Z
-            * absMortherToThis[1, 1]);
+            * absOtherToThis[1, 1]);
             if (ra > rb + t2) return false;
 
             //A1xB1
-            ra = System.Math.Abs((t.X * mortherToThis[1, 2]) - (t.Z *
-            mortherToThis[1, 0]));
-            rb = (myExtents.X * absMortherToThis[1, 2]) + (myExtents.Z
-            * absMortherToThis[1, 0]);
-            t2 = (otherExtents.X * absMortherToThis[2, 1]) +
+            ra = System.Math.Abs((t.X * otherToThis[1, 2]) - (t.Z *
+            otherToThis[1, 0]));
+            rb = (myExtents.X * absOtherToThis[1, 2]) + (myExtents.Z
+            * absOtherToThis[1, 0]);
+            t2 = (otherExtents.X * absOtherToThis[2, 1]) +
             (otherExtents.Z
-            * absMortherToThis[0, 1]);
+            * absOtherToThis[0, 1]);
             if (ra > rb + t2) return false;
 
             //A1xB2
-            ra = System.Math.Abs((t.X * mortherToThis[2, 2]) - (t.Z *
-            mortherToThis[2, 0]));
-            rb = (myExtents.X * absMortherToThis[2, 2]) + (myExtents.Z
-            * absMortherToThis[2, 0]);
-            t2 = (otherExtents.X * absMortherToThis[1, 1]) +
+            ra = System.Math.Abs((t.X * otherToThis[2, 2]) - (t.Z *
+            otherToThis[2, 0]));
+            rb = (myExtents.X * absOtherToThis[2, 2]) + (myExtents.Z
+            * absOtherToThis[2, 0]);
+            t2 = (otherExtents.X * absOtherToThis[1, 1]) +
             (otherExtents.Y
-            * absMortherToThis[0, 1]);
+            * absOtherToThis[0, 1]);
             if (ra > rb + t2) return false;
 
             //A2xB0
-            ra = System.Math.Abs((t.Y * mortherToThis[0, 0]) - (t.X *
-            mortherToThis[0, 1]));
-            rb = (myExtents.X * absMortherToThis[0, 1]) + (myExtents.Y
-            * absMortherToThis[0, 0]);
-            t2 = (otherExtents.Y * absMortherToThis[2, 2]) +
+            ra = System.Math.Abs((t.Y * otherToThis[0, 0]) - (t.X *
+            otherToThis[0, 1]));
+            rb = (myExtents.X * absOtherToThis[0, 1]) + (myExtents.Y
+            * absOtherToThis[0, 0]);
+            t2 = (otherExtents.Y * absOtherToThis[2, 2]) +
             (otherExtents.Z
-            * absMortherToThis[1, 2]);
+            * absOtherToThis[1, 2]);
             if (ra > rb + t2) return false;
 
             //A2xB1
-            ra = System.Math.Abs((t.Y * mortherToThis[1, 0]) - (t.X *
-            mortherToThis[1, 1]));
-            rb = (myExtents.X * absMortherToThis[1, 1]) + (myExtents.Y
-            * absMortherToThis[1, 0]);
-            t2 = (otherExtents.X * absMortherToThis[2, 2]) +
+            ra = System.Math.Abs((t.Y * otherToThis[1, 0]) - (t.X *
+            otherToThis[1, 1]));
+            rb = (myExtents.X * absOtherToThis[1, 1]) + (myExtents.Y
+            * absOtherToThis[1, 0]);
+            t2 = (otherExtents.X * absOtherToThis[2, 2]) +
             (otherExtents.Z
-            * absMortherToThis[0, 2]);
+            * absOtherToThis[0, 2]);
             if (ra > rb + t2) return false;
 
             //A2xB2
-            ra = System.Math.Abs((t.Y * mortherToThis[2, 0]) - (t.X *
-            mortherToThis[2, 1]));
-            rb = (myExtents.X * absMortherToThis[2, 1]) + (myExtents.Y
-            * absMortherToThis[2, 0]);
-            t2 = (otherExtents.X * absMortherToThis[1, 2]) +
+            ra = System.Math.Abs((t.Y * otherToThis[2, 0]) - (t.X *
+            otherToThis[2, 1]));
+            rb = (myExtents.X * absOtherToThis[2, 1]) + (myExtents.Y
+            * absOtherToThis[2, 0]);
+            t2 = (otherExtents.X * absOtherToThis[1, 2]) +
             (otherExtents.Y
-            * absMortherToThis[0, 2]);
+            * absOtherToThis[0, 2]);
             if (ra > rb + t2) return false;
 
             /*no separating axis found,
@@ -295,7 +295,7 @@ namespace AnarchyEngine.Core.Collision
             Color.Yellow);
 
             // map out the geometry for rendering boxes
-            short[] boxIndicies = {
+            short[] boxIndices = {
                 0,1, 0,2,
                 1,3, 2,3,
                 4,5, 4,6,
@@ -304,7 +304,7 @@ namespace AnarchyEngine.Core.Collision
                 2,6, 3,7
             };
 
-            myIndexes = boxIndicies;
+            myIndexes = boxIndices;
         }
 
         #region constructors
