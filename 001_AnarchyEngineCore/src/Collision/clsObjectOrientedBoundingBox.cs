@@ -107,20 +107,20 @@ namespace AnarchyEngine.Core.Collision
         {
             // Maps the other box's local space into this box's local space, so this box can be
             // tested as axis-aligned.
-            Matrix worldToOtherModelTransformation =
+            Matrix otherToThisModelTransformation =
                 other.Transforms *
                 Matrix.Invert(myTransforms);
 
             Vector3 otherBoxCenterInThisModelSpace =
                 Matrices.Multiply(other.Center,
-                                 worldToOtherModelTransformation);
+                                 otherToThisModelTransformation);
 
             Vector3 otherExtents = other.Extents;
 
             // Vector from this centre to the other centre, in this box's space.
             Vector3 t = otherBoxCenterInThisModelSpace - myCenter;
 
-            Matrix3 otherToThis = new Matrix3(worldToOtherModelTransformation);
+            Matrix3 otherToThis = new Matrix3(otherToThisModelTransformation);
             // Absolute values give the other box's projected radius on each axis.
             Matrix3 absOtherToThis = Matrices.Abs(otherToThis);
 

@@ -78,16 +78,15 @@ namespace AnarchyEngine.Core.GameScreen
             float octaves = 4.0f;
  
             float total = 0.0f;
-            float frequency = persistence;
 
             float octaveSubtract = octaves - 1;
  
             for (int i = 0; i <= octaveSubtract; ++i)
             {
-                float frequency2 = (float)System.Math.Pow(2, i);
-                float amplitude = (float)System.Math.Pow(frequency, i);
+                float frequency = (float)System.Math.Pow(2, i);
+                float amplitude = (float)System.Math.Pow(persistence, i);
  
-                total += InterpolatedNoise(x * frequency2, y * frequency2) * amplitude;
+                total += InterpolatedNoise(x * frequency, y * frequency) * amplitude;
             }
  
             return total;

@@ -113,11 +113,11 @@ namespace AnarchyEngine.Core.Helpers
         public static void ByteArrayToFile(byte[] data, string filePath)
         {
             FileStream objFileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
-            BinaryWriter objBinaryWrite = new BinaryWriter(objFileStream);
+            BinaryWriter objBinaryWriter = new BinaryWriter(objFileStream);
 
-            objBinaryWrite.Write(data);
+            objBinaryWriter.Write(data);
 
-            objBinaryWrite.Close();
+            objBinaryWriter.Close();
             objFileStream.Close();
             objFileStream.Dispose();
         }
@@ -187,11 +187,11 @@ namespace AnarchyEngine.Core.Helpers
                 // recursive iteration of each folder
                 foreach (string sFolder in sFolders)
                 {
-                    string sFolderName;
-                    sFolderName = FindFile(sFolder, sFilename);
+                    string sFoundPath;
+                    sFoundPath = FindFile(sFolder, sFilename);
 
-                    if (sFolderName != "")
-                        return sFolderName;
+                    if (sFoundPath != "")
+                        return sFoundPath;
                 }//foreach
             }//if
 

@@ -53,7 +53,7 @@ namespace AnarchyEngine.Core.Helpers
             }
 
             // Calculate the Tangent and Binormal from the vertex list, normal, tex coords and indices
-            Vector3[] verts = new Vector3[fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream)];
+            Vector3[] bin1 = new Vector3[fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream)];
             Vector3[] tan1 = new Vector3[fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream)];
             int verticesCount = fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream);
             int vbByteCount = verticesCount * fromDecl.GetVertexStrideSize(iStream);
@@ -139,9 +139,9 @@ namespace AnarchyEngine.Core.Helpers
                     tan1[indices[i * 3 + 1]] += tangent;
                     tan1[indices[i * 3 + 2]] += tangent;
 
-                    verts[indices[i * 3]] += binormal;
-                    verts[indices[i * 3 + 1]] += binormal;
-                    verts[indices[i * 3 + 2]] += binormal;
+                    bin1[indices[i * 3]] += binormal;
+                    bin1[indices[i * 3 + 1]] += binormal;
+                    bin1[indices[i * 3 + 2]] += binormal;
                 }
                 verticesCount = fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream);
                 for (int i = 0; i < verticesCount; i++)
@@ -170,7 +170,7 @@ namespace AnarchyEngine.Core.Helpers
                     }
                     if (calcBinormal && binormalOffset != -1)
                     {
-                        Vector3 t2 = verts[i];
+                        Vector3 t2 = bin1[i];
                         t2 = Vector3.Normalize(t2 - n * Vector3.Dot(n, t2));
                         byte[] Bb = BitConverter.GetBytes(t2.X);
                         for (int j = 0; j < Bb.Length; j++)
@@ -248,13 +248,12 @@ namespace AnarchyEngine.Core.Helpers
                     tan1[indices[i * 3 + 1]] += tangent;
                     tan1[indices[i * 3 + 2]] += tangent;
 
-                    verts[indices[i * 3]] += binormal;
-                    verts[indices[i * 3 + 1]] += binormal;
-                    verts[indices[i * 3 + 2]] += binormal;
+                    bin1[indices[i * 3]] += binormal;
+                    bin1[indices[i * 3 + 1]] += binormal;
+                    bin1[indices[i * 3 + 2]] += binormal;
                 }
-                // This counts vertices, not triangles; the variable is reused.
-                triangleCount = fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream);
-                for (int i = 0; i < triangleCount; i++)
+                verticesCount = fromVB.SizeInBytes / fromDecl.GetVertexStrideSize(iStream);
+                for (int i = 0; i < verticesCount; i++)
                 {
                     float X = BitConverter.ToSingle(fromVBBytes, i * stride + normalOffset);
                     float Y = BitConverter.ToSingle(fromVBBytes, i * stride + normalOffset + 4);
@@ -278,7 +277,7 @@ namespace AnarchyEngine.Core.Helpers
                     }
                     if (calcBinormal && binormalOffset != -1)
                     {
-                        Vector3 t2 = verts[i];
+                        Vector3 t2 = bin1[i];
                         t2 = Vector3.Normalize(t2 - n * Vector3.Dot(n, t2));
                         byte[] Bb = BitConverter.GetBytes(t2.X);
                         for (int j = 0; j < Bb.Length; j++)
@@ -403,8 +402,8 @@ namespace AnarchyEngine.Core.Helpers
             byte[] buffer = new byte[newBufferSize];
 
             // These are strides, used to step from one vertex to the next.
-            int bufferOffset = toDecl.GetVertexStrideSize(toStreamIndex);
-            int vbSourceOffset = fromDecl.GetVertexStrideSize(fromStreamIndex);
+            int toStride = toDecl.GetVertexStrideSize(toStreamIndex);
+            int fromStride = fromDecl.GetVertexStrideSize(fromStreamIndex);
 
             for (int i = 0; i < elementLinks.Count; i++)
             {
@@ -417,7 +416,7 @@ namespace AnarchyEngine.Core.Helpers
                     for (int j = 0; j < numVerts; j++)
                     {
                         for (int k = 0; k < GetVertexElementSize(fromDecl, i); k++)
-                            buffer[j * bufferOffset + destElem.Offset + k] = vbBytes[j * vbSourceOffset + srcElem.Offset + k];
+                            buffer[j * toStride + destElem.Offset + k] = vbBytes[j * fromStride + srcElem.Offset + k];
                     }
                 }
             }

@@ -138,11 +138,11 @@ namespace AnarchyEngine.Core.Sprites
 		{
 			//Local Variables
 
-			int calWidth = 0;
+			int cellX = 0;
 			// Walks across the sheet one cell per frame, wrapping to the next row at the texture
 			// width. Example: width 256, FrameW 64, Frame 5 steps 64, 128, 192, then wraps at 256
 			// to (0, FrameH), then 64. The result is (64, FrameH).
-			int calHeight = 0;
+			int cellY = 0;
 
 			//Get The Current Frame
 
@@ -150,22 +150,22 @@ namespace AnarchyEngine.Core.Sprites
 			{
 				//Calculate Width
 
-				calWidth += frameW;
+				cellX += frameW;
 
 				//Check If Overflow
 
-				if (calWidth >= Texture.Resource.Width)
+				if (cellX >= Texture.Resource.Width)
 				{
 					// The test is >= so that a cell starting exactly at the texture edge moves to
 					// the next row instead of sampling past the right edge.
-					calWidth = 0;
-					calHeight += frameH;
+					cellX = 0;
+					cellY += frameH;
 				}
 			}
 
 			//Define The Sprite Out
 
-			return new Rectangle(calWidth, calHeight, frameW, frameH);
+			return new Rectangle(cellX, cellY, frameW, frameH);
 		}
 		// * CONSTRUCTORS ***************************************************************
 
