@@ -156,7 +156,7 @@ namespace Nebulon.Tests
             Assert.Equal(1, apex.myBoneIndex);
             // The normal comes from the last triangle that names the vertex.
             Assert.Equal(model.Meshes[1].myNormals[3], apex.myNormal);
-            Assert.Equal(new Vector3(1, 4, 2), model.Meshes[1].myTriangles[1].myVertices);
+            Assert.Equal(new Vector3(1, 4, 2), model.Meshes[1].myTriangles[1].myVertexIndices);
 
             Assert.Equal(2, model.Bones.Count);
             clsBone arm = model.Bones[1];
@@ -218,9 +218,9 @@ namespace Nebulon.Tests
             Assert.Equal(7, first);
             // Triangles come back reversed (CreateModel reverses them again) and counted from
             // their mesh's first vertex.
-            Assert.Equal(new Vector3(2, 1, 0), model.Meshes[0].myTriangles[0].myVertices);
-            Assert.Equal(new Vector3(3, 2, 0), model.Meshes[0].myTriangles[1].myVertices);
-            Assert.Equal(new Vector3(2, 1, 0), model.Meshes[1].myTriangles[0].myVertices);
+            Assert.Equal(new Vector3(2, 1, 0), model.Meshes[0].myTriangles[0].myVertexIndices);
+            Assert.Equal(new Vector3(3, 2, 0), model.Meshes[0].myTriangles[1].myVertexIndices);
+            Assert.Equal(new Vector3(2, 1, 0), model.Meshes[1].myTriangles[0].myVertexIndices);
 
             // Frames run to the last time stamp (1333 ms, 10 ms a frame).
             Assert.Equal(134, model.FrameCount);

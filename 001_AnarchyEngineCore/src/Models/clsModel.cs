@@ -340,9 +340,9 @@ namespace AnarchyEngine.Core.Models
                     clsTriangle objTri = objMesh.myTriangles[i];
                     // Indices are emitted Z, Y, X, reversing the source winding to suit the cull
                     // mode.
-                    objMesh.Indices.Add((short)objTri.myVertices.Z);
-                    objMesh.Indices.Add((short)objTri.myVertices.Y);
-                    objMesh.Indices.Add((short)objTri.myVertices.X);
+                    objMesh.Indices.Add((short)objTri.myVertexIndices.Z);
+                    objMesh.Indices.Add((short)objTri.myVertexIndices.Y);
+                    objMesh.Indices.Add((short)objTri.myVertexIndices.X);
                 }
 
                 // Throws if the mesh has no vertices. The box is taken in bind-space positions.

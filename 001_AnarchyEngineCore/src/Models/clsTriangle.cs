@@ -8,8 +8,8 @@ namespace AnarchyEngine.Core.Models
     {
         #region Veriables
 
-        public Vector3 myVertices = Vector3.Zero;
-        public Vector3 myNormals = Vector3.Zero;
+        public Vector3 myVertexIndices = Vector3.Zero;
+        public Vector3 myNormalIndices = Vector3.Zero;
 
         #endregion
     }

@@ -24,19 +24,17 @@ namespace AnarchyEngine.Core.Particles
             if (myEmitTimeOut != 0)
                 return;
             myEmitTimeOut = 0;
-            int _NextParticle = NextParticleIndex();
+            int particleIndex = NextParticleIndex();
 
-            if (_NextParticle != -1)
+            if (particleIndex != -1)
             {
-                Vector2 _Cannon = myPosition;
-                int _NextParticleWithValue = _NextParticle;
-                myParticles[_NextParticleWithValue].Position = _Cannon;
-                myParticles[_NextParticleWithValue].Angle = Random.RandomFloat() * 360.0f;
-                myParticles[_NextParticleWithValue].Life = 1.0f;
+                myParticles[particleIndex].Position = myPosition;
+                myParticles[particleIndex].Angle = Random.RandomFloat() * 360.0f;
+                myParticles[particleIndex].Life = 1.0f;
                 // Speed 0 keeps the particle where it was emitted, so the trail is whatever is
                 // left behind as the emitter moves.
-                myParticles[_NextParticleWithValue].Speed = 0.0f;
-                myParticles[_NextParticleWithValue].Color = color;
+                myParticles[particleIndex].Speed = 0.0f;
+                myParticles[particleIndex].Color = color;
             }
         }
         /// <summary>
@@ -63,8 +61,8 @@ namespace AnarchyEngine.Core.Particles
                         myParticles[i].Life = 0.0f;
                     }
 
-                    Color _Col = myParticles[i].Color;
-                    myParticles[i].Color = new Color(_Col.R, _Col.G, _Col.B, (byte)(255.0f * myParticles[i].Life));
+                    Color particleColour = myParticles[i].Color;
+                    myParticles[i].Color = new Color(particleColour.R, particleColour.G, particleColour.B, (byte)(255.0f * myParticles[i].Life));
                     // Scale falls from 0.25 at birth to 0 as the particle fades out.
                     myParticles[i].Scale = myParticles[i].Life * 0.25f;
                 }

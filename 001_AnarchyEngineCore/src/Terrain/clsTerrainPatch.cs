@@ -248,12 +248,12 @@ namespace AnarchyEngine.Core.Terrain
             myHasChildren = true;
             Vector3 myNewPosition;
             float myNewPatchSize = myPatchSize / 3;
-            float myTextureShifting = myPatchSize / 3;
+            float myChildOffset = myPatchSize / 3;
             int myNewLOD = myLOD + 1;
 
             //Top Left
             myChildren[2] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X - myTextureShifting, myCentrePos.Y, myCentrePos.Z - myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X - myChildOffset, myCentrePos.Y, myCentrePos.Z - myChildOffset);
 
             // TerrainSystem, GameScreen, Initialise and Matrix must all be set before CreatePatch,
             // which uses myTS and myMatrix straight away.
@@ -266,7 +266,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Top           
             myChildren[4] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X, myCentrePos.Y, myCentrePos.Z - myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X, myCentrePos.Y, myCentrePos.Z - myChildOffset);
 
             myChildren[4].TerrainSystem = myTS;
             myChildren[4].GameScreen = this.GameScreen;
@@ -277,7 +277,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Top Right           
             myChildren[3] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X + myTextureShifting, myCentrePos.Y, myCentrePos.Z - myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X + myChildOffset, myCentrePos.Y, myCentrePos.Z - myChildOffset);
 
             myChildren[3].TerrainSystem = myTS;
             myChildren[3].GameScreen = this.GameScreen;
@@ -288,7 +288,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Left            
             myChildren[6] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X - myTextureShifting, myCentrePos.Y, myCentrePos.Z);
+            myNewPosition = new Vector3(myCentrePos.X - myChildOffset, myCentrePos.Y, myCentrePos.Z);
 
             myChildren[6].TerrainSystem = myTS;
             myChildren[6].GameScreen = this.GameScreen;
@@ -310,7 +310,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Right           
             myChildren[7] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X + myTextureShifting, myCentrePos.Y, myCentrePos.Z);
+            myNewPosition = new Vector3(myCentrePos.X + myChildOffset, myCentrePos.Y, myCentrePos.Z);
 
             myChildren[7].TerrainSystem = myTS;
             myChildren[7].GameScreen = this.GameScreen;
@@ -321,7 +321,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Bottom Left           
             myChildren[0] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X - myTextureShifting, myCentrePos.Y, myCentrePos.Z + myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X - myChildOffset, myCentrePos.Y, myCentrePos.Z + myChildOffset);
 
             myChildren[0].TerrainSystem = myTS;
             myChildren[0].GameScreen = this.GameScreen;
@@ -332,7 +332,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Bottom            
             myChildren[5] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X, myCentrePos.Y, myCentrePos.Z + myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X, myCentrePos.Y, myCentrePos.Z + myChildOffset);
 
             myChildren[5].TerrainSystem = myTS;
             myChildren[5].GameScreen = this.GameScreen;
@@ -342,7 +342,7 @@ namespace AnarchyEngine.Core.Terrain
 
             //Bottom Right           
             myChildren[1] = new clsTerrainPatch();
-            myNewPosition = new Vector3(myCentrePos.X + myTextureShifting, myCentrePos.Y, myCentrePos.Z + myTextureShifting);
+            myNewPosition = new Vector3(myCentrePos.X + myChildOffset, myCentrePos.Y, myCentrePos.Z + myChildOffset);
 
             myChildren[1].TerrainSystem = myTS;
             myChildren[1].GameScreen = this.GameScreen;
@@ -452,34 +452,34 @@ namespace AnarchyEngine.Core.Terrain
             if (!myHasChildren)
             {
                 stVertexFormat _Vertex = myTS.Vertices[myIndices[0]];
-                Vector2 _UV = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
+                Vector2 _Position = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
 
                 // Shifts the label by LOD times 10 pixels, e.g. 30 pixels right and down at LOD 3,
                 // so labels from different levels don't sit on top of each other.
-                _UV.X = _UV.X + myLOD * 10;
-                _UV.Y = _UV.Y + myLOD * 10;
-                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _UV, Color.White);
+                _Position.X = _Position.X + myLOD * 10;
+                _Position.Y = _Position.Y + myLOD * 10;
+                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _Position, Color.White);
 
                 _Vertex = myTS.Vertices[myIndices[1]];
-                _UV = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
+                _Position = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
 
-                _UV.X = _UV.X + myLOD * 10;
-                _UV.Y = _UV.Y + myLOD * 10;
-                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _UV, Color.White);
+                _Position.X = _Position.X + myLOD * 10;
+                _Position.Y = _Position.Y + myLOD * 10;
+                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _Position, Color.White);
 
                 _Vertex = myTS.Vertices[myIndices[2]];
-                _UV = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
+                _Position = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
 
-                _UV.X = _UV.X + myLOD * 10;
-                _UV.Y = _UV.Y + myLOD * 10;
-                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _UV, Color.White);
+                _Position.X = _Position.X + myLOD * 10;
+                _Position.Y = _Position.Y + myLOD * 10;
+                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _Position, Color.White);
 
                 _Vertex = myTS.Vertices[myIndices[5]];
-                _UV = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
+                _Position = ScreenSpace.Get2DFrom3D(_Vertex.position, objCam, objScreen);
 
-                _UV.X = _UV.X + myLOD * 10;
-                _UV.Y = _UV.Y + myLOD * 10;
-                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _UV, Color.White);
+                _Position.X = _Position.X + myLOD * 10;
+                _Position.Y = _Position.Y + myLOD * 10;
+                objGameScreen.Game.SpriteBatch.DrawString(objGameScreen.Game.SpriteFont, _Vertex.texturecoord.X.ToString() + "," + _Vertex.texturecoord.Y.ToString(), _Position, Color.White);
             }
             else
             {

@@ -416,10 +416,9 @@ namespace AnarchyEngine.Core.Models.Importers
                 if (br.BaseStream.Position != 0)
                     for (int j = 0; j < translations.nInterpolations; j++)
                     {
-                        float randomFloat1 = br.ReadSingle();
-                        float randomFloat2 = br.ReadSingle();
-                        Vector2 RandomFloats = new Vector2(randomFloat1, randomFloat2);
-                        translations.Interpolations.Add(RandomFloats);
+                        float rangeStart = br.ReadSingle();
+                        float rangeEnd = br.ReadSingle();
+                        translations.Interpolations.Add(new Vector2(rangeStart, rangeEnd));
                     }
 
                 //Time Stamps
@@ -465,10 +464,9 @@ namespace AnarchyEngine.Core.Models.Importers
                 if (br.BaseStream.Position != 0)
                     for (int j = 0; j < rotations.nInterpolations; j++)
                     {
-                        float randomFloat1 = br.ReadSingle();
-                        float randomFloat2 = br.ReadSingle();
-                        Vector2 RandomFloats = new Vector2(randomFloat1, randomFloat2);
-                        rotations.Interpolations.Add(RandomFloats);
+                        float rangeStart = br.ReadSingle();
+                        float rangeEnd = br.ReadSingle();
+                        rotations.Interpolations.Add(new Vector2(rangeStart, rangeEnd));
                     }
 
                 //Time Stamps

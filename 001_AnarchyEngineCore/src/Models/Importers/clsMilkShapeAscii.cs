@@ -63,7 +63,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 int totalVertices = 0;
                 totalVertices = int.Parse(textStream.ReadLine());
 
-                for (int i3 = 0; i3 < totalVertices; i3++)
+                for (int iVertex = 0; iVertex < totalVertices; iVertex++)
                 {
                     // Create the vertex
                     clsVertex Vertex = new clsVertex();
@@ -87,7 +87,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 totalNormals = int.Parse(textStream.ReadLine());
 
                 // Loop for each normal
-                for (int i3 = 0; i3 < totalNormals; i3++)
+                for (int iNormal = 0; iNormal < totalNormals; iNormal++)
                 {
                     // Create a vector
                     Vector3 v3Normal;
@@ -107,7 +107,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 totalFaces = int.Parse(textStream.ReadLine());
 
                 // Loop for each face
-                for (int i3 = 0; i3 < totalFaces; i3++)
+                for (int iFace = 0; iFace < totalFaces; iFace++)
                 {
                     // Create the face
                     clsTriangle tri = new clsTriangle();
@@ -116,13 +116,13 @@ namespace AnarchyEngine.Core.Models.Importers
                     stringArray = Arrays.SplitString(textStream.ReadLine(), ' ');
 
                     // Read in the data for the face
-                    tri.myVertices = new Vector3((float)int.Parse(stringArray[1]), (float)int.Parse(stringArray[2]), (float)int.Parse(stringArray[3]));
-                    tri.myNormals = new Vector3((float)int.Parse(stringArray[4]), (float)int.Parse(stringArray[5]), (float)int.Parse(stringArray[6]));
+                    tri.myVertexIndices = new Vector3((float)int.Parse(stringArray[1]), (float)int.Parse(stringArray[2]), (float)int.Parse(stringArray[3]));
+                    tri.myNormalIndices = new Vector3((float)int.Parse(stringArray[4]), (float)int.Parse(stringArray[5]), (float)int.Parse(stringArray[6]));
                     
                     // Set the normals for each of the vertices
-                    objMesh.myVertices[(int)tri.myVertices.X].myNormal = objMesh.myNormals[(int)tri.myNormals.X];
-                    objMesh.myVertices[(int)tri.myVertices.Y].myNormal = objMesh.myNormals[(int)tri.myNormals.Y];
-                    objMesh.myVertices[(int)tri.myVertices.Z].myNormal = objMesh.myNormals[(int)tri.myNormals.Z];
+                    objMesh.myVertices[(int)tri.myVertexIndices.X].myNormal = objMesh.myNormals[(int)tri.myNormalIndices.X];
+                    objMesh.myVertices[(int)tri.myVertexIndices.Y].myNormal = objMesh.myNormals[(int)tri.myNormalIndices.Y];
+                    objMesh.myVertices[(int)tri.myVertexIndices.Z].myNormal = objMesh.myNormals[(int)tri.myNormalIndices.Z];
 
                     // Add the face to the list
                     objMesh.myTriangles.Add(tri);
