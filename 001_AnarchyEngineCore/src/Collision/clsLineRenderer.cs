@@ -85,8 +85,7 @@ namespace AnarchyEngine.Core.Collision
             {
 
             // Set the Vertex Declaration (temporary) because we are using BasicEffect:
-            VertexDeclaration tempDeclaration = VertexPositionNormalTexture.VertexDeclaration;
-            objGraphics.VertexDeclaration = tempDeclaration;
+            objGraphics.VertexDeclaration = VertexPositionNormalTexture.VertexDeclaration;
             }
 
         // Draw the line:

@@ -66,9 +66,7 @@ namespace AnarchyEngine.Core.Collision
         public void Render(GraphicsDevice graphics, Matrix view, Matrix proj)
         {
             // define vertex decleration
-            VertexDeclaration basicVertexDeclaration =
-              VertexPositionColor.VertexDeclaration;
-            graphics.VertexDeclaration = basicVertexDeclaration;
+            graphics.VertexDeclaration = VertexPositionColor.VertexDeclaration;
 
             // assign basic effect to vertex buffer when not already loaded
             if (basicEffect == null)
@@ -295,7 +293,7 @@ namespace AnarchyEngine.Core.Collision
             Color.Yellow);
 
             // map out the geometry for rendering boxes
-            short[] boxIndices = {
+            myIndexes = new short[] {
                 0,1, 0,2,
                 1,3, 2,3,
                 4,5, 4,6,
@@ -303,8 +301,6 @@ namespace AnarchyEngine.Core.Collision
                 0,4, 1,5,
                 2,6, 3,7
             };
-
-            myIndexes = boxIndices;
         }
 
         #region constructors

@@ -179,9 +179,7 @@ namespace AnarchyEngine.Core.Controller
 				// is flipped so the angle matches screen space.
 				Direction.Y = Direction.Y * -1;
 
-				float Angle = Angles.AngleToTarget(new Vector2(0, 0), Direction);
-
-				return Angle;
+				return Angles.AngleToTarget(new Vector2(0, 0), Direction);
 			}
 		}
 
@@ -194,9 +192,7 @@ namespace AnarchyEngine.Core.Controller
 				Vector2 Direction = newGamePadState.ThumbSticks.Right;
 				Direction.Y = Direction.Y * -1;
 
-				float Angle = Angles.AngleToTarget(new Vector2(0, 0), Direction);
-
-				return Angle;
+				return Angles.AngleToTarget(new Vector2(0, 0), Direction);
 			}
 		}
 

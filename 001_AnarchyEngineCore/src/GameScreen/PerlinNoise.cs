@@ -25,7 +25,7 @@ namespace AnarchyEngine.Core.GameScreen
         {
             // Same lattice point always gives the same value; integer overflow wraps (unchecked by
             // default) and is part of the hash.
-            int n = (int)x + (int)y * 57;
+            int n = x + y * 57;
             n = (n << 13) ^ n;
             // The masked value is 0..2^31-1, so the result lies in (-1, 1].
             return (1.0f - ((n * (n * n * 15731 + 789221) + 1376312589) & 0x7fffffff) / 1073741824.0f);
@@ -56,10 +56,10 @@ namespace AnarchyEngine.Core.GameScreen
             int integerY = (int)System.Math.Floor(y);
             float fractionalY = y - integerY;
  
-            float v1 = Noise((int)integerX, (int)integerY);
-            float v2 = Noise((int)integerX + 1, (int)integerY);
-            float v3 = Noise((int)integerX, (int)integerY + 1);
-            float v4 = Noise((int)integerX + 1, (int)integerY + 1);
+            float v1 = Noise(integerX, integerY);
+            float v2 = Noise(integerX + 1, integerY);
+            float v3 = Noise(integerX, integerY + 1);
+            float v4 = Noise(integerX + 1, integerY + 1);
  
             // Blend along X on both rows, then blend those along Y.
             float i1 = Interpolate(v1, v2, fractionalX);

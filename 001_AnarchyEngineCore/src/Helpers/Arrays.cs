@@ -6,9 +6,7 @@ namespace AnarchyEngine.Core.Helpers
     {
         public static string[] SplitString(string input, char splitter)
         {
-            char[] splitterRay = new char[] { splitter };
-            string[] output = input.Split(splitterRay);
-            return output;
+            return input.Split(new char[] { splitter });
         }
 
         /// <summary>

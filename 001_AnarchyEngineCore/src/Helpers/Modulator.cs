@@ -13,8 +13,7 @@ namespace AnarchyEngine.Core.Helpers
         /// </summary>
         public static float ModulatePlus(double totalSeconds, float modSpeed)
         {
-            double time = totalSeconds;
-            float result = (float)Math.Sin(time * modSpeed);
+            float result = (float)Math.Sin(totalSeconds * modSpeed);
             result += 1.0f;
             result *= 0.5f;
             return result;
@@ -24,9 +23,7 @@ namespace AnarchyEngine.Core.Helpers
         /// </summary>
         public static float ModulatePlusMinus(double totalSeconds, float modSpeed)
         {
-            double time = totalSeconds;
-            float result = (float)Math.Sin(time * modSpeed);
-            return result;
+            return (float)Math.Sin(totalSeconds * modSpeed);
         }
     }
 

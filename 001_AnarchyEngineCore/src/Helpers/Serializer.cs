@@ -23,8 +23,7 @@ namespace AnarchyEngine.Core.Helpers
         {
             // Uses the runtime type, so a derived object keeps its own fields; a null dataObject
             // throws here.
-            Type t1 = dataObject.GetType();
-            XmlSerializer xs = new XmlSerializer(t1);
+            XmlSerializer xs = new XmlSerializer(dataObject.GetType());
             // Writing to a StringWriter makes the XML header declare UTF-16.
             StringWriter writer = new StringWriter();
             xs.Serialize(writer, dataObject);

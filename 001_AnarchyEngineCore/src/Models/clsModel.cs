@@ -133,7 +133,7 @@ namespace AnarchyEngine.Core.Models
                         }
                         // After clamping, interTime can exceed 1, but because both matrices are
                         // equal the lerp still returns the last frame.
-                        float interTime = time - (int)kfPreIndex;
+                        float interTime = time - kfPreIndex;
 
                         Matrix kfPre = myBones[iBone].myBoneKeyFrames[kfPreIndex];
                         Matrix kfPost = myBones[iBone].myBoneKeyFrames[kfPostIndex];
@@ -173,14 +173,12 @@ namespace AnarchyEngine.Core.Models
                             kfPreIndex = myBones[iBone].mySkinKeyFrames.Count - 1;
                             kfPostIndex = kfPreIndex;
                         }
-                        float interTime = time - (int)kfPreIndex;
+                        float interTime = time - kfPreIndex;
 
                         Matrix kfPre = myBones[iBone].mySkinKeyFrames[kfPreIndex];
                         Matrix kfPost = myBones[iBone].mySkinKeyFrames[kfPostIndex];
 
-                        Matrix kfResult = Matrix.Lerp(kfPre, kfPost, interTime);
-
-                        result[iBone] = kfResult * Matrix.CreateScale(myScale);
+                        result[iBone] = Matrix.Lerp(kfPre, kfPost, interTime) * Matrix.CreateScale(myScale);
                     }
                     break;
                 case enModelType.Static:

@@ -28,13 +28,12 @@ namespace AnarchyEngine.Core.Particles
             int particleIndex = NextParticleIndex();
             if (particleIndex != -1)
             {
-                int i = particleIndex;
-                myParticles[i].Position = myPosition;
-                myParticles[i].Angle = 0;
-                myParticles[i].Life = 1f;
-                myParticles[i].Speed = 0;
+                myParticles[particleIndex].Position = myPosition;
+                myParticles[particleIndex].Angle = 0;
+                myParticles[particleIndex].Life = 1f;
+                myParticles[particleIndex].Speed = 0;
 
-                myParticles[i].Color = color;
+                myParticles[particleIndex].Color = color;
             }
         }
         

@@ -128,7 +128,7 @@ namespace AnarchyEngine.Core.Models.Importers
                         {
                             if (M2_Bones[i].Translations.TimeStamps[j] > totalTimeStamps)
                             {
-                                totalTimeStamps = (int)M2_Bones[i].Translations.TimeStamps[j];
+                                totalTimeStamps = M2_Bones[i].Translations.TimeStamps[j];
                             }
                         }
                     }
@@ -487,7 +487,7 @@ namespace AnarchyEngine.Core.Models.Importers
                 if (br.BaseStream.Position != 0)  //if this isnt 0 the model probably has a rotation animation and a skeleton - not all models are rigged etc.
                     for (int l = 0; l < rotations.nValues; l++)
                     {
-                        float x = (float)br.ReadInt16();
+                        float x = br.ReadInt16();
                         float y = br.ReadInt16();
                         float z = br.ReadInt16();
                         float w = br.ReadInt16();
