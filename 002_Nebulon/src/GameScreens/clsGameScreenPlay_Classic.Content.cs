@@ -28,25 +28,25 @@ namespace Nebulon.GameScreens
             // The base screen loads first so that shared state this method uses, such as objGame
             // and its content manager, is ready before any asset is requested.
             base.LoadContent();
-            #region GameTips
+            #region HitMessages
             // These lines are picked at random to show the player. Adding or removing entries only
             // changes the pool, and every entry is plain display text.
-            GameTips.Add("That's gotta hurt.");
-            GameTips.Add("No pain, no gain.");
-            GameTips.Add("Ouch.");
-            GameTips.Add("User Error.  Please re-insert coffee.");
-            GameTips.Add("These aliens are gonna pay!");
-            GameTips.Add("Boom!");
-            GameTips.Add("Better luck next time.");
-            GameTips.Add("All your base are belong to us.");
-            GameTips.Add("Swirly Thing Alert!");
-            GameTips.Add("Mummy!");
-            GameTips.Add("Darn, I'm Good.  NOT.");
-            GameTips.Add("does..not..compute.");
-            GameTips.Add("<insert expletive>");
-            GameTips.Add("Whoops...");
-            GameTips.Add("Was that supposed to happen?");
-            GameTips.Add("AaaAarrggGGhh...");
+            HitMessages.Add("That's gotta hurt.");
+            HitMessages.Add("No pain, no gain.");
+            HitMessages.Add("Ouch.");
+            HitMessages.Add("User Error.  Please re-insert coffee.");
+            HitMessages.Add("These aliens are gonna pay!");
+            HitMessages.Add("Boom!");
+            HitMessages.Add("Better luck next time.");
+            HitMessages.Add("All your base are belong to us.");
+            HitMessages.Add("Swirly Thing Alert!");
+            HitMessages.Add("Mummy!");
+            HitMessages.Add("Darn, I'm Good.  NOT.");
+            HitMessages.Add("does..not..compute.");
+            HitMessages.Add("<insert expletive>");
+            HitMessages.Add("Whoops...");
+            HitMessages.Add("Was that supposed to happen?");
+            HitMessages.Add("AaaAarrggGGhh...");
             #endregion
 
             // The camera is created before any sprite or particle system because those take it as

@@ -106,7 +106,7 @@ namespace Nebulon.GameScreens
 		/// <summary>
 		/// Randomised collection of hit messages.
 		/// </summary>
-		private List<string> GameTips = new List<string>();
+		private List<string> HitMessages = new List<string>();
 
 		/// <summary>
 		/// Timer to to allow player to be hit at all.

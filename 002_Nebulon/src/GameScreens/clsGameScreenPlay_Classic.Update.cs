@@ -237,10 +237,10 @@ namespace Nebulon.GameScreens
 
             if( deathTimeOut > 0 || lives == 0 )
 			{
-				float fChk = deathTimeOut;
+				float fOldDeathTimeOut = deathTimeOut;
 				deathTimeOut -= 0.02f;
 
-				if( deathTimeOut <= 3 && fChk >= 3 )
+				if( deathTimeOut <= 3 && fOldDeathTimeOut >= 3 )
 				{
 					if (lives > 0)
 					{
@@ -445,13 +445,13 @@ namespace Nebulon.GameScreens
                         {
                             objGame.PlaySound("weapon_missile");
 
-                            float fAngleFirstError = 0;
+                            float fMissileDamage = 0;
                             if (supportWeapons[0].power == 1)
-                                fAngleFirstError = 5;
+                                fMissileDamage = 5;
                             if (supportWeapons[0].power == 2)
-                                fAngleFirstError = 2.5f;
+                                fMissileDamage = 2.5f;
                             if (supportWeapons[0].power == 3)
-                                fAngleFirstError = 5;
+                                fMissileDamage = 5;
 
                             clsObject2D objTemp = new clsObject2D();
                             objTemp.Position = spShip.Position;
@@ -460,7 +460,7 @@ namespace Nebulon.GameScreens
                             
                             objTemp.MoveForward(5.0f);
                             Vector2 v2Move = objTemp.Position - spShip.Position + vel;
-                            myProjectiles.Add(new stProjectile(spShip.Position, spShip.Angle, v2Move, enProjectileType.Missile, fAngleFirstError));
+                            myProjectiles.Add(new stProjectile(spShip.Position, spShip.Angle, v2Move, enProjectileType.Missile, fMissileDamage));
                             vibrationR = 0.5f;
 
                             objTemp = new clsObject2D();
@@ -470,7 +470,7 @@ namespace Nebulon.GameScreens
                             
                             objTemp.MoveForward(5.0f );
                             v2Move = objTemp.Position - spShip.Position + vel;
-                            myProjectiles.Add(new stProjectile(spShip.Position, spShip.Angle, v2Move, enProjectileType.Missile, fAngleFirstError));
+                            myProjectiles.Add(new stProjectile(spShip.Position, spShip.Angle, v2Move, enProjectileType.Missile, fMissileDamage));
                             vibrationR = 0.5f;
                         }
                         fireTimeOutSupport = supportWeapons[currentWeaponSupport - 3].fireTimeOutReset;
@@ -684,19 +684,19 @@ namespace Nebulon.GameScreens
 
 					if (supportWeapons[0].power > 1)
 					{
-						float fClosestEnemy = 5000;
-						int iClosestA = -1;
+						float fClosestDistance = 5000;
+						int iClosestEnemy = -1;
 						for (int j = 0; j < myEnemies.Count; j++)
 						{
-							if (Vector2.Distance(myEnemies[j].object2D.Position, st.object2D.Position) < fClosestEnemy)
+							if (Vector2.Distance(myEnemies[j].object2D.Position, st.object2D.Position) < fClosestDistance)
 							{
-								fClosestEnemy = Vector2.Distance(myEnemies[j].object2D.Position, st.object2D.Position);
-								iClosestA = j;
+								fClosestDistance = Vector2.Distance(myEnemies[j].object2D.Position, st.object2D.Position);
+								iClosestEnemy = j;
 							}
 						}
-						if (iClosestA != -1)
+						if (iClosestEnemy != -1)
 						{
-							st.object2D.Face(5, myEnemies[iClosestA].object2D.Position);
+							st.object2D.Face(5, myEnemies[iClosestEnemy].object2D.Position);
 						}
 					}
 
@@ -895,11 +895,11 @@ namespace Nebulon.GameScreens
                     stV.object2D.TurnLeft(0.25f);
                     stV.secondAngle = stV.secondAngle - 0.5f;
 
-                    float fChk = stV.lifeTimer;
+                    float fOldLifeTimer = stV.lifeTimer;
                     stV.lifeTimer += 0.01f;
 
                     myEnemies[i] = stV;
-                    if (fChk <= 1.5f && stV.lifeTimer >= 1.5f)
+                    if (fOldLifeTimer <= 1.5f && stV.lifeTimer >= 1.5f)
                     {
                         myEnemies.Add(new stEnemy(myEnemies[i].object2D.Position, Random.RandomFloat() * 360, Vector2.Zero, enEnemyType.Snake));
                         myEnemies.RemoveAt(0);
@@ -1486,7 +1486,7 @@ namespace Nebulon.GameScreens
 
 							objGame.PlaySound("bang_medium");
 
-							myScoreText.Add(new stScoreText(spShip.Position, GameTips[Random.RandomInteger(0, GameTips.Count - 1)] ));
+							myScoreText.Add(new stScoreText(spShip.Position, HitMessages[Random.RandomInteger(0, HitMessages.Count - 1)] ));
 
 
 							Color cRand = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat(), 1f);
@@ -1666,7 +1666,7 @@ namespace Nebulon.GameScreens
 
                                 objGame.PlaySound("bang_medium");
 
-                                myScoreText.Add(new stScoreText(spShip.Position, GameTips[Random.RandomInteger(0, GameTips.Count - 1)]));
+                                myScoreText.Add(new stScoreText(spShip.Position, HitMessages[Random.RandomInteger(0, HitMessages.Count - 1)]));
 
 
                                 Color cRand = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat(), 1f);

@@ -32,25 +32,25 @@ namespace Nebulon.GameScreens
             // Resources
             base.LoadContent();
 
-            // These lines only add to GameTips and never clear it, so each time this LoadContent
+            // These lines only add to HitMessages and never clear it, so each time this LoadContent
             // runs the same sixteen lines are appended again; they are plain text, so the order
             // here is the order they sit in the list.
-            GameTips.Add("That's gotta hurt.");
-            GameTips.Add("No pain, no gain.");
-            GameTips.Add("Ouch.");
-            GameTips.Add("User Error.  Please re-insert coffee.");
-            GameTips.Add("These aliens are gonna pay!");
-            GameTips.Add("Boom!");
-            GameTips.Add("Better luck next time.");
-            GameTips.Add("All your base are belong to us.");
-            GameTips.Add("Swirly Thing Alert!");
-            GameTips.Add("Mummy!");
-            GameTips.Add("Darn, I'm Good.  NOT.");
-            GameTips.Add("does..not..compute.");
-            GameTips.Add("<insert expletive>");
-            GameTips.Add("Whoops...");
-            GameTips.Add("Was that supposed to happen?");
-            GameTips.Add("AaaAarrggGGhh...");
+            HitMessages.Add("That's gotta hurt.");
+            HitMessages.Add("No pain, no gain.");
+            HitMessages.Add("Ouch.");
+            HitMessages.Add("User Error.  Please re-insert coffee.");
+            HitMessages.Add("These aliens are gonna pay!");
+            HitMessages.Add("Boom!");
+            HitMessages.Add("Better luck next time.");
+            HitMessages.Add("All your base are belong to us.");
+            HitMessages.Add("Swirly Thing Alert!");
+            HitMessages.Add("Mummy!");
+            HitMessages.Add("Darn, I'm Good.  NOT.");
+            HitMessages.Add("does..not..compute.");
+            HitMessages.Add("<insert expletive>");
+            HitMessages.Add("Whoops...");
+            HitMessages.Add("Was that supposed to happen?");
+            HitMessages.Add("AaaAarrggGGhh...");
 
             // The camera has to exist before any sprite or particle system below takes myCamera,
             // because those objects are handed this reference as they are built.

@@ -42,7 +42,7 @@ namespace Nebulon.GameScreens
         int extraLifeScore = 10000;
         int extraBombScore = 2500;
 
-        List<string> GameTips = new List<string>();
+        List<string> HitMessages = new List<string>();
 
         float immuneTimeOut = 1.0f;
 

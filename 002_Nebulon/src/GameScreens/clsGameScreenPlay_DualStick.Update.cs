@@ -331,13 +331,13 @@ namespace Nebulon.GameScreens
             if (deathTimeOut > 0 || lives == 0)
             {
                 // check for zero
-                float dTime = deathTimeOut;
+                float fOldDeathTimeOut = deathTimeOut;
 
                 // update
                 deathTimeOut -= 0.02f;
 
                 // only once on 3.0f
-                if (deathTimeOut <= 3.0f && dTime >= 3.0f)
+                if (deathTimeOut <= 3.0f && fOldDeathTimeOut >= 3.0f)
                 {
                     // get ready
                     if(lives > 0)
@@ -687,13 +687,13 @@ namespace Nebulon.GameScreens
                             // This value goes into the missile projectile. Levels 1 and 3 use 5
                             // and level 2 uses 2.5. Level 0 cannot reach here, because the support
                             // check above needs power above 0.
-                            float inc = 0;
+                            float fMissileDamage = 0;
                             if (supportWeapons[0].power == 1)
-                                inc = 5;
+                                fMissileDamage = 5;
                             if (supportWeapons[0].power == 2)
-                                inc = 2.5f;
+                                fMissileDamage = 2.5f;
                             if (supportWeapons[0].power == 3)
-                                inc = 5;
+                                fMissileDamage = 5;
 
                             clsObject2D o = new clsObject2D();
                             o.Position = this.spShip.Position;
@@ -707,7 +707,7 @@ namespace Nebulon.GameScreens
                             Vector2 mouse = o.Position - spShip.Position + vel;
 
                             // add engaged
-                            stProjectile proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, inc);
+                            stProjectile proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, fMissileDamage);
 
                             // add eng
                             myProjectiles.Add(proj);
@@ -727,7 +727,7 @@ namespace Nebulon.GameScreens
                             mouse = o.Position - spShip.Position + vel;
 
                             // add engaged
-                            proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, inc);
+                            proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, fMissileDamage);
 
                             // add eng
                             myProjectiles.Add(proj);
@@ -1016,7 +1016,7 @@ namespace Nebulon.GameScreens
                         float closest = 5000.0f;
                         // From power 2 up, a missile turns up to 5 degrees per frame toward the
                         // nearest enemy within 5000 units. If there is none, it flies straight.
-                        int who = -1;
+                        int iClosestEnemy = -1;
 
                         // find closest
                         for (int z = 0; z < myEnemies.Count; z++)
@@ -1025,14 +1025,14 @@ namespace Nebulon.GameScreens
                             if (Vector2.Distance(myEnemies[z].object2D.Position, zz.object2D.Position) < closest)
                             {
                                 closest = Vector2.Distance(myEnemies[z].object2D.Position, zz.object2D.Position);
-                                who = z;
+                                iClosestEnemy = z;
                             }
                         }
 
                         // face
-                        if (who != -1)
+                        if (iClosestEnemy != -1)
                         {
-                            zz.object2D.Face(5.0f, myEnemies[who].object2D.Position);
+                            zz.object2D.Face(5.0f, myEnemies[iClosestEnemy].object2D.Position);
                         }
                     }
 
@@ -2288,7 +2288,7 @@ namespace Nebulon.GameScreens
                             objGame.PlaySound("bang_medium");
 
                             // create scoretext
-                            myScoreText.Add(new stScoreText(this.spShip.Position, GameTips[Random.RandomInteger(0, GameTips.Count - 1)]));
+                            myScoreText.Add(new stScoreText(this.spShip.Position, HitMessages[Random.RandomInteger(0, HitMessages.Count - 1)]));
 
                             // explode pretty
                             Color c = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat());
@@ -2551,7 +2551,7 @@ namespace Nebulon.GameScreens
                                 objGame.PlaySound("bang_medium");
 
                                 // create scoretext
-                                myScoreText.Add(new stScoreText(this.spShip.Position, GameTips[Random.RandomInteger(0, GameTips.Count - 1)]));
+                                myScoreText.Add(new stScoreText(this.spShip.Position, HitMessages[Random.RandomInteger(0, HitMessages.Count - 1)]));
 
                                 // explode pretty
                                 Color lc = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat());
