@@ -724,26 +724,26 @@ namespace Nebulon.GameScreens
 
             // Rank is (RankCalculator - 8) / 2, truncated. For example, 14 gives rank 3, and it is
             // capped at Nebulon_Addict. Values below 8 give negative ranks, which have no name.
-            enCombatRank r_n = (enCombatRank)(int)((RankCalculator - 8) / 2);
-            if (r_n > enCombatRank.Nebulon_Addict)
-            { r_n = enCombatRank.Nebulon_Addict; }
+            enCombatRank enRank = (enCombatRank)(int)((RankCalculator - 8) / 2);
+            if (enRank > enCombatRank.Nebulon_Addict)
+            { enRank = enCombatRank.Nebulon_Addict; }
             // A rank change plays a sound, resets RankAlpha to 1, and adds a promotion or demotion
             // popup above the ship. Because combatRank is updated straight after, this fires only
             // once per change.
-            if (r_n != combatRank)
+            if (enRank != combatRank)
             {
                 objGame.PlaySound("weapon_upgrade");
                 RankAlpha = 1;
-                if (r_n > combatRank)
+                if (enRank > combatRank)
                 {
-                    myScoreText.Add(new stScoreText(new Vector2(spShip.Position.X, spShip.Position.Y - 25), "Promotion: " + r_n.ToString().Replace("_", " ")));
+                    myScoreText.Add(new stScoreText(new Vector2(spShip.Position.X, spShip.Position.Y - 25), "Promotion: " + enRank.ToString().Replace("_", " ")));
                 }
                 else
                 {
-                    myScoreText.Add(new stScoreText(new Vector2(spShip.Position.X, spShip.Position.Y - 25), "You are being demoted: " + r_n.ToString().Replace("_", " ")));
+                    myScoreText.Add(new stScoreText(new Vector2(spShip.Position.X, spShip.Position.Y - 25), "You are being demoted: " + enRank.ToString().Replace("_", " ")));
                 }
             }
-            combatRank = r_n;
+            combatRank = enRank;
 
             string rankName = combatRank.ToString().Replace("_", " ");
             objGame.SpriteBatch.DrawString(sfRankFont, rankName, new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(rankName).X / 2), (i_y + GRIDSIZE)), new Color(1, 1, 1, RankAlpha));

@@ -196,33 +196,33 @@ namespace Nebulon.GameScreens
 
 					for (int i = 0; i < myEnemies.Count; i++)
 					{
-						Vector2 objGEO = myEnemies[i].object2D.Position;
-                        if (insideGrid(objGEO))
+						Vector2 v2Enemy = myEnemies[i].object2D.Position;
+                        if (insideGrid(v2Enemy))
                         {
                             if( myEnemies[i].enemyType == enEnemyType.Drone )
                             {
                                 if (Random.RandomFloat() > .5f)
-                                    myPickups.Add(new stPickup(objGEO, enPickUpType.Primary));
+                                    myPickups.Add(new stPickup(v2Enemy, enPickUpType.Primary));
                             }
                             if (myEnemies[i].enemyType == enEnemyType.Stealer)
                             {
                                 if (Random.RandomFloat() > .5f)
-                                    myPickups.Add(new stPickup(objGEO, enPickUpType.Secondary));
+                                    myPickups.Add(new stPickup(v2Enemy, enPickUpType.Secondary));
                             }
                             if (myEnemies[i].enemyType == enEnemyType.Queen )
                             {
                                 if (Random.RandomFloat() > 0f)
-                                    myPickups.Add(new stPickup(objGEO, enPickUpType.EnergyBar));
+                                    myPickups.Add(new stPickup(v2Enemy, enPickUpType.EnergyBar));
                             }
                         }
 
 						Color cRand = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat(), 1f);
 
-						myPS_F.Position = objGEO;
+						myPS_F.Position = v2Enemy;
 						myPS_F.Emit(cRand, (int)myEnemies[i].enemyType + 1);
-						myPS_FS.Position = objGEO;
+						myPS_FS.Position = v2Enemy;
 						myPS_FS.Emit(cRand);
-						myPS_R.Position = objGEO;
+						myPS_R.Position = v2Enemy;
 						myPS_R.Emit(Color.White);
 					}
 					myEnemies.Clear();
@@ -662,18 +662,18 @@ namespace Nebulon.GameScreens
 					
                     myProjectiles[i].object2D.Position += myProjectiles[i].velocity ;
 
-                    clsObject2D objTempNoAngle = new clsObject2D();
-                    objTempNoAngle.Position = myProjectiles[i].object2D.Position;
-                    objTempNoAngle.Angle = myProjectiles[i].object2D.Angle;
-                    objTempNoAngle.MoveBackward(5);
+                    clsObject2D objExhaust = new clsObject2D();
+                    objExhaust.Position = myProjectiles[i].object2D.Position;
+                    objExhaust.Angle = myProjectiles[i].object2D.Angle;
+                    objExhaust.MoveBackward(5);
                     if (supportWeapons[0].power != 3)
                     {
-                        myPS_MISSILE.Position = objTempNoAngle.Position;
+                        myPS_MISSILE.Position = objExhaust.Position;
                         myPS_MISSILE.Emit(Color.White);
                     }
                     else
                     {
-                        myPS_SPREAD.Position = objTempNoAngle.Position;
+                        myPS_SPREAD.Position = objExhaust.Position;
                         myPS_SPREAD.Emit(new Color(0, 1, 0, .25f));
                     }
 					
@@ -800,7 +800,7 @@ namespace Nebulon.GameScreens
 
                 int iSpawnHowMany = 1;
 
-                enEnemyType myType = enEnemyType.Egg;
+                enEnemyType spawnType = enEnemyType.Egg;
 
                 if (score > 1000 && Random.RandomFloat() > 0.98)
                 {
@@ -808,29 +808,29 @@ namespace Nebulon.GameScreens
                     if (score > 2000 && Random.RandomFloat() > .50f)
                     {
                         iSpawnHowMany *= 2;
-                        myType = enEnemyType.Swarmer;
+                        spawnType = enEnemyType.Swarmer;
                         if (Random.RandomFloat() > .5f)
                         {
                             iSpawnHowMany = score / 5000;
                             if( iSpawnHowMany > 5 )
                                 iSpawnHowMany = 5;
 
-                            myType = enEnemyType.NMEShip;
+                            spawnType = enEnemyType.NMEShip;
                         }
                     }
                     if (score > 10000 && Random.RandomFloat() > .75f)
                     {
-                        myType = enEnemyType.Stealer;
+                        spawnType = enEnemyType.Stealer;
                     }
                     if (score > 25000 && Random.RandomFloat() > .75f)
                     {
 						iSpawnHowMany = 2;
-                        myType = enEnemyType.Queen;
+                        spawnType = enEnemyType.Queen;
                     }
                     if( score > 50000 && Random.RandomFloat() > .75f)
                     {
 						iSpawnHowMany = 1;
-                        myType = enEnemyType.King;
+                        spawnType = enEnemyType.King;
                     }
                 }
 				for (int i = 0; i < iSpawnHowMany; i++)
@@ -841,7 +841,7 @@ namespace Nebulon.GameScreens
 
                         if (Vector2.Distance(v2Spawn, spShip.Position) > 256)
                         {
-                            myEnemies.Add(new stEnemy(v2Spawn, 0, Vector2.Zero, myType));
+                            myEnemies.Add(new stEnemy(v2Spawn, 0, Vector2.Zero, spawnType));
                             myPS_SPWN.Position = v2Spawn;
                             myPS_SPWN.Emit(Color.White);
                             myPS_R.Position = v2Spawn;

@@ -556,17 +556,17 @@ namespace Nebulon.GameScreens
                 spNME_A.Camera = myCamera;
             }
 
-            int x4 = objGame.GraphicsDevice.Viewport.Width / 2;
-            int y4 = objGame.GraphicsDevice.Viewport.TitleSafeArea.Top + GRIDSIZE;
+            int i_cx = objGame.GraphicsDevice.Viewport.Width / 2;
+            int i_y = objGame.GraphicsDevice.Viewport.TitleSafeArea.Top + GRIDSIZE;
 
             spNRG.Color = new Color(1, 1, 1, 0.25f);
             // The energy frame has one mirrored pair of 4-pixel segments per 4 units of maximum
             // energy, spreading out from the screen centre.
             for (int i = 0; i < weaponNRGMAX / 4.0f; i++)
             {
-                spNRG.Position = new Vector2(x4 - ((i + 1) * 4), y4);
+                spNRG.Position = new Vector2(i_cx - ((i + 1) * 4), i_y);
                 spNRG.Draw(gameTime);
-                spNRG.Position = new Vector2(x4 + ((i + 1) * 4), y4);
+                spNRG.Position = new Vector2(i_cx + ((i + 1) * 4), i_y);
                 spNRG.Draw(gameTime);
             }
 
@@ -589,9 +589,9 @@ namespace Nebulon.GameScreens
             // The filled pairs follow current energy in the same 4-unit steps.
             for (int i = 0; i < (int)weaponNRG / 4.0f; i++)
             {
-                spNRG_Glow.Position = new Vector2(x4 - ((i + 1) * 4), y4);
+                spNRG_Glow.Position = new Vector2(i_cx - ((i + 1) * 4), i_y);
                 spNRG_Glow.Draw(gameTime);
-                spNRG_Glow.Position = new Vector2(x4 + ((i + 1) * 4), y4);
+                spNRG_Glow.Position = new Vector2(i_cx + ((i + 1) * 4), i_y);
                 spNRG_Glow.Draw(gameTime);
             }
 
@@ -723,7 +723,7 @@ namespace Nebulon.GameScreens
             combatRank = enRank;
             // The rank name is drawn with its underscores replaced by spaces.
             string rankName = enRank.ToString().Replace("_", " ");
-            objGame.SpriteBatch.DrawString(sfRankFont, rankName, new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(rankName).X / 2.0f), y4 + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
+            objGame.SpriteBatch.DrawString(sfRankFont, rankName, new Vector2((objGame.GraphicsDevice.Viewport.Width / 2) - (sfRankFont.MeasureString(rankName).X / 2.0f), i_y + GRIDSIZE), new Color(1, 1, 1, RankAlpha));
 
             objGame.SpriteBatch.DrawString(sfScoreFont, _strPad, _vPos2, new Color(1, 1, 1, 0.25f));
             _vPos2.Y += 25;

@@ -229,10 +229,10 @@ namespace Nebulon.GameScreens
                  objGame.Controller.IsNewKeyPress(Keys.Tab))
             {
                 // check for available weapon
-                bool bLoop = false;
+                bool bFound = false;
 
                 // loop
-                while (bLoop == false)
+                while (bFound == false)
                 {
                     // increment
                     currentWeaponPrimary++;
@@ -245,7 +245,7 @@ namespace Nebulon.GameScreens
                     if (primaryWeapons[currentWeaponPrimary].power > 0)
                     {
                         // exit
-                        bLoop = true;
+                        bFound = true;
                     }
                 }
             }
@@ -584,11 +584,11 @@ namespace Nebulon.GameScreens
                             o.Angle = angle;
                             o.MoveForward(10.0f);
 
-                            // normalize mouse
-                            Vector2 mouse = o.Position - spShip.Position + vel;
+                            // normalize v2Move
+                            Vector2 v2Move = o.Position - spShip.Position + vel;
 
                             // add engaged
-                            stProjectile proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Shot, 1.0f);
+                            stProjectile proj = new stProjectile(this.spShip.Position, angle, v2Move, enProjectileType.Shot, 1.0f);
                             myProjectiles.Add(proj);
 
                             // vib
@@ -602,18 +602,18 @@ namespace Nebulon.GameScreens
                             objGame.PlaySound("weapon_spread");
 
                             // max
-                            int zMax = primaryWeapons[1].power + 1;
+                            int iMax = primaryWeapons[1].power + 1;
                             // Spread fires power + 1 shots and costs 0.75 energy each. Example:
                             // power 2 gives 3 shots for 2.25 energy. The entry test needs more
                             // than power + 1 energy, which covers that cost.
-                            weaponNRG -= (float)zMax * 0.75f;
+                            weaponNRG -= (float)iMax * 0.75f;
                             CheckWeaponNRG();
-                            // (zMax / 2) is integer division, so the fan starts at -5 times half
+                            // (iMax / 2) is integer division, so the fan starts at -5 times half
                             // the shot count and steps 5 degrees. Power 1 fires at -5 and 0, power
                             // 2 at -5, 0 and 5, and power 3 at -10, -5, 0 and 5.
-                            float zInc = (zMax / 2) * -5;
+                            float fAngle = (iMax / 2) * -5;
 
-                            for (int z = 0; z < zMax; z++)
+                            for (int z = 0; z < iMax; z++)
                             {
                                 // get position
                                 clsObject2D o = new clsObject2D();
@@ -621,19 +621,19 @@ namespace Nebulon.GameScreens
                                 o.Angle = angle;
 
                                 // add
-                                o.Angle += zInc;
+                                o.Angle += fAngle;
 
                                 // incr
-                                zInc += 5;
+                                fAngle += 5;
 
                                 // fwd
                                 o.MoveForward(10.0f);
 
-                                // normalize mouse
-                                Vector2 mouse = o.Position - spShip.Position + vel;
+                                // normalize v2Move
+                                Vector2 v2Move = o.Position - spShip.Position + vel;
 
                                 // add engaged
-                                stProjectile proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Spread, 1.0f);
+                                stProjectile proj = new stProjectile(this.spShip.Position, angle, v2Move, enProjectileType.Spread, 1.0f);
                                 // Each shot gets the fanned velocity, but the base angle is passed
                                 // as the shot's angle, so only the motion is fanned.
                                 myProjectiles.Add(proj);
@@ -703,11 +703,11 @@ namespace Nebulon.GameScreens
                             o.TurnLeft(45.0f + 90.0f);
                             o.MoveForward(5.0f);
 
-                            // normalize mouse
-                            Vector2 mouse = o.Position - spShip.Position + vel;
+                            // normalize v2Move
+                            Vector2 v2Move = o.Position - spShip.Position + vel;
 
                             // add engaged
-                            stProjectile proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, fMissileDamage);
+                            stProjectile proj = new stProjectile(this.spShip.Position, angle, v2Move, enProjectileType.Missile, fMissileDamage);
 
                             // add eng
                             myProjectiles.Add(proj);
@@ -723,11 +723,11 @@ namespace Nebulon.GameScreens
                             o.TurnRight(45.0f + 90.0f);
                             o.MoveForward(5.0f);
 
-                            // normalize mouse
-                            mouse = o.Position - spShip.Position + vel;
+                            // normalize v2Move
+                            v2Move = o.Position - spShip.Position + vel;
 
                             // add engaged
-                            proj = new stProjectile(this.spShip.Position, angle, mouse, enProjectileType.Missile, fMissileDamage);
+                            proj = new stProjectile(this.spShip.Position, angle, v2Move, enProjectileType.Missile, fMissileDamage);
 
                             // add eng
                             myProjectiles.Add(proj);
@@ -1160,7 +1160,7 @@ namespace Nebulon.GameScreens
                 spawnTimeOut = 1.0f;
 
                 // multi
-                int spawn = 1;
+                int iSpawnHowMany = 1;
 
                 // default
                 enEnemyType spawnType = enEnemyType.Egg;
@@ -1171,36 +1171,36 @@ namespace Nebulon.GameScreens
                     // There is a 2% chance of a multi-spawn once the score passes 1000. The later
                     // score checks override the count and type in order, so when several pass, the
                     // last one wins and the king is the rarest outcome.
-                    spawn = Random.RandomInteger(1, maxEnemies / 2);
+                    iSpawnHowMany = Random.RandomInteger(1, maxEnemies / 2);
                     if (score > 2000 && Random.RandomFloat() > 0.5f)
                     {
                         // Swarmers come in a doubled count. The inner 50% then replaces them with
                         // enemy ships at one per 5000 points, capped at 5. At 2000 to 4999 points
                         // that gives a count of 0, so none spawn.
-                        spawn *= 2;
+                        iSpawnHowMany *= 2;
                         spawnType = enEnemyType.Swarmer;
 
                         if (Random.RandomFloat() > 0.5f)
                         {
-                            spawn = score / 5000;
-                            if (spawn > 5)
-                                spawn = 5;
+                            iSpawnHowMany = score / 5000;
+                            if (iSpawnHowMany > 5)
+                                iSpawnHowMany = 5;
                             spawnType = enEnemyType.NMEShip;
                         }
                     }
                     if (score > 10000 && Random.RandomFloat() > 0.75f)
                     {
-                        spawn = 3;
+                        iSpawnHowMany = 3;
                         spawnType = enEnemyType.Stealer;
                     }
                     if (score > 25000 && Random.RandomFloat() > 0.75f)
                     {
-                        spawn = 2;
+                        iSpawnHowMany = 2;
                         spawnType = enEnemyType.Queen;
                     }
                     if (score > 50000 && Random.RandomFloat() > 0.75f)
                     {
-                        spawn = 1;
+                        iSpawnHowMany = 1;
                         spawnType = enEnemyType.King;
                     }
                 }
@@ -1208,7 +1208,7 @@ namespace Nebulon.GameScreens
                 //
                 // location of egg
                 //
-                for (int i = 0; i < spawn; i++)
+                for (int i = 0; i < iSpawnHowMany; i++)
                 {
                     // The cap is checked before each added enemy, so a group cuts off at
                     // maxEnemies instead of overshooting.
@@ -2367,26 +2367,26 @@ namespace Nebulon.GameScreens
                                 Vector2 deb = myEnemies[i].object2D.Position;
 
                                 // get score
-                                int z = 0;
+                                int iScore = 0;
                                 // Laser kills score by type before the multiplier. Snakes get 0
                                 // here, and vortices are skipped by the test above.
                                 if (myEnemies[i].enemyType == enEnemyType.Swarmer)
-                                    z = 5;
+                                    iScore = 5;
                                 if (myEnemies[i].enemyType == enEnemyType.Egg)
-                                    z = 10;
+                                    iScore = 10;
                                 if (myEnemies[i].enemyType == enEnemyType.Drone)
-                                    z = 25;
+                                    iScore = 25;
                                 if (myEnemies[i].enemyType == enEnemyType.Stealer)
-                                    z = 50;
+                                    iScore = 50;
                                 if (myEnemies[i].enemyType == enEnemyType.Queen)
-                                    z = 100;
+                                    iScore = 100;
                                 if (myEnemies[i].enemyType == enEnemyType.King)
-                                    z = 250;
+                                    iScore = 250;
                                 if (myEnemies[i].enemyType == enEnemyType.NMEShip)
-                                    z = 150;
+                                    iScore = 150;
 
                                 // multiplier
-                                z *= multiplier;
+                                iScore *= multiplier;
 
                                 // hit
                                 stEnemy zy = myEnemies[i];
@@ -2403,8 +2403,8 @@ namespace Nebulon.GameScreens
                                 if (zy.hitPoints <= 0)
                                 {
                                     // update
-                                    score += z;
-                                    lifeScore += z;
+                                    score += iScore;
+                                    lifeScore += iScore;
                                     // The laser raises the multiplier at 1000 × multiplier points
                                     // of lifeScore, twice the 500 used for projectiles.
                                     if (lifeScore >= 1000 * multiplier)
@@ -2421,7 +2421,7 @@ namespace Nebulon.GameScreens
                                     }
 
                                     // update scoretext
-                                    myScoreText.Add(new stScoreText(new Vector2(deb.X, deb.Y - 25), z.ToString()));
+                                    myScoreText.Add(new stScoreText(new Vector2(deb.X, deb.Y - 25), iScore.ToString()));
 
                                     // debris
                                     Color lc = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat());
@@ -2578,28 +2578,28 @@ namespace Nebulon.GameScreens
                             Vector2 deb = myEnemies[i].object2D.Position;
 
                             // get score
-                            int z = 0;
+                            int iScore = 0;
                             // Projectile kills score the same as the laser table, plus 10 for
                             // snakes.
                             if (myEnemies[i].enemyType == enEnemyType.Swarmer)
-                                z = 5;
+                                iScore = 5;
                             if (myEnemies[i].enemyType == enEnemyType.Egg)
-                                z = 10;
+                                iScore = 10;
                             if (myEnemies[i].enemyType == enEnemyType.Drone)
-                                z = 25;
+                                iScore = 25;
                             if (myEnemies[i].enemyType == enEnemyType.Stealer)
-                                z = 50;
+                                iScore = 50;
                             if (myEnemies[i].enemyType == enEnemyType.Queen)
-                                z = 100;
+                                iScore = 100;
                             if (myEnemies[i].enemyType == enEnemyType.King)
-                                z = 250;
+                                iScore = 250;
                             if (myEnemies[i].enemyType == enEnemyType.Snake)
-                                z = 10;
+                                iScore = 10;
                             if (myEnemies[i].enemyType == enEnemyType.NMEShip)
-                                z = 150;
+                                iScore = 150;
 
                             // multiplier
-                            z *= multiplier;
+                            iScore *= multiplier;
 
                             // hit
                             stEnemy zy = myEnemies[i];
@@ -2618,8 +2618,8 @@ namespace Nebulon.GameScreens
                             if (zy.hitPoints <= 0)
                             {
                                 // update
-                                score += z;
-                                lifeScore += z;
+                                score += iScore;
+                                lifeScore += iScore;
                                 // The multiplier rises when lifeScore reaches 500 × multiplier.
                                 // The next step needs more: 500 at ×1, then 1000 at ×2, and
                                 // lifeScore restarts at zero each time.
@@ -2637,7 +2637,7 @@ namespace Nebulon.GameScreens
                                 }
 
                                 // update scoretext
-                                myScoreText.Add(new stScoreText(new Vector2(deb.X, deb.Y - 25), z.ToString()));
+                                myScoreText.Add(new stScoreText(new Vector2(deb.X, deb.Y - 25), iScore.ToString()));
 
                                 // debris
                                 Color lc = new Color(Random.RandomFloat(), Random.RandomFloat(), Random.RandomFloat());
