@@ -42,7 +42,7 @@ namespace Nebulon.GameScreens
                     // Grid cells are 64 px apart. Each cell's alpha pulses with a phase offset of
                     // x*y, so cells do not blink in step; the +0.05 keeps a faint floor under the
                     // pulse.
-                    spGrid.Color = new Color(1, 1, 1, ((float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + (x*y), 3) / 10) + 0.05f);
+                    spGrid.Color = new Color(1, 1, 1, (Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + (x*y), 3) / 10) + 0.05f);
                     spGrid.Draw(gameTime);
                 }
             }
@@ -266,7 +266,7 @@ namespace Nebulon.GameScreens
                     spShip.Draw(gameTime);
                     spShip.Angle = angle;
                     spShip.Position = pos;
-                    spShipGlow.Color = new Color(0f, 0f, 1f, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spShipGlow.Color = new Color(0f, 0f, 1f, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spShipGlow.Angle = myEnemies[i].object2D.Angle;
                     spShipGlow.Position = myEnemies[i].object2D.Position;
                     spShipGlow.Draw(gameTime);
@@ -281,7 +281,7 @@ namespace Nebulon.GameScreens
                     spNME_G.Angle = myEnemies[i].object2D.Angle;
                     spNME_G.Position = myEnemies[i].object2D.Position;
                     spNME_G.Draw(gameTime);
-                    spNME_GGlow.Color = new Color(0f, 0f, 1f, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_GGlow.Color = new Color(0f, 0f, 1f, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_GGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_GGlow.Position = myEnemies[i].object2D.Position;
                     spNME_GGlow.Draw(gameTime);
@@ -297,7 +297,7 @@ namespace Nebulon.GameScreens
                         spNME_G.Angle = angle;
                         spNME_G.Position = myEnemies[i].tail[x];
                         spNME_G.Draw(gameTime);
-                        spNME_GGlow.Color = new Color(0f, 0f, 0.75f, 0.25f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.25f);
+                        spNME_GGlow.Color = new Color(0f, 0f, 0.75f, 0.25f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.25f);
                         spNME_GGlow.Angle = angle;
                         spNME_GGlow.Position = myEnemies[i].tail[x];
                         spNME_GGlow.Draw(gameTime);
@@ -332,7 +332,7 @@ namespace Nebulon.GameScreens
                     spNME_A.Angle = myEnemies[i].object2D.Angle;
                     spNME_A.Position = myEnemies[i].object2D.Position;
                     spNME_A.Draw(gameTime);
-                    spNME_AGlow.Color = new Color(0f, 0f, 1f, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_AGlow.Color = new Color(0f, 0f, 1f, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_AGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_AGlow.Position = myEnemies[i].object2D.Position;
                     spNME_AGlow.Draw(gameTime);
@@ -342,7 +342,7 @@ namespace Nebulon.GameScreens
                     spNME_F.Angle = myEnemies[i].object2D.Angle;
                     spNME_F.Position = myEnemies[i].object2D.Position;
                     spNME_F.Draw(gameTime);
-                    spNME_FGlow.Color = new Color(0, 1, 0, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_FGlow.Color = new Color(0, 1, 0, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_FGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_FGlow.Position = myEnemies[i].object2D.Position;
                     spNME_FGlow.Draw(gameTime);
@@ -352,7 +352,7 @@ namespace Nebulon.GameScreens
                     spNME_B.Angle = myEnemies[i].object2D.Angle;
                     spNME_B.Position = myEnemies[i].object2D.Position;
                     spNME_B.Draw(gameTime);
-                    spNME_BGlow.Color = new Color(1, 0, 0, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_BGlow.Color = new Color(1, 0, 0, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_BGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_BGlow.Position = myEnemies[i].object2D.Position;
                     spNME_BGlow.Draw(gameTime);
@@ -362,7 +362,7 @@ namespace Nebulon.GameScreens
                     spNME_C.Angle = myEnemies[i].object2D.Angle;
                     spNME_C.Position = myEnemies[i].object2D.Position;
                     spNME_C.Draw(gameTime);
-                    spNME_CGlow.Color = new Color(1, 0, 1, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_CGlow.Color = new Color(1, 0, 1, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_CGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_CGlow.Position = myEnemies[i].object2D.Position;
                     spNME_CGlow.Draw(gameTime);
@@ -372,7 +372,7 @@ namespace Nebulon.GameScreens
                     spNME_D.Angle = myEnemies[i].object2D.Angle;
                     spNME_D.Position = myEnemies[i].object2D.Position;
                     spNME_D.Draw(gameTime);
-                    spNME_DGlow.Color = new Color(0, 1, 1, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_DGlow.Color = new Color(0, 1, 1, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_DGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_DGlow.Position = myEnemies[i].object2D.Position;
                     spNME_DGlow.Draw(gameTime);
@@ -383,7 +383,7 @@ namespace Nebulon.GameScreens
                     spNME_E.Angle = myEnemies[i].object2D.Angle;
                     spNME_E.Position = myEnemies[i].object2D.Position;
                     spNME_E.Draw(gameTime);
-                    spNME_EGlow.Color = new Color(1, 0, 0, 0.5f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
+                    spNME_EGlow.Color = new Color(1, 0, 0, 0.5f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds + myEnemies[i].glowOffSet, 3) * 0.5f);
                     spNME_EGlow.Angle = myEnemies[i].object2D.Angle;
                     spNME_EGlow.Position = myEnemies[i].object2D.Position;
                     spNME_EGlow.Draw(gameTime);
@@ -624,9 +624,9 @@ namespace Nebulon.GameScreens
                     || (pickUpCountPrimary >= 10 && primaryWeapons[1].power < 3) 
                     || (pickUpCountPrimary >= 5 && primaryWeapons[0].power < 3))
                 {
-                    c = new Color(1, 0, 0, 0.25f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
+                    c = new Color(1, 0, 0, 0.25f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
                     Vector2 buttonpos = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2, objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - 48);
-                    spButtonX.Color = new Color(1, 1, 1, 0.25f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
+                    spButtonX.Color = new Color(1, 1, 1, 0.25f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
                     spButtonX.Position = buttonpos;
                     spButtonX.Draw(gameTime);
                 }
@@ -686,9 +686,9 @@ namespace Nebulon.GameScreens
                 c = Color.Purple;
                 if (pickUpCountSupport >= 5 && supportWeapons[0].power < 3)
                 {
-                    c = new Color(1, 0, 1, 0.25f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
+                    c = new Color(1, 0, 1, 0.25f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
                     Vector2 buttonpos = new Vector2(objGame.GraphicsDevice.Viewport.Width / 2, objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - 48);
-                    spButtonY.Color = new Color(1, 1, 1, 0.25f + (float)Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
+                    spButtonY.Color = new Color(1, 1, 1, 0.25f + Modulator.ModulatePlus(gameTime.TotalGameTime.TotalSeconds, 5) * 0.75f);
                     spButtonY.Position = buttonpos;
                     spButtonY.Draw(gameTime);
                 }
@@ -724,7 +724,7 @@ namespace Nebulon.GameScreens
 
             // Rank is (RankCalculator - 8) / 2, truncated. For example, 14 gives rank 3, and it is
             // capped at Nebulon_Addict. Values below 8 give negative ranks, which have no name.
-            enCombatRank enRank = (enCombatRank)(int)((RankCalculator - 8) / 2);
+            enCombatRank enRank = (enCombatRank)((RankCalculator - 8) / 2);
             if (enRank > enCombatRank.Nebulon_Addict)
             { enRank = enCombatRank.Nebulon_Addict; }
             // A rank change plays a sound, resets RankAlpha to 1, and adds a promotion or demotion

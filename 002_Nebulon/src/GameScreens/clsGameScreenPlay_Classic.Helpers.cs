@@ -217,16 +217,16 @@ namespace Nebulon.GameScreens
         {
             //initialise texture
             txText.Add(new clsTexture2D());
-            txText[txText.Count - 1].GameScreen = (clsGameScreenBase)this;
+            txText[txText.Count - 1].GameScreen = this;
             txText[txText.Count - 1].LoadContent("Textures\\txt_" + sAssetName);
 
             txTextGlow.Add(new clsTexture2D());
-            txTextGlow[txTextGlow.Count - 1].GameScreen = (clsGameScreenBase)this;
+            txTextGlow[txTextGlow.Count - 1].GameScreen = this;
             txTextGlow[txTextGlow.Count - 1].LoadContent("Textures\\txt_" + sAssetName + "_glow");
 
             //initialise sprites
             spText.Add(new clsSpriteStatic());
-            spText[spText.Count - 1].GameScreen = (clsGameScreenBase)this;
+            spText[spText.Count - 1].GameScreen = this;
             spText[spText.Count - 1].Camera = null;
             spText[spText.Count - 1].Texture = txText[txText.Count - 1];
             spText[spText.Count - 1].Initialise();
@@ -234,7 +234,7 @@ namespace Nebulon.GameScreens
                 objGame.GraphicsDevice.Viewport.TitleSafeArea.Bottom - 120);
 
             spTextGlow.Add(new clsSpriteStatic());
-            spTextGlow[spTextGlow.Count - 1].GameScreen = (clsGameScreenBase)this;
+            spTextGlow[spTextGlow.Count - 1].GameScreen = this;
             spTextGlow[spTextGlow.Count - 1].Camera = null;
             spTextGlow[spTextGlow.Count - 1].Texture = txTextGlow[txTextGlow.Count - 1];
             spTextGlow[spTextGlow.Count - 1].Initialise();

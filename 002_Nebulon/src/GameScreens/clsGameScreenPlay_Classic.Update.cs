@@ -232,7 +232,7 @@ namespace Nebulon.GameScreens
 			}
             
 
-            ((clsObject2D)myCamera).Position = Vector2.Lerp(((clsObject2D)myCamera).Position + vel * 1, spShip.Position, 0.05f);
+            myCamera.Position = Vector2.Lerp(myCamera.Position + vel * 1, spShip.Position, 0.05f);
 
 
             if( deathTimeOut > 0 || lives == 0 )
@@ -401,7 +401,7 @@ namespace Nebulon.GameScreens
                         {
                             objGame.PlaySound("weapon_spread");
                             int iMax = primaryWeapons[1].power + 1;
-                            weaponNRG = weaponNRG - (float) (iMax * .75f);
+                            weaponNRG = weaponNRG - iMax * .75f;
                             CheckWeaponNRG();
 
                             float fAngle = (float) (iMax / 2) * -5;

@@ -698,7 +698,7 @@ namespace Nebulon.GameScreens
             Vector2 _vPos2 = new Vector2(objGame.GraphicsDevice.Viewport.TitleSafeArea.Left, objGame.GraphicsDevice.Viewport.TitleSafeArea.Top);
             // Rank is (RankCalculator - 8) / 2, truncated. For example, 30 gives rank 11. Any
             // value above 17 is clamped to Nebulon_Addict.
-            enCombatRank enRank = (enCombatRank)((int)(((int)RankCalculator - 4 - 4) / 2.0f));
+            enCombatRank enRank = (enCombatRank)((int)((RankCalculator - 4 - 4) / 2.0f));
             if ((int)enRank > 17) { enRank = enCombatRank.Nebulon_Addict; }
             // The change is found by comparing with the stored combatRank, and line 643 stores the
             // new rank. So the sound, the full-alpha flash and the pop-up fire once per change,
