@@ -201,12 +201,12 @@ namespace Nebulon.GameScreens
                         {
                             if( myEnemies[i].enemyType == enEnemyType.Drone )
                             {
-                                if (Random.RandomFloat() > .5f)
+                                if (Random.RandomFloat() > PICKUPCHANCE)
                                     myPickups.Add(new stPickup(v2Enemy, enPickUpType.Primary));
                             }
                             if (myEnemies[i].enemyType == enEnemyType.Stealer)
                             {
-                                if (Random.RandomFloat() > .5f)
+                                if (Random.RandomFloat() > PICKUPCHANCE)
                                     myPickups.Add(new stPickup(v2Enemy, enPickUpType.Secondary));
                             }
                             if (myEnemies[i].enemyType == enEnemyType.Queen )
@@ -1595,12 +1595,12 @@ namespace Nebulon.GameScreens
 									{
 										if (myEnemies[i].enemyType == enEnemyType.Drone)
 										{
-											if (Random.RandomFloat() > .5f)
+											if (Random.RandomFloat() > PICKUPCHANCE)
 												myPickups.Add(new stPickup(v2Score, enPickUpType.Primary));
 										}
 										if (myEnemies[i].enemyType == enEnemyType.Stealer)
 										{
-											if (Random.RandomFloat() > .5f)
+											if (Random.RandomFloat() > PICKUPCHANCE)
 												myPickups.Add(new stPickup(v2Score, enPickUpType.Secondary));
 										}
 										if (myEnemies[i].enemyType == enEnemyType.Queen)
@@ -1758,12 +1758,12 @@ namespace Nebulon.GameScreens
                                 {
                                     if (myEnemies[i].enemyType == enEnemyType.Drone )
                                     {
-                                        if (Random.RandomFloat() > .5f)
+                                        if (Random.RandomFloat() > PICKUPCHANCE)
                                             myPickups.Add(new stPickup(v2Score, enPickUpType.Primary));
                                     }
                                     if (myEnemies[i].enemyType == enEnemyType.Stealer)
                                     {
-                                        if (Random.RandomFloat() > .5f)
+                                        if (Random.RandomFloat() > PICKUPCHANCE)
                                             myPickups.Add(new stPickup(v2Score, enPickUpType.Secondary));
                                     }
                                     if (myEnemies[i].enemyType == enEnemyType.Queen)

@@ -472,7 +472,7 @@ namespace Nebulon.GameScreens
             // A messageType of 0 means no message, and any other value indexes spText at value -
             // 1. The visibility window and fades follow the same rule as the death banner.
             if (messageTimeOut < 3.0f && messageTimeOut > 0
-                && messageType != 0)
+                && messageType != enMessageText.none)
             {
                 clsSpriteStatic _spBase = spText[(int)messageType - 1];
                 clsSpriteStatic _spGlow = spTextGlow[(int)messageType - 1];
@@ -482,7 +482,7 @@ namespace Nebulon.GameScreens
                 _spBase.Draw(gameTime);
                 _spGlow.Draw(gameTime);
 
-                if (messageType2 != 0)
+                if (messageType2 != enMessageText.none)
                 {
                     _spBase = spText[(int)messageType2 - 1];
                     _spGlow = spTextGlow[(int)messageType2 - 1];
@@ -699,7 +699,7 @@ namespace Nebulon.GameScreens
             // Rank is (RankCalculator - 8) / 2, truncated. For example, 30 gives rank 11. Any
             // value above 17 is clamped to Nebulon_Addict.
             enCombatRank enRank = (enCombatRank)((int)((RankCalculator - 4 - 4) / 2.0f));
-            if ((int)enRank > 17) { enRank = enCombatRank.Nebulon_Addict; }
+            if (enRank > enCombatRank.Nebulon_Addict) { enRank = enCombatRank.Nebulon_Addict; }
             // The change is found by comparing with the stored combatRank, and line 643 stores the
             // new rank. So the sound, the full-alpha flash and the pop-up fire once per change,
             // even though this happens inside Draw.

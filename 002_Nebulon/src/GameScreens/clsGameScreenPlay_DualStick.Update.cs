@@ -276,12 +276,12 @@ namespace Nebulon.GameScreens
                             // Bomb kills drop the same pickups as shot kills, but only inside the
                             // grid, so drops are never placed where the ship cannot reach. A drone
                             // or stealer drops with a 50% chance.
-                            if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > 0.5f)
+                            if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > PICKUPCHANCE)
                             {
                                 myPickups.Add(new stPickup(p, enPickUpType.Primary));
                             }
 
-                            if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > 0.5f)
+                            if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > PICKUPCHANCE)
                             {
                                 myPickups.Add(new stPickup(p, enPickUpType.Secondary));
                             }
@@ -2436,12 +2436,12 @@ namespace Nebulon.GameScreens
                                     if (insideGrid(deb))
                                     {
                                         // random pickup
-                                        if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > 0.5f)
+                                        if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > PICKUPCHANCE)
                                         {
                                             myPickups.Add(new stPickup(deb, enPickUpType.Primary));
                                         }
 
-                                        if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > 0.5f)
+                                        if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > PICKUPCHANCE)
                                         {
                                             myPickups.Add(new stPickup(deb, enPickUpType.Secondary));
                                         }
@@ -2652,12 +2652,12 @@ namespace Nebulon.GameScreens
                                 if (insideGrid(deb))
                                 {
                                     // random pickup
-                                    if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > 0.5f)
+                                    if (myEnemies[i].enemyType == enEnemyType.Drone && Random.RandomFloat() > PICKUPCHANCE)
                                     {
                                         myPickups.Add(new stPickup(deb, enPickUpType.Primary));
                                     }
 
-                                    if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > 0.5f)
+                                    if (myEnemies[i].enemyType == enEnemyType.Stealer && Random.RandomFloat() > PICKUPCHANCE)
                                     {
                                         myPickups.Add(new stPickup(deb, enPickUpType.Secondary));
                                     }
