@@ -505,7 +505,7 @@ namespace Nebulon.GameScreens
             }
             #endregion
 
-            #region Ships in Hand - NICETOHAVE
+            #region Ships in Hand
             // One icon is shown per spare life (lives - 1), stepping 32 px left from the
             // title-safe right edge. The shared ship sprite is detached from the camera to draw in
             // screen space, then its state and camera are restored.

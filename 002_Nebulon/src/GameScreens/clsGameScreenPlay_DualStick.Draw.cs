@@ -700,9 +700,9 @@ namespace Nebulon.GameScreens
             // value above 17 is clamped to Nebulon_Addict.
             enCombatRank enRank = (enCombatRank)((int)((RankCalculator - 4 - 4) / 2.0f));
             if (enRank > enCombatRank.Nebulon_Addict) { enRank = enCombatRank.Nebulon_Addict; }
-            // The change is found by comparing with the stored combatRank, and line 643 stores the
-            // new rank. So the sound, the full-alpha flash and the pop-up fire once per change,
-            // even though this happens inside Draw.
+            // The change is found by comparing with the stored combatRank, and the assignment
+            // after this block stores the new rank. So the sound, the full-alpha flash and the
+            // pop-up fire once per change, even though this happens inside Draw.
             if (enRank != combatRank)
             {
                 objGame.PlaySound("weapon_upgrade");

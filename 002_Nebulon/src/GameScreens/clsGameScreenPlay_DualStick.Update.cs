@@ -120,7 +120,7 @@ namespace Nebulon.GameScreens
 
             // set mousepos to screen center
             float mouseX = objGame.GraphicsDevice.Viewport.Width / 2.0f;
-            // These screen-centre values are not read again in the shown method.
+            // These screen-centre values are not read again in this method.
             float mouseY = objGame.GraphicsDevice.Viewport.Height / 2.0f;
 
             // update message cooldown
@@ -2338,9 +2338,8 @@ namespace Nebulon.GameScreens
                         // start over
                         i = -1;
                         // Snakes survive contact and can hit again once immunity ends. Other types
-                        // die on contact. The restart re-scans after any collision, and the shield
-                        // loss above has already raised immunity handling through deathTimeOut
-                        // only on death.
+                        // die on contact. The restart re-scans after any collision, and only a
+                        // death (deathTimeOut) stops a snake from hitting again on the rescan.
                         continue;
                     }
                 }

@@ -208,8 +208,7 @@ namespace Nebulon.GameScreens
                               vibrationL, vibrationR,
                               spawnTimeOut, spawnKills, spawnDeaths, spawnAdaptive;
                 /// <summary>
-                /// The explicit zero on RankCalculator is the same as the default for an int field.
-                /// Removing it changes nothing, and the other counters also start at zero.
+                /// RankCalculator holds the enemy cap before clamping; the rank derives from it.
                 /// </summary>
                 private int maxEnemies, RankCalculator = 0, score, lifeScore,
                             pickUpCountPrimary, pickUpCountSupport,
